@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.Security.Principal;
+using System.ServiceProcess;
+
+using ExchangeSync.BL;
+
+using BrataVel.Shared;
+
+namespace BrataVel.Exchange
+{
+	internal static class Program
+	{
+		static void Main()
+		{
+			try
+			{
+				// ServiceBase.Run blocks until the service stops.
+				ServiceBase.Run(new ServiceBase[] { new BrataVelBase( BLSyncWorkerInstance.Worker ) });
+			}
+			catch (System.Exception err)
+			{
+				// The relative path resolves against the current working directory, and appending
+				// keeps earlier failures.
+				var writer = new StreamWriter("error.txt", true);
+				writer.WriteLine(err.Message);
+				writer.Close();
+			}
+		}
+	}
+}

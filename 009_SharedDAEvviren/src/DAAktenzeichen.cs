@@ -1,0 +1,105 @@
+using System;
+using System.Data;
+
+using Shared.Bl.Common;
+using Shared.DA.Common;
+using Shared.DA.DataFactory;
+
+namespace Shared.DA.Evviren
+{
+	/// <summary>
+	/// DAAktenzeichen
+	/// </summary>
+	public class DAAktenzeichen
+	{
+		private static ServerInfo serverInfo;
+		/// <summary>
+		/// Gibt die Client-Umgebung für den Datenzugriff an
+		/// </summary>
+		public static ServerInfo ServerInfo
+		{
+			set { serverInfo = value; }
+			get { return serverInfo; }
+		}
+
+		//##### CONSTRUCTORS ######
+		/// <summary>
+		/// Konstruktor der Klasse
+		/// </summary>
+		static DAAktenzeichen()
+		{
+			serverInfo = DAServerInfo.SolletorSharedServerInfo;
+			if(serverInfo == null) serverInfo = DAServerInfo.SolletorSharedServerInfo;
+		}
+
+		//##### PUBLIC METHODS ######
+
+        /// <summary>
+        /// Mit diese Methode werden die für einen bestimmten Benutzer die Aktenzeichen
+		/// abgerufen/Updated
+		/// </summary>
+		/// <param name="statement">SQL-Statement Select oder Update</param>
+		/// <param name="ds">Dataset, das upgedatet werden soll</param>
+		/// <param name="UserOID">GUID des Benutzers</param>
+		/// <returns>Dataset, welches die abgefragten Werte enthält</returns>
+        public static DataSet Select( SqlEnum statement, DataSet ds, string UserOID)
+		{
+			string myTable = DASolletorSharedTables.Aktenzeichen.ToString();
+			string mySql = "Select * from " + myTable;
+			// An empty string passes this check and adds the filter, but the parameter below is
+			// then skipped.
+			if (UserOID != null)
+			{
+				mySql += " where FK_Id IN ( @p )";
+			}
+			DataSet dsTemp = null;
+			using(SolletorTransaction myTransaction = new SolletorTransaction(serverInfo, true) )
+			{
+				try
+				{
+					IDbCommand myCommand = DADataFactory.CreateIndividualCommand(serverInfo, mySql, myTransaction.Connection, myTransaction.Transaction );
+					if (!string.IsNullOrEmpty(UserOID))
+					{
+						IDbDataParameter param = DADataFactory.CreateIndividualParameter(serverInfo);
+						param.ParameterName = "p";
+						// UserOID must be a valid Guid string, otherwise the constructor throws
+						// and the error is wrapped as a SolletorException.
+						param.Value = new Guid(UserOID);
+						param.DbType = DbType.Guid;
+						myCommand.Parameters.Add(param);
+					}
+					IDbDataAdapter myAdapter = DADataFactory.CreateIndividualAdapter(serverInfo, myCommand); 
+					if ( statement == SqlEnum.Update_Statement)
+                        DADataFactory.CreateIndividualCommandBuilder(serverInfo, myAdapter);
+					DADataFactory.SetTransactionCommands( myAdapter, myTransaction.Transaction );
+					switch(statement)
+					{
+						case SqlEnum.Select_Statement:
+							dsTemp = new DataSet();
+							DADataFactory.IndividualFill(serverInfo,myAdapter, dsTemp, myTable.ToString());
+							break;
+						case SqlEnum.Update_Statement:
+							// For Update the returned DataSet is empty; the changes are written
+							// from ds.
+							dsTemp = new DataSet();
+							DADataFactory.IndividualUpdate(serverInfo,myAdapter, ds, myTable.ToString());
+							break;
+					}
+					if (myTransaction.InstantCommit == true)
+					{
+						myTransaction.Commit();
+					}
+				}
+				catch (Exception ex)
+				{
+					if (myTransaction.InstantCommit == true)
+					{
+						myTransaction.Rollback();
+					}
+					throw new SolletorException("Fehler beim Datenbankzugriff, Rollback durchgeführt", ex);
+				}
+			}
+			return dsTemp;
+		}
+	}
+}

@@ -1,0 +1,117 @@
+using System; 
+using System.Data; 
+using System.Data.OleDb; 
+using System.Data.SqlClient; 
+using Shared.Bl.Common; 
+using Shared.DA.DataFactory; 
+using Shared.DA.Common; 
+ 
+       
+namespace Shared.DA.Evviren 
+{ 
+/// <summary>
+/// Data access for the table named by DASolletorSharedTables.ExterneDokumente. Each call runs inside its
+/// own SolletorTransaction, which is disposed by the using block.
+/// </summary>
+public class DAExterneDokumente
+{
+
+		#region Server
+
+		private static ServerInfo serverInfo;
+		public static ServerInfo ServerInfo
+		{
+            set { serverInfo = value;  }
+            get { return serverInfo; }
+		}
+
+        static DAExterneDokumente()
+        {
+            serverInfo = DAServerInfo.SolletorSharedServerInfo;
+            if (serverInfo == null)
+            {
+                serverInfo = DAServerInfo.SolletorSharedServerInfo;
+            }
+        }
+
+		#endregion Server
+
+	#region using Statement.UserDB
+
+    /// <summary>
+    /// Select fills and returns a new DataSet. Update writes the changes in ds back. Other
+    /// statement values return null.
+    /// </summary>
+    public static DataSet Select(SqlEnum statement, DataSet ds, string UserOID)
+    {
+        string tableName = DASolletorSharedTables.ExterneDokumente.ToString();
+        string SQLCommand = "Select * from " + tableName;
+
+        if (UserOID != null)
+        {
+            SQLCommand = SQLCommand + " where FK_Id IN ( @p )"; // m203: geändert auf p anstatt param1
+        }
+
+        DataSet resultDS = null;
+        using (SolletorTransaction transaction = new SolletorTransaction(serverInfo, true))
+        {
+         
+            try
+            {
+                IDbCommand command = DADataFactory.CreateIndividualCommand(serverInfo, SQLCommand, transaction.Connection, transaction.Transaction);
+                IDbDataAdapter la;
+
+                if (!string.IsNullOrEmpty(UserOID))
+                {
+                    IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
+                    param1.ParameterName = "param1";
+                    // UserOID must be valid Guid text. Invalid text raises an exception that ends
+                    // in the catch below.
+                    param1.Value = new Guid(UserOID);
+                    param1.DbType = DbType.Guid;
+                    command.Parameters.Add(param1);
+                }
+
+                la = DADataFactory.CreateIndividualAdapter(serverInfo, command);
+                if (statement == SqlEnum.Update)
+                {
+                    // Write commands are derived from the Select text, so the select must stay a
+                    // single-table query.
+                    DADataFactory.CreateIndividualCommandBuilder(serverInfo, la);
+                }
+
+                DADataFactory.SetTransactionCommands(la, transaction.Transaction);
+
+                switch (statement)
+                {
+                    case SqlEnum.Select:
+                        resultDS = new DataSet();
+                        DADataFactory.IndividualFill(serverInfo, la, resultDS, tableName.ToString());
+                        break;
+                    case SqlEnum.Update:
+                        resultDS = new DataSet();
+                        DADataFactory.IndividualUpdate(serverInfo, la, ds, tableName.ToString());
+                        break;
+                }
+
+                // A commit happens only when InstantCommit is set on the transaction.
+                if (transaction.InstantCommit) transaction.Commit();
+
+            }
+            catch (Exception ex)
+            {
+                // Rolls back under the same condition as the commit and reports the error in
+                // German.
+                if (transaction.InstantCommit) transaction.Rollback();
+                throw new SolletorException("Fehler beim Datenbankzugriff, Rollback durchgeführt", ex);
+            }
+
+        }
+   
+        return resultDS;
+     }
+
+	#endregion
+
+}
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+using Shared.Bl.Common;
+using Shared.DA.Common;
+using Shared.DA.DataFactory;
+
+namespace Shared.DA.Evviren.DAInsoEvviren
+{
+	/// <summary>
+	/// Static data access for the ForderGR table. The single ServerInfo is shared by every call, so
+	/// setting it affects all later queries.
+	/// </summary>
+	public class DAForderGR
+	{
+		private static ServerInfo serverInfo = DAServerInfo.InsoEvvirenServerInfo;
+
+		public static ServerInfo ServerInfo
+		{
+			get { return serverInfo; }
+			set { serverInfo = value; }
+		}
+
+		/// <summary>
+		/// Select returns a new filled DataSet. Update saves the changes in ds and returns an empty
+		/// DataSet. Other statement values return null.
+		/// </summary>
+		public static DataSet Select(SqlEnum statement, DataSet ds, string UserOID)
+		{
+			string tablename = DAInsoEvvirenTables.ForderGR.ToString();
+			string sql = "Select * from " + tablename;
+			if (UserOID != null)
+			{
+				sql += " where FK_Id IN ( @p )";
+			}
+			DataSet retds = null;
+
+			using (SolletorTransaction rt = new SolletorTransaction(serverInfo, true))
+			{
+				try
+				{
+					IDbCommand idbCommand = DADataFactory.CreateIndividualCommand(serverInfo, sql, rt.Connection, rt.Transaction);
+					if (!string.IsNullOrEmpty(UserOID))
+					{
+						IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
+						param1.ParameterName = "param1";
+						param1.Value = new Guid(UserOID);
+						param1.DbType = System.Data.DbType.Guid;
+						idbCommand.Parameters.Add(param1);
+					}
+
+					IDbDataAdapter dbda = DADataFactory.CreateIndividualAdapter(serverInfo, idbCommand);
+					// Only Update builds the insert, update and delete commands. Select needs just
+					// the select command.
+					if (statement == SqlEnum.Update)
+					{
+						DADataFactory.CreateIndividualCommandBuilder(serverInfo, dbda);
+					}
+					DADataFactory.SetTransactionCommands(dbda, rt.Transaction);
+
+					switch (statement)
+					{
+					case SqlEnum.Select:
+						retds = new DataSet();
+						DADataFactory.IndividualFill(serverInfo, dbda, retds, tablename.ToString());
+						break;
+					case SqlEnum.Update:
+						retds = new DataSet();
+						DADataFactory.IndividualUpdate(serverInfo, dbda, ds, tablename.ToString());
+						break;
+					}
+					// Commit or roll back only when this transaction commits instantly; otherwise
+					// the caller's transaction stays in control.
+					if (rt.InstantCommit)
+					{
+						rt.Commit();
+					}
+				}
+				catch (Exception exc)
+				{
+					if (rt.InstantCommit)
+					{
+						rt.Rollback();
+					}
+					throw new SolletorException("Fehler beim Datenbankzugriff, Rollback durchgeführt", exc);
+				}
+			}
+			return retds;
+		}
+	}
+}

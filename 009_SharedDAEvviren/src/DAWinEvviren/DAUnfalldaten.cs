@@ -1,0 +1,128 @@
+using System;
+using System.Data;
+
+using Shared.DA.DataFactory;
+using Shared.Bl.Common;
+using Shared.DA.Common;
+
+namespace Shared.DA.Evviren.DAWinEvviren
+{
+    /// <summary>
+    /// Zugriffsklasse für die <b>WinEVVIREN</b> Tabelle <b>Unfalldaten</b>.
+    /// </summary>
+    public class DAUnfalldaten
+    {
+        /// <summary>
+        /// Static and shared: setting ServerInfo changes the server for every later call of this
+        /// class.
+        /// </summary>
+        private static ServerInfo serverInfo;
+        /// <summary>Getter für die zentrale Serverinfo-Klasse                        </summary>
+        public static ServerInfo ServerInfo { get { return serverInfo; } set { serverInfo = value; } }
+
+
+        /// <summary>
+        /// static constructor
+        /// </summary>
+        static DAUnfalldaten()
+        {
+            // Defaults to the WinEVVIREN server info on first use of the class.
+            if (serverInfo == null) serverInfo = DAServerInfo.WinEvvirenServerInfo;
+
+        } // static constructor
+
+        /// <summary>
+        /// Mit diesem generischen Schnittstellen-Ast können alle Selects Updates durchgeführt werden.
+        /// Voraussetzung: Nur ein Primärschlüsselfeld vorhanden.
+        /// </summary>
+        /// <returns>resultierendes Ergebnisdataset</returns>
+        public static System.Data.DataSet Select(SqlEnum statement, System.Data.DataSet ds, string UserOID)
+        {
+            // The table name is the enum member's name; renaming that member changes the table
+            // queried.
+            string TableName = DAWinEvvirenTables.Unfalldaten.ToString(); ;
+            string statementString = "Select * from " + TableName;
+            // No filter is added for a null or empty UserOID, so all rows are read.
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            System.Data.DataSet result = null;
+
+            using (SolletorTransaction myTransaction = new SolletorTransaction(true))
+            {
+                try
+                {
+                    System.Data.IDbCommand SelCmd;
+
+                    // individualisierte Konstrukte durch Factory erstellen lassen
+                    SelCmd = DADataFactory.CreateIndividualCommand(serverInfo,
+                        statementString,
+                        myTransaction.Connection,
+                        myTransaction.Transaction);
+
+                    if (!string.IsNullOrEmpty(UserOID))
+                    {
+                        System.Data.IDbDataParameter idParam = Shared.DA.DataFactory.DADataFactory.CreateIndividualParameter(serverInfo);
+
+                        idParam.ParameterName = "param1";
+                        // Non-GUID text throws FormatException here, and the catch wraps it in a
+                        // SolletorException.
+                        idParam.Value = new System.Guid(UserOID);
+                        idParam.DbType = System.Data.DbType.Guid;
+                        SelCmd.Parameters.Add(idParam);
+                    } // if (!string.IsNullOrEmpty (UserOID))
+
+                    // individuellen Adapter erzeugen lassen
+                    IDbDataAdapter myAdapter =
+                        (IDbDataAdapter)Shared.DA.DataFactory.DADataFactory.
+                        CreateIndividualAdapter(serverInfo, SelCmd);
+
+                    // Update?
+                    if (statement == SqlEnum.Delta)
+                    {
+                        // Only Delta needs a command builder; Predefined fills through the select
+                        // command alone.
+                        DADataFactory.CreateIndividualCommandBuilder(serverInfo, myAdapter);
+                    } // if (statement == SqlEnum.Delta)
+                    DADataFactory.SetTransactionCommands(myAdapter, myTransaction.Transaction);
+
+                    // For any statement other than Predefined or Delta nothing is read or written,
+                    // result stays null and the commit still runs.
+                    switch (statement)
+                    {
+                        case SqlEnum.Predefined:
+                            result = new System.Data.DataSet();
+                            DADataFactory.IndividualFill(serverInfo, myAdapter, result, TableName.ToString());
+                            break;
+
+                        case SqlEnum.Delta:
+                            result = new System.Data.DataSet();
+                            // Changes are taken from ds; the returned DataSet is new and empty.
+                            DADataFactory.IndividualUpdate(serverInfo, myAdapter, ds, TableName.ToString());
+                            break;
+                    } // switch ()
+
+                    // Transaktion committen, falls globale Transaktionslogik bei Instanzierung von SolletorTransaction nichts
+                    // anderes festgelegt hat
+                    if (myTransaction.InstantCommit)
+                    {
+                        myTransaction.Commit();
+
+                    } // if (myTransaction.InstantCommit)
+                } // try
+                catch (Exception ex)
+                {
+                    // When InstantCommit is false this code neither commits nor rolls back; the
+                    // enclosing transaction logic decides.
+                    if (myTransaction.InstantCommit)
+                    {
+                        myTransaction.Rollback();
+
+                    } // if (myTransaction.InstantCommit)
+
+                    throw new SolletorException("Fehler beim Datenbankzugriff, Rollback durchgeführt", ex);
+                } // catch
+            } // using
+            return (result);
+        } // public static DataSet Select
+
+    } // public class DAUnfalldaten
+} // namespace Shared.DA.Evviren.DAWinEvviren
