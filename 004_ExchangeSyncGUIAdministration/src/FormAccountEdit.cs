@@ -8,6 +8,7 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.Exchange.WebServices.Data;
 using Shared.BL.SOLLETOR;
+using GlobalTypes = Shared.BL.SOLLETOR.GlobalTypes;
 using Shared.DA.Common;
 using Shared.DA.Evviren;
 using Shared.GUI.Controls;

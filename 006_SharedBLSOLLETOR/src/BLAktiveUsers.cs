@@ -204,7 +204,7 @@ namespace Shared.BL.SOLLETOR
             if (GetActiveUsers())
             {
                 ActiveUserList.Clear();
-                foreach (DataRow dr in dsActiveUsers.Tables[TableNames.ACTIVE_USER.ToString()].Rows)
+                foreach (DataRow dr in dsActiveUsers.Tables[TableNames.AktiveBenutzer.ToString()].Rows)
                 {
                     ActiveUser aUser = new ActiveUser();
                     // Parsed through ToString, so a DBNull AutoRel throws here and stops the whole
@@ -245,7 +245,7 @@ namespace Shared.BL.SOLLETOR
             {
                 // Single quotes are doubled so that names containing an apostrophe do not break
                 // the filter expression.
-                Result = dsActiveUsers.Tables[TableNames.ACTIVE_USER.ToString()].Select(string.Format("Kuerzel='{0}' and Produkt='{1}'", User == null ? null : User.Replace("'", "''"), AppName == null ? null : AppName.Replace("'", "''"))).Length > 0;
+                Result = dsActiveUsers.Tables[TableNames.AktiveBenutzer.ToString()].Select(string.Format("Kuerzel='{0}' and Produkt='{1}'", User == null ? null : User.Replace("'", "''"), AppName == null ? null : AppName.Replace("'", "''"))).Length > 0;
             }
             return Result;
         }
@@ -257,7 +257,7 @@ namespace Shared.BL.SOLLETOR
         {
             // Needs an earlier load, because dsActiveUsers is null before the first
             // GetActiveUsers. The row is only marked; nothing is saved until SetActiveUsers.
-            foreach (DataRow dr in dsActiveUsers.Tables[TableNames.ACTIVE_USER.ToString()].Rows)
+            foreach (DataRow dr in dsActiveUsers.Tables[TableNames.AktiveBenutzer.ToString()].Rows)
             {
                 if ((Guid)dr["AutoRel"] == AutoRel)
                     dr.Delete();

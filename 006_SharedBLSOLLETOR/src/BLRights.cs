@@ -112,7 +112,7 @@ namespace Shared.BL.SOLLETOR
         {
             try
             {
-                foreach (DataRow dr in DABenutzer_Gruppen.SelectBenutzer_Gruppen(SqlEnum.Select, null, FUserOID).Tables[DARacsysTables.BenutzerGruppen.ToString()].Rows)
+                foreach (DataRow dr in DABenutzer_Gruppen.SelectBenutzer_Gruppen(SqlEnum.Select, null, FUserOID).Tables[DARacsysTables.Benutzer_Gruppen.ToString()].Rows)
                 {
                     try
                     {

@@ -61,7 +61,11 @@ namespace Shared.BL.SOLLETOR
         User,
         ActUser,
         HideOutlookAccounts,
-        TerminartBezeichnung
+        TerminartBezeichnung,
+        UpdateServiceSyncUser,
+        UpdateServiceDebugUser,
+        OLHide,
+        ParamTerminName
     }
 
     /// <summary>
@@ -79,7 +83,12 @@ namespace Shared.BL.SOLLETOR
         Debugging,
         SyncState,
         EditState,
-        Kalender
+        Kalender,
+        Dispo,
+        Zukunft,
+        Update,
+        Profil,
+        Termin
     }
 
 /// <summary>

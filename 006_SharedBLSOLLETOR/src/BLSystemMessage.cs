@@ -38,7 +38,7 @@ namespace Shared.BL.SOLLETOR
                 DataSet dsNachrichten = DANachrichten.SelectNachrichten(SqlEnum.Select, null, null);
 
                 // Neuen Eintrag erzeugen und hinzufügen
-                DataRow dr = dsNachrichten.Tables[TableNames.TBL_NACHRICHT.ToString()].NewRow();
+                DataRow dr = dsNachrichten.Tables[TableNames.Nachrichten.ToString()].NewRow();
                 dr.BeginEdit();
                 dr["Absender"] = IntMessage.Sender;
                 dr["Benutzer"] = IntMessage.Reciever;
@@ -48,7 +48,7 @@ namespace Shared.BL.SOLLETOR
                 dr["CurrentUser"] = "";
                 dr["InfoArt"] = IntMessage.InfoArt;
                 dr.EndEdit();
-                dsNachrichten.Tables[TableNames.TBL_NACHRICHT.ToString()].Rows.Add(dr);
+                dsNachrichten.Tables[TableNames.Nachrichten.ToString()].Rows.Add(dr);
 
                 // Update
                 DANachrichten.SelectNachrichten(SqlEnum.Update, dsNachrichten, null);

@@ -128,7 +128,7 @@ namespace Shared.BL.SOLLETOR
                 if (GetSystemSettings())
                 {
                     SystemSettings.Clear();
-                    foreach (DataRow dr in dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Rows)
+                    foreach (DataRow dr in dsSystemSettings.Tables[TableNames.System.ToString()].Rows)
                     {
                         Item item = new Item();
                         item.AutoRel = (Guid)dr["AutoRel"];
@@ -171,7 +171,7 @@ namespace Shared.BL.SOLLETOR
             PlugInFolderCheck Result = new PlugInFolderCheck();
             string FolderMessage = string.Empty;
             if (dsSystemSettings == null) GetSystemSettings();
-            DataRow[] drResult = dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Select(string.Format("AppName='Benutzerverwaltung' And ID='PlugIns'"));
+            DataRow[] drResult = dsSystemSettings.Tables[TableNames.System.ToString()].Select(string.Format("AppName='Benutzerverwaltung' And ID='PlugIns'"));
             if (drResult.Length == 1)
             {
                 Result.Folder = drResult[0]["aValue"].ToString();
@@ -187,7 +187,7 @@ namespace Shared.BL.SOLLETOR
             if (dsSystemSettings == null) GetSystemSettings();
             // Single quotes in the application name are doubled so the filter expression stays
             // valid.
-            DataRow[] drResult = dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Select("AppName='" + (AppName == null ? null : AppName.Replace("'", "''")) + "' And ID='bin'");
+            DataRow[] drResult = dsSystemSettings.Tables[TableNames.System.ToString()].Select("AppName='" + (AppName == null ? null : AppName.Replace("'", "''")) + "' And ID='bin'");
             if (drResult.Length == 1)
             {
                 Result.Folder = drResult[0]["aValue"].ToString();
@@ -198,7 +198,7 @@ namespace Shared.BL.SOLLETOR
 
         public bool AddItem(Item ssItem)
         {
-            DataRow drNewItem = dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].NewRow();
+            DataRow drNewItem = dsSystemSettings.Tables[TableNames.System.ToString()].NewRow();
             drNewItem["AutoRel"] = Guid.NewGuid();
             drNewItem["AppName"] = ssItem.Product;
             drNewItem["ID"] = ssItem.ID;
@@ -207,7 +207,7 @@ namespace Shared.BL.SOLLETOR
             // Stores the enum value. GetSettingType later matches on the enum name.
             drNewItem["SettingType"] = ssItem.SettingType;
             drNewItem["Category"] = ssItem.Category;
-            dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Rows.Add(drNewItem);
+            dsSystemSettings.Tables[TableNames.System.ToString()].Rows.Add(drNewItem);
             return SetSystemSettings();
         }
 
@@ -217,7 +217,7 @@ namespace Shared.BL.SOLLETOR
             {
                 // Index [0] throws when no row matches, and the catch turns that into a false
                 // result.
-                DataRow drEditItem = dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Select(string.Format("AutoRel='{0}'", ssItem.AutoRel.ToString()))[0];
+                DataRow drEditItem = dsSystemSettings.Tables[TableNames.System.ToString()].Select(string.Format("AutoRel='{0}'", ssItem.AutoRel.ToString()))[0];
                 drEditItem.BeginEdit();
                 drEditItem["AppName"] = ssItem.Product;
                 drEditItem["ID"] = ssItem.ID;
@@ -236,10 +236,10 @@ namespace Shared.BL.SOLLETOR
         {
             try
             {
-                DataRow drDelItem = dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Select(string.Format("AutoRel='{0}'", ssItem.AutoRel.ToString()))[0];
+                DataRow drDelItem = dsSystemSettings.Tables[TableNames.System.ToString()].Select(string.Format("AutoRel='{0}'", ssItem.AutoRel.ToString()))[0];
                 // Looks up the index of the row it already has and deletes that same row. It is
                 // only marked for deletion until the update in SetSystemSettings.
-                dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Rows[dsSystemSettings.Tables[TableNames.TBL_SYSTEM.ToString()].Rows.IndexOf(drDelItem)].Delete();
+                dsSystemSettings.Tables[TableNames.System.ToString()].Rows[dsSystemSettings.Tables[TableNames.System.ToString()].Rows.IndexOf(drDelItem)].Delete();
                 return SetSystemSettings();
             }
             catch { }

@@ -8,7 +8,16 @@ namespace Shared.DA.Common
 	public enum SqlEnum
 	{
 		Select = 0,
-		Update = 1
+		Update = 1,
+
+		// Names the DA classes and their callers use for the same two statements
+		SELECT = Select, Select_Statement = Select, SelectStatements = Select, STMT_SELECT = Select,
+		Predefined = Select, Get = Select, NONE = Select, Local = Select, CurrentYear = Select,
+		SELECT_NORMAL = Select, MSSQL = Select, Standard = Select, RESET3 = Select, Mandant = Select,
+		Fill = Select, NonTransactional = Select, ALL = Select,
+		UPDATE = Update, Update_Statement = Update, UpdateStatements = Update, STMT_EXEC_SQL = Update,
+		SELECT_FOR_UPDATE = Update, Delta = Update, SELECT_UPDATE = Update, SQL = Update, TABLE = Update,
+		RESET2 = Update, Transactional = Update, Scheme = Update, Conn2Exchange = Update
 	}
 
 	//Tabellennamen

@@ -300,7 +300,7 @@ namespace Shared.DA.Evviren
         #endregion
 
         /// <summary>
-        /// BELTELIOAssist, InsoEvviren, WinEvviren and SOLLETOR32 all use KeyIdentifier.Evviren. RacSys, SolletorShared and
+        /// BELTELIOAssist, InsoEvviren, WinEvviren and SOLLETOR32 all use KeyIdentifier.App. RacSys, SolletorShared and
         /// FixData each have their own key.
         /// </summary>
         static DAServerInfo()
@@ -310,10 +310,10 @@ namespace Shared.DA.Evviren
             racsysServerInfo = new ServerInfo(DAAliasEnum.RacSys.ToString(), KeyIdentifier.RacSys);
             solletorSharedServerInfo = new ServerInfo(DAAliasEnum.SolletorShared.ToString(), KeyIdentifier.SolletorShared);
             fixDataServerInfo = new ServerInfo(DAAliasEnum.FixData.ToString(), KeyIdentifier.FixData);
-            beltelioAssistServerInfo = new ServerInfo(DAAliasEnum.BELTELIOAssist.ToString(), KeyIdentifier.Evviren);
-            insoEvvirenServerInfo = new ServerInfo(DAAliasEnum.InsoEvviren.ToString(), KeyIdentifier.Evviren);
-            winEvvirenServerInfo = new ServerInfo(DAAliasEnum.WinEvviren.ToString(), KeyIdentifier.Evviren);
-            solletor32ServerInfo = new ServerInfo(DAAliasEnum.SOLLETOR32.ToString(), KeyIdentifier.Evviren);
+            beltelioAssistServerInfo = new ServerInfo(DAAliasEnum.BELTELIOAssist.ToString(), KeyIdentifier.App);
+            insoEvvirenServerInfo = new ServerInfo(DAAliasEnum.InsoEvviren.ToString(), KeyIdentifier.App);
+            winEvvirenServerInfo = new ServerInfo(DAAliasEnum.WinEvviren.ToString(), KeyIdentifier.App);
+            solletor32ServerInfo = new ServerInfo(DAAliasEnum.SOLLETOR32.ToString(), KeyIdentifier.App);
         }
     }
 }

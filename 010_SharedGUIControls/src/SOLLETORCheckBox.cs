@@ -1,4 +1,5 @@
 using Shared.BL.SOLLETOR;
+using GlobalTypes = Shared.BL.SOLLETOR.GlobalTypes;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -8,7 +8,7 @@ namespace Shared.GUI.Controls
 
 		
 		/// <summary>
-		/// Values run without gaps from 0 to 44, with Default at -1. Each member name matches the
+		/// Values run without gaps from 0 to 69, with Default at -1. Each member name matches the
 		/// ID of one entry in BtnTypeList, so renaming a member or an ID breaks that pairing.
 		/// </summary>
 		public enum ButtonTypes
@@ -58,7 +58,32 @@ namespace Shared.GUI.Controls
 			Historie = 41,
 			Test = 42,
 			Settings = 43,
-			OutlookReo = 44
+			OutlookReo = 44,
+			Standard = 45,
+			Exit = 46,
+			exit = 47,
+			ButtonExit = 48,
+			Ok = 49,
+			ok = 50,
+			Cancel = 51,
+			Abort = 52,
+			xrCancelAbort = 53,
+			Check = 54,
+			Options = 55,
+			Execute = 56,
+			Refresh = 57,
+			RotateArrows = 58,
+			RotateArrows2Left = 59,
+			RedBlack = 60,
+			GreenBlack = 61,
+			EditPlus = 62,
+			EditPencil = 63,
+			EditDel = 64,
+			DocPrintBlue = 65,
+			DocErrBig = 66,
+			ConnectionNew = 67,
+			ConnectionEdit = 68,
+			ConnectionDelete = 69
 		}
 
 		/// <summary>
@@ -378,6 +403,166 @@ namespace Shared.GUI.Controls
 			HelpBtnTyp.BreiteMin = 60;
 			HelpBtnTyp.ImgKey = "disk_blue";
 			HelpBtnTyp.Text = "Outlook &Reo";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			// The names below are the ones the administration program uses. Each joins the entry
+			// above that does the same job (Exit types as EXIT, Ok as OK, Cancel as Abbruch, ...).
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Standard";
+			HelpBtnTyp.ImgKey = "";
+			HelpBtnTyp.Text = "Button";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Exit";
+			HelpBtnTyp.BreiteMin = 60;
+			HelpBtnTyp.ButtonFont = new Font("Arial", 13.5f, FontStyle.Regular, GraphicsUnit.Point, (byte)(0));
+			HelpBtnTyp.ImgKey = "";
+			HelpBtnTyp.Text = "EXIT";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "exit";
+			HelpBtnTyp.BreiteMin = 60;
+			HelpBtnTyp.ButtonFont = new Font("Arial", 13.5f, FontStyle.Regular, GraphicsUnit.Point, (byte)(0));
+			HelpBtnTyp.ImgKey = "";
+			HelpBtnTyp.Text = "EXIT";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "ButtonExit";
+			HelpBtnTyp.BreiteMin = 60;
+			HelpBtnTyp.ButtonFont = new Font("Arial", 13.5f, FontStyle.Regular, GraphicsUnit.Point, (byte)(0));
+			HelpBtnTyp.ImgKey = "";
+			HelpBtnTyp.Text = "EXIT";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Ok";
+			HelpBtnTyp.ImgKey = "check";
+			HelpBtnTyp.Text = "&OK";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "ok";
+			HelpBtnTyp.ImgKey = "check";
+			HelpBtnTyp.Text = "&OK";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Cancel";
+			HelpBtnTyp.ImgKey = "forbidden";
+			HelpBtnTyp.Text = "&Abbruch";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Abort";
+			HelpBtnTyp.ImgKey = "forbidden";
+			HelpBtnTyp.Text = "&Abbruch";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "xrCancelAbort";
+			HelpBtnTyp.ImgKey = "forbidden";
+			HelpBtnTyp.Text = "&Abbruch";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Check";
+			HelpBtnTyp.ImgKey = "trafficlight_off";
+			HelpBtnTyp.Text = "&Prüfen";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Options";
+			HelpBtnTyp.ImgKey = "trafficlight_off";
+			HelpBtnTyp.Text = "&Einstellungen";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Execute";
+			HelpBtnTyp.ImgKey = "check";
+			HelpBtnTyp.Text = "&OK";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "Refresh";
+			HelpBtnTyp.ImgKey = "data_refresh";
+			HelpBtnTyp.Text = "Aktual.";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "RotateArrows";
+			HelpBtnTyp.ImgKey = "data_refresh";
+			HelpBtnTyp.Text = "Aktual.";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "RotateArrows2Left";
+			HelpBtnTyp.BreiteMin = 60;
+			HelpBtnTyp.ImgKey = "data_refresh";
+			HelpBtnTyp.Text = "Outlook &Reo";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "RedBlack";
+			HelpBtnTyp.ImgKey = "media_stop_red";
+			HelpBtnTyp.Text = "&Stop";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "GreenBlack";
+			HelpBtnTyp.ImgKey = "media_play_green";
+			HelpBtnTyp.Text = "&Start";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "EditPlus";
+			HelpBtnTyp.ImgKey = "isnew";
+			HelpBtnTyp.Text = "Neu";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "EditPencil";
+			HelpBtnTyp.ImgKey = "edit";
+			HelpBtnTyp.Text = "Bearb.";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "EditDel";
+			HelpBtnTyp.ImgKey = "delete";
+			HelpBtnTyp.Text = "Entf.";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "DocPrintBlue";
+			HelpBtnTyp.ImgKey = "printer";
+			HelpBtnTyp.Text = "Druck";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "DocErrBig";
+			HelpBtnTyp.ImgKey = "scroll_edit";
+			HelpBtnTyp.Text = "Log";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "ConnectionNew";
+			HelpBtnTyp.ImgKey = "isnew";
+			HelpBtnTyp.Text = "Neu";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "ConnectionEdit";
+			HelpBtnTyp.ImgKey = "edit";
+			HelpBtnTyp.Text = "Bearb.";
+			BtnTypeList.Add(HelpBtnTyp);
+
+			HelpBtnTyp = new BtnType();
+			HelpBtnTyp.ID = "ConnectionDelete";
+			HelpBtnTyp.ImgKey = "delete";
+			HelpBtnTyp.Text = "Entf.";
 			BtnTypeList.Add(HelpBtnTyp);
 		}
 

@@ -255,7 +255,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
                                 sc.Add(Guid.Empty.ToString());
                             // Merge puts the address table beside the sub-file table in the same
                             // DataSet.
-                            returnDs.Merge(Shared.DA.Evviren.DAInsoEvviren.DAAdressen.SelectByAutoRels(Common.SqlEnum.SELECT , null , sc ,DateTime.MinValue));
+                            returnDs.Merge(Shared.DA.Evviren.DAAdressen.SelectByAutoRels(Common.SqlEnum.SELECT , null , sc ,DateTime.MinValue));
                             break;
                         case Common.SqlEnum.UPDATE:
                             returnDs = new System.Data.DataSet();

@@ -26,7 +26,7 @@ namespace Shared.DA.Evviren.DARacsys
         /// Has no filter, so SELECT always returns the whole table. UPDATE writes ds and returns a
         /// new empty DataSet. Any other statement returns null.
         /// </summary>
-        public static DataSet SelectLicenceData(Shared.DA.Common.SqlEnum statement, DataSet ds)
+        public static DataSet SelectLicenceData(Shared.DA.Common.SqlEnum statement, DataSet ds = null)
         {
             string DBTableName = DARacsysTables.LicenceData.ToString();
             string strSql = "Select * from " + DBTableName;
