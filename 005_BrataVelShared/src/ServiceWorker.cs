@@ -146,7 +146,7 @@ namespace BrataVel.Shared
             schedFactory = new StdSchedulerFactory(props);
 
             // The scheduler is created in standby; no job runs before StartAsync.
-            scheduler = schedFactory.GetScheduler();
+            scheduler = schedFactory.GetScheduler().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace BrataVel.Shared
         public void StartAsync()
         {
             // This also resumes after Stop. After Shutdown it cannot be started again.
-            scheduler.Start();
+            scheduler.Start().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace BrataVel.Shared
         {
             // No new triggers fire; a running job finishes. Missed triggers fire on resume if
             // within the misfire threshold.
-            scheduler.Standby();
+            scheduler.Standby().GetAwaiter().GetResult();
         }
 
 
@@ -178,7 +178,7 @@ namespace BrataVel.Shared
         public void Shutdown()
         {
             // The argument true makes this call wait until running jobs complete.
-            scheduler.Shutdown(true);
+            scheduler.Shutdown(true).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace BrataVel.Shared
         public void Unschedule(TriggerKey key)
         {
             // Removes the trigger; a non-durable job left without triggers is deleted as well.
-            scheduler.UnscheduleJob(key);
+            scheduler.UnscheduleJob(key).GetAwaiter().GetResult();
         }
 
 

@@ -43,9 +43,9 @@ namespace Shared.BL.SOLLETOR {
         public static TSolletorAppOptions Options = new TSolletorAppOptions();
 
         static GlobalWork() {
-            string path = string.Format("{0}\\RacSys.ini", System.Windows.Forms.Application.StartupPath);
+            string path = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RacSys.ini");
             if (!System.IO.File.Exists(path)) {
-                throw new Exception("Keine RACSYS.ini in " + System.Windows.Forms.Application.StartupPath + " gefunden.");
+                throw new Exception("Keine RACSYS.ini in " + AppDomain.CurrentDomain.BaseDirectory + " gefunden.");
             } else {
                 racsysIni = new BLSolletorIni(path);
                 BLSolletor.RacSysIni = racsysIni;

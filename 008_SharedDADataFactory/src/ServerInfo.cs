@@ -117,7 +117,7 @@ namespace Shared.DA.DataFactory
             set
             {
                 //Prüfen ob die Assembly existiert
-                if(value == true && !File.Exists(Application.StartupPath + "\\AdoServerConnectorV3.dll"))
+                if(value == true && !File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AdoServerConnectorV3.dll")))
                     throw new Exception("Diese Installation ist nicht vollständig. AdoServerConnectorV3.dll wurde nicht gefunden!");
 
                 nexusNative = value;

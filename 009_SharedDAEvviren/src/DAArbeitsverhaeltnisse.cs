@@ -126,10 +126,10 @@ namespace Shared.DA.Evviren
 					{
 						IDbDataParameter param = DADataFactory.CreateIndividualParameter(serverInfo);
 						param.ParameterName = "p";
-						// AdressLink must parse as a 32-bit integer, e.g. "42" becomes 42; other
-						// text throws and is wrapped as a SolletorException.
-						param.Value = Convert.ToInt32(AdressLink);
-						param.DbType = DbType.Int32;
+						// AdressLink is the address's AutoRel in text form; other text throws and is
+						// wrapped as a SolletorException.
+						param.Value = new Guid(AdressLink);
+						param.DbType = DbType.Guid;
 						myCommand.Parameters.Add(param);
 					}
 					IDbDataAdapter myAdapter = DADataFactory.CreateIndividualAdapter(serverInfo, myCommand); 

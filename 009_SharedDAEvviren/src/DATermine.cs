@@ -618,8 +618,8 @@ namespace Shared.DA.Evviren {
 
           IDbDataParameter custParam0 = DADataFactory.CreateIndividualParameter(serverInfo);
           custParam0.ParameterName = "TerminSerieLink";
-          custParam0.Value = Convert.ToInt32(TerminSerieLink);
-          custParam0.DbType = DbType.Int32;
+          custParam0.Value = new Guid(TerminSerieLink);
+          custParam0.DbType = DbType.Guid;
           dcmd.Parameters.Add(custParam0);
 
           IDbDataParameter custParam1 = DADataFactory.CreateIndividualParameter(serverInfo);

@@ -7,7 +7,8 @@ using System.Windows.Forms;
 using Shared.GUI.Controls.Properties;
 
 /// <summary>
-/// A 50 by 50 toolbar button: image on top, caption at the bottom (drawn by SOLLETORBaseButton).
+/// A 50 by 50 toolbar button: image on top, caption at the bottom. The caption is the button's own
+/// text, so an "&amp;" in it marks the Alt key, as the xrbBtnTypeList captions expect.
 /// ButtonType looks up its xrbBtnTypeList entry by name (ButtonType.ToString() == BtnType.ID) and takes
 /// the image key, the default caption, the minimum width and the font from it. The images are the
 /// library's resources under the ImgKey names.
@@ -19,7 +20,7 @@ public class btnSingle : UserControl
     private static ImageList images;
 
     private IContainer components = null;
-    private SOLLETORBaseButton button1;
+    private Button button1;
     private string beschriftung = string.Empty;
     private xrbBtnTypeList.ButtonTypes buttonType = xrbBtnTypeList.ButtonTypes.Default;
 
@@ -67,7 +68,6 @@ public class btnSingle : UserControl
         {
             beschriftung = value;
             button1.Text = value;
-            button1.Invalidate();
         }
     }
 
@@ -157,7 +157,7 @@ public class btnSingle : UserControl
 
     private void InitializeComponent()
     {
-        this.button1 = new SOLLETORBaseButton();
+        this.button1 = new System.Windows.Forms.Button();
         this.SuspendLayout();
         // 
         // button1
@@ -170,6 +170,7 @@ public class btnSingle : UserControl
         this.button1.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
         this.button1.Size = new System.Drawing.Size(50, 50);
         this.button1.TabIndex = 0;
+        this.button1.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
         this.button1.UseVisualStyleBackColor = true;
         // 
         // btnSingle

@@ -23,7 +23,7 @@ namespace ExchangeSync.BL
     /// GlobalVar is touched by one run at a time.
     /// </summary>
     [DisallowConcurrentExecution]
-    public class TSyncHelper : IInterruptableJob
+    public class TSyncHelper : IJob
     {
         #region "   Konstanten  "
 
@@ -910,9 +910,11 @@ namespace ExchangeSync.BL
             SyncLogger.Log(null, "Dienst wurde gestoppt", EventLogEntryType.Information);
         }
 
-        public void Execute(IJobExecutionContext context)
+        public System.Threading.Tasks.Task Execute(IJobExecutionContext context)
         {
             bool tableIsOK = true;
+            // Quartz 3 meldet Unterbrechung und Shutdown über das Token des Laufs
+            CancellationTokenRegistration interruptRegistration = context.CancellationToken.Register(Interrupt);
 
             // Initialisation runs once, and again after the options database was unreachable,
             // which resets InitFinished.
@@ -1001,6 +1003,8 @@ namespace ExchangeSync.BL
 
                 GetSyncUsers();
             }
+            interruptRegistration.Dispose();
+            return System.Threading.Tasks.Task.CompletedTask;
         }
 
         #endregion
