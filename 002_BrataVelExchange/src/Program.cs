@@ -4,6 +4,7 @@ using System.Security.Principal;
 using System.ServiceProcess;
 
 using ExchangeSync.BL;
+using Shared.BL.SOLLETOR;
 
 using BrataVel.Shared;
 
@@ -15,6 +16,8 @@ namespace BrataVel.Exchange
 		{
 			try
 			{
+				// Angaben zur Anwendung: Optionen und aktive Benutzer gelten für das Produkt "SOLLETOR Sync"
+				GlobalVar.AppInfo = new ApplicationInfo { ProduktName = "SOLLETOR Sync", ProduktID = 1, Title = "SOLLETOR SyncX", ExePath = System.Windows.Forms.Application.StartupPath };
 				// ServiceBase.Run blocks until the service stops.
 				ServiceBase.Run(new ServiceBase[] { new BrataVelBase( BLSyncWorkerInstance.Worker ) });
 			}

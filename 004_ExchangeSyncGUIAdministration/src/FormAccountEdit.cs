@@ -107,7 +107,7 @@ namespace ExchangeSync.GUI.Administration
 		DataRow CurrentUser = null;
 
 
-		string TableAccounts = DASolletorSharedTables.SyncExchange.ToString();
+		string TableAccounts = DASolletorSharedTables.OutlookSyncro.ToString();
 		string accountIdentifier = "";
 
 		TSyncUsers SyncUsers = new TSyncUsers();

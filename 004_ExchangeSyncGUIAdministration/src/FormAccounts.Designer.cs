@@ -44,7 +44,7 @@ namespace ExchangeSync.GUI.Administration
         private string RefLogfile = null;
 
         private Shared.BL.SOLLETOR.BLLicence LicenceWorker = new Shared.BL.SOLLETOR.BLLicence();
-        private string TableAccounts = Shared.DA.Evviren.DASolletorSharedTables.SyncAccounts.ToString();
+        private string TableAccounts = Shared.DA.Evviren.DASolletorSharedTables.OutlookSyncro.ToString();
 
         private System.ComponentModel.IContainer components = null;
         public FormAccounts()

@@ -209,7 +209,7 @@ namespace ExchangeSync.GUI.Administration
                         {
                             BLRAGSync.SOLLETORShared = new ServerInfo(
                                 "SolletorShared",
-                                KeyIdentifier.primary
+                                KeyIdentifier.SolletorShared
                             );
                             GlobalWork.GetServerSetting(BLRAGSync.SOLLETORShared);
                         }
@@ -221,13 +221,13 @@ namespace ExchangeSync.GUI.Administration
                             {
                                 BLRAGSync.SOLLETORApp = new ServerInfo(
                                     "SolletorApp",
-                                    KeyIdentifier.secondary
+                                    KeyIdentifier.SolletorApp
                                 );
                                 GlobalWork.GetServerSetting(BLRAGSync.SOLLETORApp);
 
                                 BLRAGSync.SOLLETORAppSecond = new ServerInfo(
                                     "SolletorApp",
-                                    KeyIdentifier.tertiary
+                                    KeyIdentifier.SecondSolletorApp
                                 );
                                 GlobalWork.GetServerSetting(BLRAGSync.SOLLETORAppSecond);
                             }
@@ -557,13 +557,13 @@ namespace ExchangeSync.GUI.Administration
                 syncUsers.LoadSyncUsers(false);
                 // Deletion is refused while any synchronisation user still points to this
                 // connection ID. The refusal message lists each such account as e-mail and person.
-                iCont = syncUsers.SyncUserDataSet.Tables[DASolletorSharedTables.SynchronisationUsers.ToString()]
+                iCont = syncUsers.SyncUserDataSet.Tables[DASolletorSharedTables.OutlookSyncro.ToString()]
                     .Select("EWSConnectionIndex=" + iVal.ToString()).Length;
 
                 if (iCont > 0)
                 {
                     string accountList = string.Empty;
-                    foreach (DataRow tmpRow in syncUsers.SyncUserDataSet.Tables[DASolletorSharedTables.SynchronisationUsers.ToString()]
+                    foreach (DataRow tmpRow in syncUsers.SyncUserDataSet.Tables[DASolletorSharedTables.OutlookSyncro.ToString()]
                     .Select("EWSConnectionIndex=" + iVal.ToString()))
                     {
                         accountList += string.Format("\n* {0} ({1})", tmpRow["eMail"].ToString(), tmpRow["Person"].ToString());

@@ -74,7 +74,7 @@ namespace ExchangeSync.GUI.Administration
 			InitializeComponent();
 			SyncWorker.LoadSolletorAppInfo();
 			
-			BrataVel.ServiceName = "SOLLETORExchangeSync";
+			BrataVel.ServiceName = "RennoNex";
 			// The service is controlled on the machine named by the "Host" option, or on the local
 			// machine if that option is not set.
 			BrataVel.MachineName = GlobalWork.Options.GetOption("Host", System.Environment.MachineName);

@@ -114,7 +114,7 @@ namespace ExchangeSync.GUI.Administration
       this.dsUserAccountList = dsUserAccounts;
       // The account with RefAutoRel must exist in the sync table; if Select returns no row, [0]
       // throws.
-      this.actUserAccount = this.dsUserAccountList.Tables[TableNames.tSyncTable.ToString()].Select(string.Format("{0}='{1}'", (object) "AutoRel", (object) RefAutoRel.ToString()))[0];
+      this.actUserAccount = this.dsUserAccountList.Tables[TableNames.OutlookSyncro.ToString()].Select(string.Format("{0}='{1}'", (object) "AutoRel", (object) RefAutoRel.ToString()))[0];
       // IsDeleteMode must be set before Init, because the title read here depends on it.
       this.formActionDesc = string.Format("{1} - Synchronisationskonto \"{0}\"", (object) this.actUserAccount["Person"].ToString(), this.IsDeleteMode ? (object) "Konto entfernen" : (object) "Reorganisation");
       this.Text = this.formActionDesc;

@@ -56,7 +56,10 @@ namespace Shared.DA.Evviren
         TerminKlassen,
         TerminSerie,
         Versicherungen,
-        Wiedervorlagen
+        Wiedervorlagen,
+        // checked by the sync service at start (TSyncHelper)
+        BeTb,
+        P
     }
 
     /// <summary>

@@ -54,7 +54,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public enum EmailAddressKey { EmailAddress1, EmailAddress2, EmailAddress3 }
 
-    public enum PhoneNumberKey { BusinessPhone, BusinessPhone2, BusinessFax, HomePhone, HomePhone2, MobilePhone, OtherFax, OtherTelephone }
+    public enum PhoneNumberKey { BusinessPhone, BusinessPhone2, BusinessFax, HomePhone, MobilePhone, OtherFax }
 
     public enum PhysicalAddressKey { Business, Home, Other }
 
@@ -65,11 +65,11 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public enum MapiPropertyType { Binary, Boolean, Double, Integer, Long, String, SystemTime }
 
-    public enum DefaultExtendedPropertySet { PublicStrings, Common, Address, Appointment, Task, InternetHeaders }
+    public enum DefaultExtendedPropertySet { PublicStrings, Common, Appointment, Task }
 
     /// <summary>
     /// Error codes of ServiceResponseException. The callers fix these numbers: they compare named
-    /// values and also cast raw numbers (22, 47, 48, 249 in TSyncTermin.6). The four values past
+    /// values and also cast raw numbers (22, 47, 48, 249 in TSyncTermin.6). The three values past
     /// 1000 are this stand-in's own, for errors the callers never test.
     /// </summary>
     public enum ServiceError
@@ -87,7 +87,6 @@ namespace Microsoft.Exchange.WebServices.Data
         ErrorMailboxStoreUnavailable = 263,
         ErrorInvalidIdMalformed = 1001,
         ErrorNonExistentMailbox = 1002,
-        ErrorCalendarEndDateIsEarlierThanStartDate = 1003,
-        ErrorInvalidPropertyRequest = 1004
+        ErrorCalendarEndDateIsEarlierThanStartDate = 1003
     }
 }

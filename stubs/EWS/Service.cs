@@ -43,8 +43,6 @@ namespace Microsoft.Exchange.WebServices.Data
             return user;
         }
 
-        public FindItemsResults<Item> FindItems(FolderId parentFolderId, ViewBase view) { return FindItems(parentFolderId, null, view); }
-
         public FindItemsResults<Item> FindItems(FolderId parentFolderId, SearchFilter searchFilter, ViewBase view)
         {
             var set = view.PropertySet ?? new PropertySet(BasePropertySet.FirstClassProperties);
@@ -148,7 +146,6 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class ImpersonatedUserId
     {
-        public ImpersonatedUserId() { }
         public ImpersonatedUserId(ConnectingIdType idType, string id) { IdType = idType; Id = id; }
         public ConnectingIdType IdType { get; set; }
         public string Id { get; set; }
@@ -156,14 +153,12 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class Mailbox
     {
-        public Mailbox() { }
         public Mailbox(string smtpAddress) { Address = smtpAddress; }
         public string Address { get; set; }
         public bool IsValid { get { return !string.IsNullOrEmpty(Address); } }
         public override string ToString() { return Address ?? string.Empty; }
         public override bool Equals(object obj) { return obj is Mailbox m && string.Equals(m.Address, Address, StringComparison.OrdinalIgnoreCase); }
         public override int GetHashCode() { return (Address ?? string.Empty).ToLowerInvariant().GetHashCode(); }
-        public static implicit operator Mailbox(string smtpAddress) { return new Mailbox(smtpAddress); }
     }
 
     /// <summary>Id of an item or folder. UniqueId is the base64 text that Store.cs builds (see there).</summary>
@@ -200,7 +195,6 @@ namespace Microsoft.Exchange.WebServices.Data
         }
         public override int GetHashCode() { return ToString().GetHashCode(); }
         public static implicit operator FolderId(string uniqueId) { return new FolderId(uniqueId); }
-        public static implicit operator FolderId(WellKnownFolderName folderName) { return new FolderId(folderName); }
     }
 
     public class ServiceLocalException : Exception

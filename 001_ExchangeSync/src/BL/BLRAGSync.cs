@@ -214,8 +214,8 @@ namespace ExchangeSync.BL
             if (tables.Contains(TableNames.Haendler.ToString().ToLower())) ExistTableHaendler = true;
             if (tables.Contains(TableNames.Interessenten.ToString().ToLower())) ExistTableInteressenten = true;
             if (tables.Contains(TableNames.Adressen.ToString().ToLower())) ExistTableAdressen = true;
-            if (tables.Contains(DARAG32.DASolletor32Tables.XKunden.ToString().ToLower())) ExistTableXKunden = true;
-            if (tables.Contains(DARAG32.DASolletor32Tables.DEMALKunden.ToString().ToLower())) ExistTableDEMALKunden = true;
+            if (tables.Contains(Shared.DA.Evviren.DARAG32.DASolletor32Tables.XKunden.ToString().ToLower())) ExistTableXKunden = true;
+            if (tables.Contains(Shared.DA.Evviren.DARAG32.DASolletor32Tables.DEMALKunden.ToString().ToLower())) ExistTableDEMALKunden = true;
             if (tables.Contains(TableNames.SOLLETORKunden.ToString().ToLower())) ExistTableSOLLETORKunden = true;
 
             if (!exists)

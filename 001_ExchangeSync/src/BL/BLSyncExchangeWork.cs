@@ -3,6 +3,7 @@ using Microsoft.Exchange.WebServices.Data;
 using Shared.BL.SOLLETOR;
 using Shared.DA.Common;
 using Shared.DA.Evviren;
+using DARacsys = Shared.DA.Evviren.DARacsys;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -1003,7 +1004,7 @@ namespace ExchangeSync.BL
 
             try
             {
-                DataSet tempDataSet = DARacsys.DAApplications.SelectApplications(SqlEnum.Fill);
+                DataSet tempDataSet = DARacsys.DAApplications.SelectApplications(SqlEnum.Fill, null, null);
                 for (int d = 0; d < tempDataSet.Tables[0].Rows.Count; d++)
                 {
                     string tempAppRow = tempDataSet.Tables[0].Rows[d]["AppName"].ToString();
@@ -1034,7 +1035,7 @@ namespace ExchangeSync.BL
 
             try
             {
-                DataSet tempDataSet = DARacsys.DABenutzer.SelectBenutzer(SqlEnum.Fill);
+                DataSet tempDataSet = DARacsys.DABenutzer.SelectBenutzer(SqlEnum.Fill, null);
                 for (int e = 0; e < tempDataSet.Tables[0].Rows.Count; e++)
                 {
                     if (Convert.ToInt32(tempDataSet.Tables[0].Rows[e]["IstGruppe"]) < 1)

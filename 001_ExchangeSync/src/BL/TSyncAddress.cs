@@ -28,7 +28,7 @@ namespace ExchangeSync.BL
             contactView = new ItemView(1);
             syncLogger = new BLLogger();
             syncWorker = new BLSyncExchangeWork();
-            employmentTable = TableNames.TEAMMITGLIED.ToString();
+            employmentTable = TableNames.Arbeitsverhaeltnisse.ToString();
             currentSOLLETORAdresseIndex = -1;
             syncAdresseSuccess = true;
             isInitialized = false;
@@ -114,9 +114,9 @@ namespace ExchangeSync.BL
                     {
                         itemNr = itemNr + 1;
                         linkId = syncWorker.GetItemOLLinkID(
-                            encOwnerId: this.currentUser.exContacts.id.ToString(),
-                            encSourceId: this.currentUser.solletorAdressen.id.ToString(),
-                            encItemid: item.Id.ToString());
+                            exF: this.currentUser.exContacts.id.ToString(),
+                            solletorF: this.currentUser.solletorAdressen.id.ToString(),
+                            id: item.Id.ToString());
                         // A contact without the data-set property falls back to the empty GUID, so
                         // relMatch is false for it and it is never updated. An unparsable value
                         // throws into the catch below, and the rest of this address is skipped.
@@ -195,33 +195,38 @@ namespace ExchangeSync.BL
             {
                 string tableName = table.ToString();
                 string sinceString = sinceDate.ToString("yyyy-MM-dd HH:mm:ss");
-                // For SOLLETOR32 no table loads anything, so dsKontakte keeps whatever it held before,
-                // and Synchronize works on that earlier data set.
+                // The SOLLETOR32 tables have no change query, so the whole table is read and each row
+                // is checked against Exchange. Other tables load nothing and leave dsKontakte as it
+                // was.
                 if (SOLLETORAppID == BLSolletorApp.SOLLETOR32)
                 {
                     switch (table)
                     {
-                        case TableNames.ANWALT:
+                        case TableNames.SOLLETORKunden:
+                            currentUser.dsKontakte = Shared.DA.Evviren.DARAG32.DARAGKunden.Select(SqlEnum.Standard, null, Guid.Empty);
                             break;
-                        case TableNames.KONTAKT:
+                        case TableNames.Interessenten:
+                            currentUser.dsKontakte = Shared.DA.Evviren.DARAG32.DAInteressenten.Select(SqlEnum.Standard, null, Guid.Empty);
                             break;
-                        case TableNames.ABTEILUNG:
+                        case TableNames.Haendler:
+                            currentUser.dsKontakte = Shared.DA.Evviren.DARAG32.DAHaendler.Select(SqlEnum.Standard, null, Guid.Empty);
                             break;
-                        case TableNames.ADRESSEN:
+                        case TableNames.Adressen:
+                            currentUser.dsKontakte = Shared.DA.Evviren.DARAG32.DAAdressen.Select(SqlEnum.Standard, null, Guid.Empty);
                             break;
                     }
                 }
                 else if (SOLLETORAppID == BLSolletorApp.WinEVVIREN | SOLLETORAppID == BLSolletorApp.InsoEVVIREN)
                 {
-                    // Tables other than BENUTZER and ADRESSEN load nothing here and also leave
-                    // dsKontakte unchanged.
+                    // Tables other than Anwaelte (Kanzleien) and Adressen load nothing here and also
+                    // leave dsKontakte unchanged.
                     switch (table)
                     {
-                        case TableNames.BENUTZER:
+                        case TableNames.Anwaelte:
                             currentUser.dsKontakte = DAAnwaelte.SelectByChange(SqlEnum.Standard, null, sinceDate);
                             break;
 
-                        case TableNames.ADRESSEN:
+                        case TableNames.Adressen:
                             currentUser.dsKontakte = DAAdressen.SelectByChange(SqlEnum.Standard, null, sinceDate);
                             break;
                     }
@@ -298,9 +303,9 @@ namespace ExchangeSync.BL
                     if (BLRAGSync.ExistTableArbeitsverhaeltnisse)
                     {
                         dsEmployment = DAArbeitsverhaeltnisse.SelectByAdressLink(
-                            sqlOption: SqlEnum.Standard,
-                            dsMain: null,
-                            adrLink: solletorAdresse["AutoRel"].ToString()
+                            statement: SqlEnum.Standard,
+                            ds: null,
+                            AdressLink: solletorAdresse["AutoRel"].ToString()
                             );
 
                         if (dsEmployment.Tables[employmentTable].Rows.Count == 1)

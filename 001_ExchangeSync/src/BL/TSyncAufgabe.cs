@@ -9,6 +9,8 @@ using Shared.DA.Evviren;
 using Shared.DA.Evviren.DARAG32;
 using Shared.DA.Evviren.DAWinEvviren;
 using Shared.DA.Evviren.DAInsoEvviren;
+using DAAkten = Shared.DA.Evviren.DAWinEvviren.DAAkten;
+using DAAdressen = Shared.DA.Evviren.DARAG32.DAAdressen;
 
 using Microsoft.Exchange.WebServices.Data;
 using static Microsoft.Exchange.WebServices.Data.SearchFilter;
@@ -45,7 +47,7 @@ namespace ExchangeSync.BL
       private bool debugJobs = false;
 
       private SyncAccount currentUser = new SyncAccount();
-      private string tasksTable = TableNames.JOB_TABLE.ToString();
+      private string tasksTable = TableNames.Jobs.ToString();
 
       public SyncAccount CurrentUser
       {

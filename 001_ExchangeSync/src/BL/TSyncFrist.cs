@@ -6,6 +6,8 @@ using System.Data;
 using Shared.BL.Common;
 using Shared.DA.Common;
 using Shared.DA.Evviren;
+using DAWinEvviren = Shared.DA.Evviren.DAWinEvviren;
+using DAInsoEvviren = Shared.DA.Evviren.DAInsoEvviren;
 
 namespace ExchangeSync.BL
 {
@@ -16,7 +18,7 @@ namespace ExchangeSync.BL
         private BLLogger syncLogger;
         private BLSyncExchangeWork syncWorker;
         private string logInfo;
-        private string deadlineTable = DASolletorSharedTables.AQTABLE_01.ToString();
+        private string deadlineTable = DASolletorSharedTables.Fristen.ToString();
         private int currentSOLLETORFristIndex;
         private bool syncFristenSuccess;
         private bool debugFristen = false;
@@ -185,7 +187,7 @@ namespace ExchangeSync.BL
                     currentUser.lastSync, CheckOpenFristen());
                 if (currentUser.dsFristen != null && debugFristen)
                 {
-                    string rows = currentUser.dsFristen.Tables[DASolletorSharedTables.AQTABLE_01.ToString()].Rows.Count.ToString();
+                    string rows = currentUser.dsFristen.Tables[DASolletorSharedTables.Fristen.ToString()].Rows.Count.ToString();
                     string logMessage = ($"{rows} zu synchronisierende Frist/en für {currentUser.person} gefunden");
                     syncLogger.Log(currentUser, logMessage, System.Diagnostics.EventLogEntryType.Information);
                 }
@@ -647,7 +649,7 @@ namespace ExchangeSync.BL
                 {
                     // Passes the edited dataset to DAFristen, then reloads it. Row references
                     // taken before the reload belong to the old dataset.
-                    DAFristen.Select(SqlEnum.RESET2, currentUser.dsFristen);
+                    DAFristen.Select(SqlEnum.RESET2, currentUser.dsFristen, null);
                     // refresh new AG-ID's
                     currentUser.dsFristen = DAFristen.SelectByPersonAndChange(SqlEnum.RESET3, null, currentUser.person,
                         currentUser.lastSync, CheckOpenFristen());

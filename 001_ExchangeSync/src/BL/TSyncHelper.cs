@@ -8,6 +8,7 @@ using Shared.DA.DataFactory;
 using Shared.DA.Evviren;
 using Shared.DA.Evviren.DAInsoEvviren;
 using Shared.DA.Evviren.DAWinEvviren;
+using DARAG32 = Shared.DA.Evviren.DARAG32;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -234,7 +235,7 @@ namespace ExchangeSync.BL
                 {
                     DataSet dsActUsers = null;
                     dsActUsers = DAOutlookSyncro.SelectSyncNeeded( SqlEnum.Mandant, null, checkTerminUsers);
-                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.SyncOutlook ).ToString() ].Rows)
+                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.OutlookSyncro ).ToString() ].Rows)
                     {
                         if ((int)drUser["TerminSyncModeOption"] != 3)
                         {
@@ -255,7 +256,7 @@ namespace ExchangeSync.BL
                 {
                     DataSet dsActUsers = null;
                     dsActUsers = DAOutlookSyncro.SelectSyncNeeded( SqlEnum.Mandant, null, checkJobUsers);
-                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.SyncOutlook ).ToString() ].Rows)
+                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.OutlookSyncro ).ToString() ].Rows)
                     {
                         if ((int)drUser["JobSyncModeOption"] != 3)
                         {
@@ -274,7 +275,7 @@ namespace ExchangeSync.BL
                 {
                     DataSet dsActUsers = null;
                     dsActUsers = DAOutlookSyncro.SelectSyncNeeded( SqlEnum.Mandant, null, checkFristenUsers);
-                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.SyncOutlook ).ToString() ].Rows)
+                    foreach (DataRow drUser in dsActUsers.Tables[ ( DASolletorSharedTables.OutlookSyncro ).ToString() ].Rows)
                     {
                         // Deadlines are gated by the task sync mode, matching how they are written
                         // into the task folder.
@@ -313,7 +314,7 @@ namespace ExchangeSync.BL
             TSyncAddress syncKontakte = new TSyncAddress();
             SyncAccount syncAccount = null;
             string infoText = string.Empty;
-            string utbName = TableNames.Benutzer.ToString();
+            string utbName = TableNames.OutlookSyncro.ToString();
             DataRow drBenutzer = null;
 
             // All changes written in this run are attributed to the service short name "*RSE".
@@ -580,7 +581,7 @@ namespace ExchangeSync.BL
                                             {
                                                 try
                                                 {
-                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Kunden) ? SE_NOERROR : SE_INFORMATION;
+                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.SOLLETORKunden) ? SE_NOERROR : SE_INFORMATION;
                                                 }
                                                 catch
                                                 {
@@ -595,7 +596,7 @@ namespace ExchangeSync.BL
                                             {
                                                 try
                                                 {
-                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Interessent) ? SE_NOERROR : SE_INFORMATION;
+                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Interessenten) ? SE_NOERROR : SE_INFORMATION;
                                                 }
                                                 catch
                                                 {
@@ -625,7 +626,7 @@ namespace ExchangeSync.BL
                                             {
                                                 try
                                                 {
-                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Adresse) ? SE_NOERROR : SE_INFORMATION;
+                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Adressen) ? SE_NOERROR : SE_INFORMATION;
                                                 }
                                                 catch
                                                 {
@@ -644,7 +645,7 @@ namespace ExchangeSync.BL
                                             {
                                                 try
                                                 {
-                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.IMKontakt) ? SE_NOERROR : SE_INFORMATION;
+                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Adressen) ? SE_NOERROR : SE_INFORMATION;
                                                 }
                                                 catch
                                                 {
@@ -659,7 +660,7 @@ namespace ExchangeSync.BL
                                             {
                                                 try
                                                 {
-                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.IMHaendlerKontakt) ? SE_NOERROR : SE_INFORMATION;
+                                                    err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Anwaelte) ? SE_NOERROR : SE_INFORMATION;
                                                 }
                                                 catch
                                                 {
@@ -675,7 +676,7 @@ namespace ExchangeSync.BL
                                         {
                                             try
                                             {
-                                                err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.IMKontakt) ? SE_NOERROR : SE_INFORMATION;
+                                                err = syncKontakte.Synchronize(solletorAppID, syncAccount, syncSOLLETORServerInfo, TableNames.Adressen) ? SE_NOERROR : SE_INFORMATION;
                                             }
                                             catch
                                             {
@@ -950,7 +951,7 @@ namespace ExchangeSync.BL
 
                 // SolletorSyncExchange-Tabellen überprüfen
                 BLRAGSync.CheckTableExists( DAServerInfo.SolletorSharedServerInfo, DASolletorSharedTables.BeTb.ToString( ), ref tableIsOK );
-                BLRAGSync.CheckTableExists( DAServerInfo.SolletorSharedServerInfo, DASolletorSharedTables.SyncOutlook.ToString( ), ref tableIsOK );
+                BLRAGSync.CheckTableExists( DAServerInfo.SolletorSharedServerInfo, DASolletorSharedTables.OutlookSyncro.ToString( ), ref tableIsOK );
 
                 _syncWorker.LoadSolletorAppClasses();
                 if (BLRAGSync.SOLLETORAppUseData & !string.IsNullOrEmpty(BLRAGSync.SOLLETORAppName))

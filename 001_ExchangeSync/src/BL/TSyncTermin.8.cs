@@ -11,6 +11,8 @@ using Shared.BL.SOLLETOR;
 using Shared.DA.Common;
 using Shared.DA.DataFactory;
 using Shared.DA.Evviren;
+using DAWinEvviren = Shared.DA.Evviren.DAWinEvviren;
+using DAInsoEvviren = Shared.DA.Evviren.DAInsoEvviren;
 
 namespace ExchangeSync.BL
 {
@@ -357,7 +359,7 @@ namespace ExchangeSync.BL
         private void DeleteSolletorAppSerie(Guid serialAppointmentLink, bool deleteMaster = false)
         {
             DataSet dsTerminSerieAendern = DATerminSerie.SelectByAutoRel(SqlEnum.Local, null, serialAppointmentLink);
-            foreach (DataRow rowSerieMaster in dsTerminSerieAendern.Tables[TableNames.AppTerminSerie.ToString()].Rows)
+            foreach (DataRow rowSerieMaster in dsTerminSerieAendern.Tables[TableNames.TerminSerie.ToString()].Rows)
             {
                 if (deleteMaster)
                 {
@@ -379,7 +381,7 @@ namespace ExchangeSync.BL
                 DATerminSerie.SelectByAutoRel(SqlEnum.SQL, dsTerminSerieAendern, Guid.Empty);
 
             DataSet dsAusnahmeSerie = DATerminAusnahmen.SelectBySerialAppointmentLink(SqlEnum.Local, null, serialAppointmentLink);
-            foreach (DataRow rowAusnahmeSerie in dsAusnahmeSerie.Tables[TableNames.AppTerminAusnahmen.ToString()].Rows)
+            foreach (DataRow rowAusnahmeSerie in dsAusnahmeSerie.Tables[TableNames.TerminAusnahmen.ToString()].Rows)
             {
                 if (deleteMaster)
                 {
@@ -398,7 +400,7 @@ namespace ExchangeSync.BL
             if (dsAusnahmeSerie.HasChanges())
                 DATerminAusnahmen.SelectBySerialAppointmentLink(SqlEnum.SQL, dsAusnahmeSerie, Guid.Empty);
 
-            foreach (DataRow rowSerienAnhaengsel in currentUser.dsTermine.Tables[TableNames.AppTermine.ToString()].Rows)
+            foreach (DataRow rowSerienAnhaengsel in currentUser.dsTermine.Tables[TableNames.Termine.ToString()].Rows)
             {
                 // && binds before |, so with deleteMaster every row in dsTermine matches, not only
                 // rows of this series.

@@ -121,6 +121,8 @@ namespace Shared.DA.Evviren.DAInsoEvviren
         /// unchanged.
         /// </summary>
         GISStammdaten,
-        GISDokumente
+        GISDokumente,
+        // checked by the sync service at start (TSyncHelper)
+        Outlook
     }
 }

@@ -11,6 +11,13 @@ namespace Shared.DA.Evviren.DARAG32
         Interessenten = 2,
         Adressen = 3,
         XKunden = 4,
-        DEMALKunden = 5
+        DEMALKunden = 5,
+        // checked by the sync service at start (TSyncHelper)
+        K = 6,
+        Kx = 7,
+        I = 8,
+        Ix = 9,
+        H = 10,
+        Hx = 11
     }
 }

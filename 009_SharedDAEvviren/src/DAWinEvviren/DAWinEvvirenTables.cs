@@ -179,6 +179,8 @@ namespace Shared.DA.Evviren.DAWinEvviren
         WebVersicherung,
         ZeitErfassung,
         ZeithonorarStundensaetze,
-        Zugriffsrechte
+        Zugriffsrechte,
+        // checked by the sync service at start (TSyncHelper)
+        Termine
     }
 }
