@@ -17,7 +17,7 @@ namespace BrataVel.Exchange
 			try
 			{
 				// Angaben zur Anwendung: Optionen und aktive Benutzer gelten für das Produkt "SOLLETOR Sync"
-				GlobalVar.AppInfo = new ApplicationInfo { ProduktName = "SOLLETOR Sync", ProduktID = 1, Title = "SOLLETOR SyncX", ExePath = System.Windows.Forms.Application.StartupPath };
+				GlobalVar.AppInfo = new ApplicationInfo { ProduktName = "SOLLETOR Sync", ProduktID = 1, Title = "SOLLETOR SyncX", ExePath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') };
 				// ServiceBase.Run blocks until the service stops.
 				ServiceBase.Run(new ServiceBase[] { new BrataVelBase( BLSyncWorkerInstance.Worker ) });
 			}

@@ -74,10 +74,10 @@ namespace ExchangeSync.GUI.Administration
 			InitializeComponent();
 			SyncWorker.LoadSolletorAppInfo();
 			
-			BrataVel.ServiceName = "RennoNex";
 			// The service is controlled on the machine named by the "Host" option, or on the local
-			// machine if that option is not set.
-			BrataVel.MachineName = GlobalWork.Options.GetOption("Host", System.Environment.MachineName);
+			// machine if that option is not set. Name (as the service installer registers it) and
+			// machine go through the constructor: Mono's ServiceController throws on setting them.
+			BrataVel = new ServiceController("RennoNex", GlobalWork.Options.GetOption("Host", System.Environment.MachineName));
 			tslServiceState.Text = string.Format("Service Status - {0}: ", BrataVel.MachineName);
 			MinimizeEvent += new EventHandler(FormMainDlg_MinimizeEvent);
 			// The label offers the opposite action: "aus" while Outlook Reo is enabled, "ein"

@@ -54,6 +54,9 @@ namespace ExchangeSync.GUI.Administration
             this.cbThursday.Checked = (LRAGMask & Convert.ToByte(BL.SOLLETORTage.Donnerstag)) > 0;
             this.cbFriday.Checked = (LRAGMask & Convert.ToByte(BL.SOLLETORTage.Freitag)) > 0;
             this.cbSaturday.Checked = (LRAGMask & Convert.ToByte(BL.SOLLETORTage.Samstag)) > 0;
+            // Mono raises CheckStateChanged only for clicks, not for Checked set above, so the mask
+            // is built from the boxes once here as well.
+            cbDays_CheckedStateChanged(null, null);
 
             // FSleepStart and FSleepStop are already loaded, so the TextChanged handlers raised
             // here compare against the loaded values.

@@ -113,6 +113,9 @@ namespace BrataVel.Shared
         private void InitializeComponent()
         {
             this.AutoLog = false;
+            // OnPause/OnContinue and OnShutdown are only called when the service accepts them.
+            this.CanPauseAndContinue = true;
+            this.CanShutdown = true;
         }
 
         /// <summary>

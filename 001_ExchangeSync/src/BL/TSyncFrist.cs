@@ -702,6 +702,7 @@ namespace ExchangeSync.BL
                     // finishes.
                     if (BLRAGSync.StopService) { break; }
                 }
+                SetSOLLETORFristenChanges();
             }
             catch (Exception ex)
             {

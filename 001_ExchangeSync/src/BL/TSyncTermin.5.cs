@@ -108,7 +108,7 @@ namespace ExchangeSync.BL
                 // The value already on the row is passed as the fallback, so a missing extended
                 // property keeps the local value.
                 solletorTermin["SperreVorher"] = syncWorker.GetExtendedProperty(exTermin, sperreVorher, solletorTermin["SperreVorher"].ToString());
-                solletorTermin["SperreNachher"] = syncWorker.GetExtendedProperty(exTermin, sperreVorher, solletorTermin["SperreNachher"].ToString());
+                solletorTermin["SperreNachher"] = syncWorker.GetExtendedProperty(exTermin, sperreNachher, solletorTermin["SperreNachher"].ToString());
                 solletorTermin["IsPrivate"] = (exTermin.Sensitivity == Sensitivity.Private);
                 String exID = syncWorker.GetItemOLLinkID(currentUser.exAppointments.id.ToString(), currentUser.solletorTermine.id.ToString(), exTermin.Id.ToString());
                 solletorTermin["OLLinkID"] = exID;
