@@ -1143,7 +1143,8 @@ namespace ExchangeSync.GUI.Administration
 						"Sie haben keine Berechtigung Änderungen an diesem Postfach durchzuführen!\n" +
 						"Möchten Sie korrekturen zum Postfach vornehmen?", string.Format(@"Postfach: {0} - Berechtigung fehlt!", folder.Mailbox), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 					{
-						// Schließe Formular und beende
+						// Schließe Formular und beende (Mono schließt kein deaktiviertes Formular)
+						Enabled = true;
 						Close();
 					}
 					else
@@ -1266,7 +1267,8 @@ namespace ExchangeSync.GUI.Administration
 					logWorker.Log(null, formActionDesc + " - Angaben wurden erfolgreich gespeichert!", EventLogEntryType.SuccessAudit);
 					MessageBox.Show("Angaben wurden erfolgreich gespeichert!\n", formActionDesc, MessageBoxButtons.OK, MessageBoxIcon.Information);
 					// A successful save closes the form; on failure it stays open with the values
-					// entered.
+					// entered. Enabled first: Mono does not close a disabled form.
+					Enabled = true;
 					Close();
 				}
 				catch (Exception ex)
