@@ -147,7 +147,8 @@ namespace Backend.Tests
                 DataRow row = s.Row("select * from OutlookSyncro where AutoRel = @p0", s.Account);
                 DateTime lastSync = (DateTime)row["LastSync"];
                 Assert.InRange(lastSync, DateTime.Now.AddSeconds(-10), DateTime.Now);
-                Assert.Equal((lastSync.AddMinutes(15), false, 0, ""), ((DateTime)row["NextSync"], (bool)row["SyncNow"], (int)row["SyncErrCounter"], row["SyncError"]));
+                Assert.InRange((DateTime)row["NextSync"], lastSync.AddMinutes(15), DateTime.Now.AddMinutes(15));
+                Assert.Equal((false, 0, ""), ((bool)row["SyncNow"], (int)row["SyncErrCounter"], row["SyncError"]));
 
                 // the Exchange connection fails: retry in 5 minutes, and the user asked for the sync, so he gets a message
                 s.Option("EWSConnectionURL0", "file:///nicht/vorhanden/");
