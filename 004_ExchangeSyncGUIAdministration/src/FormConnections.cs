@@ -1337,6 +1337,7 @@ namespace ExchangeSync.GUI.Administration
                     BLRAGSync.SOLLETORAppTablesValid = BLRAGSync.CheckSOLLETORAppTables(
                         this.AppWorker.SOLLETORApplicationServerInfo,
                         this.AppWorker.SecondSOLLETORApplicationServerInfo,
+                        this.FSolletorAppName,
                         this.mmoResponse
                     );
                 }

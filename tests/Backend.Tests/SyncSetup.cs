@@ -29,18 +29,18 @@ namespace Backend.Tests
 
         public string Mail { get { return Person.ToLower() + "@test.local"; } }
 
-        public SyncSetup(string syncActiveOption = "212")
+        public SyncSetup()
         {
             TestSetup.Init();
             Directory.CreateDirectory(Dir);
             string url = new Uri(Dir + "/").AbsoluteUri;
             foreach (var o in new[] { ("bin", Dir), ("SolletorAppName", "WinEVVIREN"), ("EWSConnectionName0", "Test"), ("EWSConnectionURL0", url),
-                ("EWSUserLoginname0", "dienst"), ("EWSUserPassword0", "geheim"), ("EWSIgnoreDomain0", "true") })
+                ("EWSUserLoginname0", "dienst"), ("EWSUserPassword0", "geheim"), ("EWSIgnoreDomain0", "true"), ("EWSUseImpersonate0", "true") })
                 Option(o.Item1, o.Item2);
             Mailbox = new ExchangeService { Url = new Uri(url), ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, Mail) };
             Sql("insert into OutlookSyncro (AutoRel, Person, eMail, SyncExchange, SyncNow, SyncInterval, EWSConnectionIndex, KalenderEntryID, JobEntryID, KontaktEntryID, "
-                + "TerminSyncModeOption, JobSyncModeOption, KontaktSyncModeOption, SyncActiveOption, NoFristenSync) values (@p0, @p1, @p2, 1, 1, 15, 0, @p3, @p4, @p5, 0, 0, 1, @p6, 0)",
-                Account, Person, Mail, Link("IPF.Appointment"), Link("IPF.Task"), Link("IPF.Contact"), syncActiveOption);
+                + "TerminSyncModeOption, JobSyncModeOption, KontaktSyncModeOption, SyncActiveOption, NoFristenSync) values (@p0, @p1, @p2, 1, 1, 15, 0, @p3, @p4, @p5, 0, 0, 1, '212', 0)",
+                Account, Person, Mail, Link("IPF.Appointment"), Link("IPF.Task"), Link("IPF.Contact"));
             BLRAGSync.InitFinished = false;
             BLRAGSync.StopService = false;
             BLRAGSync.SOLLETORAppName = string.Empty;
@@ -132,18 +132,20 @@ namespace Backend.Tests
 
         public void Dispose()
         {
-            BLRAGSync.ActiveUsers.LogOut();
-            GlobalVar.LoggedUserInfo.Kuerzel = "*TST";
-            Sql("delete from OutlookSyncro where AutoRel = @p0", Account);
-            foreach (string sql in new[] { "delete from TerminAusnahmen where TerminSerieLink in (select AutoRel from TerminSerie where Person = @p0)",
-                "delete from Termine where Person = @p0", "delete from Adressen where Name1 = @p0", "delete from Anwaelte where Name1 = @p0", "delete from TerminSerie where Person = @p0",
-                "delete from Jobs where FuerPerson = @p0", "delete from Fristen where SBRA = @p0", "delete from Nachrichten where Benutzer = @p0" })
-                Sql(sql, Person);
             foreach (var o in savedOptions)
             {
                 if (o.Value == null) GlobalWork.Options.DeleteOption(o.Key);
                 else GlobalWork.Options.SetOption(0, o.Value, o.Key);
             }
+            // the service's heartbeat row (a run signs in as *RSE)
+            if (GlobalVar.LoggedUserInfo.Kuerzel == "*RSE") BLRAGSync.ActiveUsers.LogOut();
+            GlobalVar.LoggedUserInfo.Kuerzel = "*TST";
+            Sql("delete from OutlookSyncro where AutoRel = @p0", Account);
+            foreach (string sql in new[] { "delete from TerminAusnahmen where TerminSerieLink in (select AutoRel from TerminSerie where Person = @p0)",
+                "delete from Termine where Person = @p0", "delete from TerminSerie where Person = @p0", "delete from Jobs where FuerPerson = @p0",
+                "delete from Fristen where SBRA = @p0", "delete from Adressen where Name1 = @p0", "delete from Anwaelte where Name1 = @p0",
+                "delete from Nachrichten where Benutzer = @p0" })
+                Sql(sql, Person);
             Directory.Delete(Dir, true);
         }
     }

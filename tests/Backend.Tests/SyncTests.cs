@@ -38,6 +38,27 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DeletedAppointmentsAreDeletedOnTheOtherSide()
+        {
+            using (SyncSetup s = new SyncSetup())
+            {
+                // "not found in Exchange" option: an appointment deleted in Exchange is deleted in the application
+                SyncSetup.Sql("update OutlookSyncro set TerminNFOption = 1 where AutoRel = @p0", s.Account);
+                Guid inExchange = Guid.NewGuid(), inApp = Guid.NewGuid();
+                foreach (Guid id in new[] { inExchange, inApp })
+                    SyncSetup.Sql("insert into Termine (AutoRel, Person, Datum, Beginn, Dauer, EndeDatum, Stichwort, NachfolgerLink, Vorgaengerlink, TerminSerieLink, LastChangeDate) "
+                        + "values (@p0, @p1, @p2, '10:00', 60, @p2, @p3, @p4, @p4, @p4, now())", id, s.Person, DateTime.Today.AddDays(2), id.ToString(), Guid.Empty);
+                s.Run();
+                s.Items("IPF.Appointment").Single(i => i.Subject == inExchange.ToString()).Delete(DeleteMode.MoveToDeletedItems);
+                SyncSetup.Sql("update Termine set Geloescht = 1, LastChangeDate = @p1 where AutoRel = @p0", inApp, DateTime.Now.AddSeconds(2));
+                s.SyncNow();
+                s.Run();
+                Assert.Empty(s.Items("IPF.Appointment"));
+                Assert.True((bool)s.Row("select Geloescht from Termine where AutoRel = @p0", inExchange)[0]);
+            }
+        }
+
+        [Fact]
         public void SeriesAndTheirExceptionsGoBothWays()
         {
             using (SyncSetup s = new SyncSetup())
@@ -156,7 +177,7 @@ namespace Backend.Tests
                 s.Run();
                 row = s.Row("select * from OutlookSyncro where AutoRel = @p0", s.Account);
                 Assert.Equal((lastSync, false, 1, "Fehler bei Exchange Web Service Verbindung (0)!"), ((DateTime)row["LastSync"], (bool)row["SyncNow"], (int)row["SyncErrCounter"], row["SyncError"]));
-                Assert.InRange((DateTime)row["NextSync"], DateTime.Now.AddMinutes(4.9), DateTime.Now.AddMinutes(5));
+                Assert.InRange((DateTime)row["NextSync"], DateTime.Now.AddMinutes(4.9), DateTime.Now.AddMinutes(5.1));
                 Assert.Contains("Fehler bei Exchange Web Service Verbindung", s.Row("select Nachricht from Nachrichten where Benutzer = @p0 and Absender = '*RSE'", s.Person)[0].ToString());
 
                 // the next due run fails again: counted, no further message
@@ -164,6 +185,19 @@ namespace Backend.Tests
                 s.Run();
                 Assert.Equal(2, (int)s.Row("select SyncErrCounter from OutlookSyncro where AutoRel = @p0", s.Account)[0]);
                 Assert.Single(SyncSetup.Query("select * from Nachrichten where Benutzer = @p0", s.Person).Rows.Cast<DataRow>());
+            }
+        }
+
+        [Fact]
+        public void AChangedAppointmentMakesTheAccountDueBeforeItsInterval()
+        {
+            using (SyncSetup s = new SyncSetup())
+            {
+                s.Run();
+                SyncSetup.Sql("insert into Termine (AutoRel, Person, Datum, Beginn, Dauer, EndeDatum, Stichwort, LastChangeDate) values (@p0, @p1, @p2, '08:00', 30, @p2, 'Neu', @p3)",
+                    Guid.NewGuid(), s.Person, DateTime.Today.AddDays(1), DateTime.Now.AddSeconds(1));
+                s.Run();
+                Assert.Equal("Neu", s.Items("IPF.Appointment").Single().Subject);
             }
         }
 

@@ -263,8 +263,16 @@ namespace ExchangeSync.BL
         /// </summary>
         public static bool CheckSOLLETORAppTables(ServerInfo server, ServerInfo secondServer, RichTextBox log)
         {
+            return CheckSOLLETORAppTables(server, secondServer, SOLLETORAppName, log);
+        }
+
+        /// <summary>
+        /// Prüft die Aktentabellen der App appName (der Verbindungsdialog prüft die dort gewählte, noch nicht gespeicherte).
+        /// </summary>
+        public static bool CheckSOLLETORAppTables(ServerInfo server, ServerInfo secondServer, string appName, RichTextBox log)
+        {
             bool ok = true;
-            string appName = SOLLETORAppName ?? string.Empty;
+            appName = appName ?? string.Empty;
             switch (new BLSyncExchangeWork().GetOnlySolletorAppID(appName))
             {
                 case BLSolletorApp.WinEVVIREN:
