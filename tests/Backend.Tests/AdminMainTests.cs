@@ -76,6 +76,12 @@ namespace Backend.Tests
                 foreach (string open in new[] { "ShowConnections", "ShowAccounts", "ShowSettings", "mmuActUsers_Click" })
                     AdminSetup.Call(main, open, null, EventArgs.Empty);
                 Assert.Equal(new[] { "FormAccounts", "FormActiveUsers", "FormConnections", "FormOptions" }, main.MdiChildren.Select(f => f.GetType().Name).OrderBy(n => n));
+
+                // about: the licensee line says there is no licence, as RacSys holds none
+                string about = null;
+                AdminSetup.Answer("OK", () => AdminSetup.Call(main, "ShowAbout", null, EventArgs.Empty),
+                    f => { about = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)); f.Close(); });
+                Assert.Contains(BLLicence.LI_ERROR_NOLICENCE, about);
             }
         }
     }

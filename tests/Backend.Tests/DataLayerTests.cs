@@ -1,10 +1,12 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using Shared.BL.SOLLETOR;
 using Shared.DA.Common;
 using Shared.DA.Evviren;
 using Shared.DA.Evviren.DARacsys;
+using Shared.GUI.Forms;
 using Xunit;
 
 namespace Backend.Tests
@@ -38,6 +40,30 @@ namespace Backend.Tests
             Assert.Equal(1, rows());
             users.LogOut();
             Assert.Equal(0, rows());
+        }
+
+        [Fact]
+        public void ActiveUsersFormListsTheProductsLoginsAndRemovesTheSelected()
+        {
+            BLAktiveUsers users = new BLAktiveUsers();
+            users.LogIn();
+            try
+            {
+                using (FormActiveUsers form = new FormActiveUsers(GlobalVar.AppInfo.ProduktName))
+                {
+                    form.Show();
+                    DataGridView grid = AdminSetup.Field<DataGridView>(form, "dgvActiveUsers");
+                    Func<DataGridViewRow[]> own = () => grid.Rows.Cast<DataGridViewRow>().Where(r => GlobalVar.LoggedUserInfo.Kuerzel.Equals(r.Cells["Kuerzel"].Value)).ToArray();
+                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(GlobalVar.AppInfo.ProduktName, r.Cells["Produkt"].Value));
+                    grid.ClearSelection();
+                    own().Single().Selected = true;
+                    AdminSetup.Answer("Yes", () => AdminSetup.Call(form, "btnDelete_ButtonClicked", null, EventArgs.Empty));
+                    Assert.Empty(own());
+                    Assert.DoesNotContain(DAActiveBenutzer.SelectActiveBentuzer(SqlEnum.Select, null, Guid.Empty).Tables[0].Rows.Cast<DataRow>(),
+                        r => r["Kuerzel"].Equals(GlobalVar.LoggedUserInfo.Kuerzel) && r["Produkt"].Equals(GlobalVar.AppInfo.ProduktName));
+                }
+            }
+            finally { users.LogOut(); }
         }
 
         [Fact]
