@@ -152,8 +152,9 @@ namespace ExchangeSync.GUI.Administration
 
             if (this.DataActive && this.Focused)
             {
-                this.formAccountEdit.Activate();
-                this.formAccountEdit.BringToFront();
+                Form openForm = this.IsAccountInOLReoMode ? (Form)this.formOutlookReo : this.formAccountEdit;
+                openForm.Activate();
+                openForm.BringToFront();
             }
             else if (BLRAGSync.SharedTablesValid && (ActUserRow < 0))
                 this.RefreshSyncUsers();

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ExchangeSync.BL;
@@ -132,10 +133,14 @@ namespace Backend.Tests
             using (FormAccounts list = new FormAccounts())
             {
                 Guid id = s.Account(true);
+                list.Show();
                 AdminSetup.Call(list, "btnSyncUserRefresh_Click", null, EventArgs.Empty);
                 Select(list, s.Person);
                 AdminSetup.Call(list, "btnSyncUserDelete_Click", null, EventArgs.Empty);
                 FormOutlookReo reo = Application.OpenForms.OfType<FormOutlookReo>().Single();
+                // a click on the list's button bar while the dialog is open: the focus message reaches the list itself (Mono's Control.WmSetFocus)
+                typeof(Control).GetMethod("WmSetFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { Message.Create(list.Handle, 0x0007, IntPtr.Zero, IntPtr.Zero) });
+                Assert.True(list.Focused);
                 AdminSetup.Call(reo, "timerRead_Tick", null, EventArgs.Empty);
                 AdminSetup.Answer("OK", () => AdminSetup.Call(reo, "btnOutlookReoOK_ButtonClicked", null, EventArgs.Empty));
                 Assert.True(reo.IsDisposed);
