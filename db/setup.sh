@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts MariaDB on this machine as the database behind the NexusDB stand-in and loads the schema.
 # Run as root (no systemd needed). Idempotent: a server already running with these settings is kept,
-# existing tables are kept.
+# existing tables are kept, and brought to the link columns' current definition.
 #  - port 16000: the port ServerInfo puts into every connection string (RacSys.ini says the same);
 #  - lower_case_table_names=1: table and database names case-insensitive, as in NexusDB
 #    (the code writes e.g. "Fixdata." for the alias FixData);
@@ -36,6 +36,14 @@ if [ -z "$state" ]; then
 fi
 
 sql < schema.sql
+# databases made by an earlier schema: the link columns the sync casts to Guid hold the empty GUID for "no link"
+links="Termine:NachfolgerLink,Vorgaengerlink,TerminSerieLink,AddOn1_Link,AddOn2_Link,AddOn3_Link Jobs:MasterLink,AddOn1_Link Fristen:AktenLink"
+for spec in $links; do
+  for col in $(echo "${spec#*:}" | tr , ' '); do
+    sql SolletorShared -e "UPDATE ${spec%%:*} SET $col = '00000000-0000-0000-0000-000000000000' WHERE $col IS NULL;
+      ALTER TABLE ${spec%%:*} MODIFY $col CHAR(36) NOT NULL DEFAULT '00000000-0000-0000-0000-000000000000'"
+  done
+done
 for db in $APP_DBS; do
   sql -e "CREATE DATABASE IF NOT EXISTS $db"
   sql "$db" < app-schema.sql

@@ -46,8 +46,8 @@ namespace Backend.Tests
                 SyncSetup.Sql("update OutlookSyncro set TerminNFOption = 1 where AutoRel = @p0", s.Account);
                 Guid inExchange = Guid.NewGuid(), inApp = Guid.NewGuid();
                 foreach (Guid id in new[] { inExchange, inApp })
-                    SyncSetup.Sql("insert into Termine (AutoRel, Person, Datum, Beginn, Dauer, EndeDatum, Stichwort, NachfolgerLink, Vorgaengerlink, TerminSerieLink, LastChangeDate) "
-                        + "values (@p0, @p1, @p2, '10:00', 60, @p2, @p3, @p4, @p4, @p4, now())", id, s.Person, DateTime.Today.AddDays(2), id.ToString(), Guid.Empty);
+                    SyncSetup.Sql("insert into Termine (AutoRel, Person, Datum, Beginn, Dauer, EndeDatum, Stichwort, LastChangeDate) values (@p0, @p1, @p2, '10:00', 60, @p2, @p3, now())",
+                        id, s.Person, DateTime.Today.AddDays(2), id.ToString());
                 s.Run();
                 s.Items("IPF.Appointment").Single(i => i.Subject == inExchange.ToString()).Delete(DeleteMode.MoveToDeletedItems);
                 SyncSetup.Sql("update Termine set Geloescht = 1, LastChangeDate = @p1 where AutoRel = @p0", inApp, DateTime.Now.AddSeconds(2));
@@ -55,6 +55,7 @@ namespace Backend.Tests
                 s.Run();
                 Assert.Empty(s.Items("IPF.Appointment"));
                 Assert.True((bool)s.Row("select Geloescht from Termine where AutoRel = @p0", inExchange)[0]);
+                Assert.Equal("", s.Row("select SyncError from OutlookSyncro where AutoRel = @p0", s.Account)[0]);
             }
         }
 
