@@ -37,13 +37,19 @@ fi
 
 sql < schema.sql
 # databases made by an earlier schema: the link columns the sync casts to Guid hold the empty GUID for "no link"
-links="Termine:NachfolgerLink,Vorgaengerlink,TerminSerieLink,AddOn1_Link,AddOn2_Link,AddOn3_Link Jobs:MasterLink,AddOn1_Link Fristen:AktenLink"
-for spec in $links; do
-  for col in $(echo "${spec#*:}" | tr , ' '); do
-    sql SolletorShared -e "UPDATE ${spec%%:*} SET $col = '00000000-0000-0000-0000-000000000000' WHERE $col IS NULL;
-      ALTER TABLE ${spec%%:*} MODIFY $col CHAR(36) NOT NULL DEFAULT '00000000-0000-0000-0000-000000000000'"
-  done
-done
+e="'00000000-0000-0000-0000-000000000000'"
+link="CHAR(36) NOT NULL DEFAULT $e"
+sql SolletorShared <<SQL
+UPDATE Termine SET NachfolgerLink = IFNULL(NachfolgerLink, $e), Vorgaengerlink = IFNULL(Vorgaengerlink, $e),
+  TerminSerieLink = IFNULL(TerminSerieLink, $e), AddOn1_Link = IFNULL(AddOn1_Link, $e), AddOn2_Link = IFNULL(AddOn2_Link, $e),
+  AddOn3_Link = IFNULL(AddOn3_Link, $e);
+ALTER TABLE Termine MODIFY NachfolgerLink $link, MODIFY Vorgaengerlink $link, MODIFY TerminSerieLink $link,
+  MODIFY AddOn1_Link $link, MODIFY AddOn2_Link $link, MODIFY AddOn3_Link $link;
+UPDATE Jobs SET MasterLink = IFNULL(MasterLink, $e), AddOn1_Link = IFNULL(AddOn1_Link, $e);
+ALTER TABLE Jobs MODIFY MasterLink $link, MODIFY AddOn1_Link $link;
+UPDATE Fristen SET AktenLink = IFNULL(AktenLink, $e);
+ALTER TABLE Fristen MODIFY AktenLink $link;
+SQL
 for db in $APP_DBS; do
   sql -e "CREATE DATABASE IF NOT EXISTS $db"
   sql "$db" < app-schema.sql
