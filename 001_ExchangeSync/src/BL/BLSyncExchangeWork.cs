@@ -141,8 +141,8 @@ namespace ExchangeSync.BL
 
                         // If the closing label ends the text, only the part before the opening
                         // label is kept.
-                        if ((temp.Length > (labelAutomaticInfoEnd + labelAutomaticInfo.Length)))
-                            temp = (TempBegin + temp.Substring(labelAutomaticInfoEnd + labelAutomaticInfo.Length));
+                        if ((temp.Length > (labelAutomaticInfoEnd + labelAutomaticInfo.Replace("\r", "").Length)))
+                            temp = (TempBegin + temp.Substring(labelAutomaticInfoEnd + labelAutomaticInfo.Replace("\r", "").Length));
                         else
                             temp = TempBegin;
                     }
