@@ -81,10 +81,10 @@ namespace ExchangeSync.BL
          {
             FindItemsResults<Item> findResults = null;
 
-            // Or: a task is picked if it was created since lastSync, or still has the empty
+            // Or: a task is picked if it was modified since lastSync, or still has the empty
             // dataset ID, or has no MasterArt yet.
             SearchFilterCollection termCollection = new SearchFilterCollection(LogicalOperator.Or);
-            termCollection.Add(new IsGreaterThanOrEqualTo(ItemSchema.DateTimeCreated, this.currentUser.lastSync));
+            termCollection.Add(new IsGreaterThanOrEqualTo(ItemSchema.LastModifiedTime, this.currentUser.lastSync));
             termCollection.Add(new IsEqualTo(BLRAGSync.SOLLETORDataSetID, Guid.Empty.ToString("B")));
             termCollection.Add(new Not(new Exists(BLRAGSync.SOLLETORMasterArt)));
 
@@ -1376,6 +1376,10 @@ namespace ExchangeSync.BL
                datensatzNr.ToString() + "\nItem:" + item.ToString() + "\n" + aex.Message;
             this.syncLogger.Log(this.currentUser, logText, EventLogEntryType.FailureAudit);
             this.syncAufgabeSuccess = false;
+         }
+         finally
+         {
+            this.taskView.PropertySet.Add(ItemSchema.Body);
          }
          return info;
       }
