@@ -101,7 +101,6 @@ namespace ExchangeSync.BL
                 searchFilterCollection.Add(new SearchFilter.Exists(BLRAGSync.SOLLETORMasterArt));
                 // es müssen die richtigen ERF-Properties passen
                 searchFilterCollection.Add(new SearchFilter.IsEqualTo(BLRAGSync.SOLLETORMasterArt, 99d));
-                searchFilterCollection.Add(new SearchFilter.IsEqualTo(BLRAGSync.SOLLETORAppID, BLRAGSync.SOLLETORApplicationID));
                 searchFilterCollection.Add(myRAGIDfilter);
                 // führe Abfrage durch
                 olTasks = BLRAGSync.WebService.EWSRR.FindItems(currentUser.exTasks.id, searchFilterCollection, fristenFindView);
