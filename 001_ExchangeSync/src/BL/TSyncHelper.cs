@@ -69,11 +69,11 @@ namespace ExchangeSync.BL
 					int nSleepStartMinute = Convert.ToInt32( BLRAGSync.SleepStart.Split( new char[] { ':' } )[ 1 ] );
 					int nSleepStopHour = Convert.ToInt32( BLRAGSync.SleepStop.Split( new char[] { ':' } )[ 0 ] );
 					int nSleepStopMinute = Convert.ToInt32( BLRAGSync.SleepStop.Split( new char[] { ':' } )[ 1 ] );
-					// Duration is split into hours and minutes; when the stop minute is below the
-					// start minute 60 is added, e.g. 22:50 to 23:10 gives 60 + 10 - 50 = 20
-					// minutes, with the hour part 60 then relying on AddMinutes totals.
+					// Duration is split into hours and minutes; the minute part may be negative,
+					// e.g. 22:50 to 23:10 gives 60 + (10 - 50) = 20 minutes, as AddMinutes
+					// uses the total.
 					int nSleepTimeInMinutesHour = ( nSleepStopHour - nSleepStartHour ) * 60;
-					int nSleepTimeInMinutesMinute = nSleepStopMinute >= nSleepStartMinute ? nSleepStopMinute - nSleepStartMinute : 60 + nSleepStopMinute - nSleepStartMinute;
+					int nSleepTimeInMinutesMinute = nSleepStopMinute - nSleepStartMinute;
 					int nSleepStartValue = Convert.ToInt32( BLRAGSync.SleepStart.Replace( ":", "") );
 					int nSleepStopValue = Convert.ToInt32( BLRAGSync.SleepStop.Replace( ":", "" ) );
 					// Times are compared as HHmm numbers, e.g. "22:00" -> 2200 and "06:00" -> 600;
@@ -164,6 +164,7 @@ namespace ExchangeSync.BL
                     {
 						pSleepStart = pSleepStart.AddDays( 1 );
 						pSleepStop = pSleepStop.AddDays( 1 );
+						bSleepYesterday = false;
                     }
 
 					if ( bSleepYesterday|| bSleepToday )
@@ -573,8 +574,8 @@ namespace ExchangeSync.BL
                                     {
                                         ServerInfo syncSOLLETORServerInfo = BLRAGSync.SOLLETORApp;
                                         BLSolletorApp solletorAppID = _syncWorker.GetSolletorAppID(BLRAGSync.SOLLETORAppName);
-                                        // Each contact source overwrites err, so the final value
-                                        // reflects only the last enabled source.
+                                        // A failing contact source stops the remaining ones, so
+                                        // err keeps the failure.
                                         if (solletorAppID == BLSolletorApp.SOLLETOR32)
                                         {
                                             if (_syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Kunden) > 0)
@@ -592,7 +593,7 @@ namespace ExchangeSync.BL
                                                     syncAccount.lastBenutzerError = "Fehler bei Synchronisation von Kunden aufgetreten!";
                                                 }
                                             }
-                                            if (_syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Interessenten) > 0)
+                                            if (err == SE_NOERROR && _syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Interessenten) > 0)
                                             {
                                                 try
                                                 {
@@ -607,7 +608,7 @@ namespace ExchangeSync.BL
                                                     syncAccount.lastBenutzerError = "Fehler bei Synchronisation von Interessenten aufgetreten!";
                                                 }
                                             }
-                                            if (_syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Haendler) > 0)
+                                            if (err == SE_NOERROR && _syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Haendler) > 0)
                                             {
                                                 try
                                                 {
@@ -622,7 +623,7 @@ namespace ExchangeSync.BL
                                                     syncAccount.lastBenutzerError = "Fehler bei Synchronisation von Händlern aufgetreten!";
                                                 }
                                             }
-                                            if (_syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Adressen) > 0)
+                                            if (err == SE_NOERROR && _syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.Adressen) > 0)
                                             {
                                                 try
                                                 {
@@ -656,7 +657,7 @@ namespace ExchangeSync.BL
                                                     syncAccount.lastBenutzerError = "Fehler bei Synchronisation von Kontakten aufgetreten!";
                                                 }
                                             }
-                                            if (_syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.HKontakt) > 0)
+                                            if (err == SE_NOERROR && _syncWorker.GetSyncActiveOptionDetail(syncAccount.KontaktSyncActiveOption, (int)SyncActiveOptions.HKontakt) > 0)
                                             {
                                                 try
                                                 {
