@@ -715,6 +715,7 @@ namespace ExchangeSync.BL
                                     logInfo = "Wenn Exchange Termin eine falsche SOLLETORDataSetID besitzt (weil in Exchange kopiert), dann...\nKein 100% Treffer bei\n\t\tEXLinkId:" +
                                         emolid + "\n\t\tOLLinkID:" + ragemolid + "\n..." + logInfo;
                                 }
+                                rslt.exchangeAppointment = app;
                                 rslt.setDataSetID = true;
                                 rslt.syncAction = BLRAGSync.SyncActions.RefreshSOLLETOR;
                                 return rslt;
