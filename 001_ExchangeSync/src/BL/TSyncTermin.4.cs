@@ -238,7 +238,7 @@ namespace ExchangeSync.BL
                 // not clear syncTerminSuccess.
                 if (resx.ErrorCode == ServiceError.ErrorItemNotFound)
                 {
-                    exTermin.Delete(DeleteMode.HardDelete, SendCancellationsMode.SendToNone);
+                    try { exTermin.Delete(DeleteMode.HardDelete, SendCancellationsMode.SendToNone); } catch (ServiceResponseException) { }
                 }
             }
             catch (Exception ex)
