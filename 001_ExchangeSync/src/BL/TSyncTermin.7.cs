@@ -193,7 +193,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+MonthlyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "3")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "2")
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
