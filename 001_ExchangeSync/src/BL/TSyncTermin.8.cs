@@ -174,6 +174,7 @@ namespace ExchangeSync.BL
                                 // into the next occurrence.
                                 terminMasterKlasse = 0;
                             }
+                            foundException.EndEdit();
                             if (!update)
                                 dsAusnahmeSerie.Tables[tableTerminAusnahmen].Rows.Add(foundException);
                         }
@@ -266,6 +267,8 @@ namespace ExchangeSync.BL
                             }
 
                             isDeletedOccurrence = null;
+
+                            foundException.EndEdit();
 
                             if (!update)
                                 dsAusnahmeSerie.Tables[tableTerminAusnahmen].Rows.Add(foundException);
