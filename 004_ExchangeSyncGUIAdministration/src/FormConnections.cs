@@ -191,11 +191,16 @@ namespace ExchangeSync.GUI.Administration
                 {
                     case DialogResult.Yes:
                         // The EWS connection is saved only while in edit mode, under the ID of the
-                        // selected entry.
+                        // selected entry, or one past the highest index for a new connection.
                         if (this.EWSInEditMode)
+                        {
+                            int closeEwsId = BLRAGSync.GetCurrentEWSConnectionID(this._cbxCurrentEWSConnection.Value);
                             this.EWSConnectionCurrentSettingsSave(
-                                BLRAGSync.GetCurrentEWSConnectionID(this._cbxCurrentEWSConnection.Value)
+                                (this._cbxCurrentEWSConnection.IndexOf(this._cbxCurrentEWSConnection.Value) < 0 || closeEwsId < 0)
+                                    ? this.MaxEWSConnectionIndex + 1
+                                    : closeEwsId
                             );
+                        }
                         if (this.SolletorSharedCurrentSettingsHasChanges)
                             this.SolletorSharedCurrentSettingsSave(sender, null);
                         if (this.SolletorAppCurrentSettingsHasChanges)
@@ -985,6 +990,11 @@ namespace ExchangeSync.GUI.Administration
             if (!isChecked)
             {
                 // Set Values        
+                if (ReferenceEquals(this.AppWorker.SOLLETORSharedServerInfo, BLRAGSync.SOLLETORShared))
+                {
+                    this.AppWorker.SOLLETORSharedServerInfo = new ServerInfo("SolletorShared", KeyIdentifier.SolletorShared);
+                    GlobalWork.GetServerSetting(this.AppWorker.SOLLETORSharedServerInfo);
+                }
                 this.AppWorker.SOLLETORSharedServerInfo.DefaultAlias = this.AliasSolletorShared.Value.Trim();
                 this.AppWorker.SOLLETORSharedServerInfo.Port = this.PortSolletorShared.Value.Trim();
                 this.AppWorker.SOLLETORSharedServerInfo.Server = this.ServerSolletorShared.Value.Trim();
@@ -1238,6 +1248,13 @@ namespace ExchangeSync.GUI.Administration
             this.FSolletorAppName = this.cbxUsedSolletorApp.Text;
 
             // Set Data Like Standard
+            if (ReferenceEquals(this.AppWorker.SOLLETORApplicationServerInfo, BLRAGSync.SOLLETORApp))
+            {
+                this.AppWorker.SOLLETORApplicationServerInfo = new ServerInfo("SolletorApp", KeyIdentifier.SolletorApp);
+                GlobalWork.GetServerSetting(this.AppWorker.SOLLETORApplicationServerInfo);
+                this.AppWorker.SecondSOLLETORApplicationServerInfo = new ServerInfo("SolletorApp", KeyIdentifier.SecondSolletorApp);
+                GlobalWork.GetServerSetting(this.AppWorker.SecondSOLLETORApplicationServerInfo);
+            }
             this.AppWorker.SOLLETORApplicationServerInfo.Server = this.ServerSolletorApp.Value;
             this.AppWorker.SOLLETORApplicationServerInfo.DefaultAlias = AliasList[0].Trim();
             this.AppWorker.SOLLETORApplicationServerInfo.Port = this.PortSolletorApp.Value;
