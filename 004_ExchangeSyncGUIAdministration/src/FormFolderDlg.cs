@@ -104,7 +104,7 @@ namespace ExchangeSync.GUI.Administration
                 else
                 {
                     var sfFolderClassFilter = new SearchFilter.IsEqualTo(FolderSchema.FolderClass, GetFolderClass);
-                    FindFoldersResults ffolders = EWSConnection.EWSRR.FindFolders(WellKnownFolderName.Root, sfFolderClassFilter, oFolderWithProps);
+                    FindFoldersResults ffolders = EWSConnection.EWSRR.FindFolders(oFolderSearchRootID, sfFolderClassFilter, oFolderWithProps);
                     var searchF = new SearchFolder(EWSConnection.EWSRR);
                     for (var i = 0; i < ffolders.Folders.Count; i++)
                     {
