@@ -157,7 +157,7 @@ namespace ExchangeSync.GUI.Administration
 			AccountEditFormIsOpen = false;
 			OutlookReoFormIsOpen = false;
 
-			if (!(Application.OpenForms.Count > 1))
+			if (Application.OpenForms.Count > 1)
 			{
 				for (int j = 0; j < System.Windows.Forms.Application.OpenForms.Count; j++)
 				{
@@ -247,7 +247,6 @@ namespace ExchangeSync.GUI.Administration
 		private void tmrDatabasesState_Tick(object sender, System.EventArgs e)
 		{
 			tmrDatabasesState.Enabled = false;
-			tmrServiceState.Enabled = false;
 			if (!CheckOpenForms())
 			{
 				Cursor = Cursors.WaitCursor;
@@ -298,8 +297,7 @@ namespace ExchangeSync.GUI.Administration
 				}
 				Cursor = Cursors.Default;
 			}
-			if (!IsInitialized)
-				tmrDatabasesState.Interval = 59000;
+			tmrDatabasesState.Interval = 59000;
 			if (WindowState != FormWindowState.Minimized)
 				tmrDatabasesState.Interval = tmrDatabasesState.Interval + (tmrDatabasesState.Interval * (SOLLETORSharedInvalidCounter + SOLLETORAppInvalidCounter));
 			tmrDatabasesState.Enabled = true;
@@ -307,7 +305,6 @@ namespace ExchangeSync.GUI.Administration
 		}
 		private void tmrServiceState_Tick(object sender, System.EventArgs e)
 		{
-			tmrDatabasesState.Enabled = false;
 			tmrServiceState.Enabled = false;
 			if (!CheckOpenForms())
 			{
@@ -482,7 +479,7 @@ namespace ExchangeSync.GUI.Administration
 			}
 			Cursor = Cursors.Default;
 			if (!IsInitialized)
-				tmrDatabasesState.Interval = 60000;
+				tmrServiceState.Interval = 60000;
 
 			tmrDatabasesState.Enabled = true;
 			tmrServiceState.Enabled = CheckServiceState;
@@ -594,7 +591,7 @@ namespace ExchangeSync.GUI.Administration
 		private void FormMainDlg_Shown(object sender, EventArgs e)
 		{
 			// Both timers are set to fire one second after the window first appears, so the
-			// initial states show quickly. The tick handlers then raise the database interval to
+			// initial states show quickly. The tick handlers then raise both intervals to
 			// about a minute.
 			tmrDatabasesState.Interval = 1000;
 			tmrServiceState.Interval = 1000;
