@@ -466,10 +466,13 @@ namespace ExchangeSync.GUI.Administration
                 this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (object) (num2 - findItemsResults.TotalCount), (object) num2, (object) str2);
                 Application.DoEvents();
                 // Each pass hard-deletes what the last search returned and then searches again.
-                // The loop ends only when the folder holds no item with SOLLETORDataSetID, so items
-                // missing from one result page are caught on a later pass.
+                // The loop ends when the folder holds no item with SOLLETORDataSetID, when a pass
+                // removes nothing, or on cancel; items missing from one result page are caught on
+                // a later pass.
+                int num3 = 0;
                 do
                 {
+                  num3 = findItemsResults.TotalCount;
                   if (findItemsResults != null && findItemsResults.TotalCount > 0)
                   {
                     itemIdList.Clear();
@@ -489,7 +492,7 @@ namespace ExchangeSync.GUI.Administration
                   this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (object) (num2 - findItemsResults.TotalCount), (object) num2, (object) str2);
                   Application.DoEvents();
                 }
-                while (findItemsResults.TotalCount > 0);
+                while (findItemsResults.TotalCount > 0 && findItemsResults.TotalCount < num3 && !this.AbortDelete);
                 this.userLogbuch.WriteLine(string.Format("In Ordner \"{0}\" wurde/n {1} {2} gelöscht!", (object) this.ResetFolderList[index].folder.DisplayName, (object) num2, (object) str2));
               }
               else
@@ -505,6 +508,8 @@ namespace ExchangeSync.GUI.Administration
       {
         if (ex.ErrorCode != ServiceError.ErrorFolderNotFound)
         {
+          this.AbortDelete = true;
+          this.AbortReason = ex.Message;
           Console.WriteLine(ex.Message);
           this.userLogbuch.WriteLine(ex.Message);
           this.logWorker.Log((SyncAccount) null, ex.Message, EventLogEntryType.FailureAudit);
@@ -512,12 +517,15 @@ namespace ExchangeSync.GUI.Administration
       }
       catch (Exception ex)
       {
+        this.AbortDelete = true;
+        this.AbortReason = ex.Message;
         Console.WriteLine(ex.Message);
         this.userLogbuch.WriteLine(ex.Message);
         this.logWorker.Log((SyncAccount) null, ex.Message, EventLogEntryType.FailureAudit);
       }
-      // The account is changed only when no cancel was seen. A cancel click during the loop leaves
-      // AbortDelete set here, because SetInProgress, which clears it, has not run since.
+      // The account is changed only when no cancel or error was seen. A cancel click or error
+      // during the loop leaves AbortDelete set here, because SetInProgress, which clears it, has
+      // not run since.
       if (!this.AbortDelete)
       {
         if (this.IsDeleteMode)
@@ -553,7 +561,10 @@ namespace ExchangeSync.GUI.Administration
       else
       {
         if (this.AbortDelete)
+        {
+          this.SetInProgress();
           return;
+        }
         // IsRunning must be false before Close, otherwise FormClosing cancels the close.
         this.IsRunning = false;
         this.Close();
