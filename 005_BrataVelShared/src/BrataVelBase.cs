@@ -46,7 +46,8 @@ namespace BrataVel.Shared
             {
                 // Das Event-Log kann ausfallen wenn die Eventsource nicht angelegt ist. Da es eine Admin Operation ist
                 // kann das bei 1st run passieren und wird hier ignoriert
-                EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error);
+                try { EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error); }
+                catch (Exception) { }
             }
 
         }
@@ -62,7 +63,8 @@ namespace BrataVel.Shared
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error);
+                try { EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error); }
+                catch (Exception) { }
             }
             
             base.OnStop();
@@ -98,7 +100,8 @@ namespace BrataVel.Shared
             }
             catch (Exception ex)
             {
-                EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error);
+                try { EventLog.WriteEntry(ex.ToString(), EventLogEntryType.Error); }
+                catch (Exception) { }
             }
             base.OnShutdown();
         }
