@@ -259,7 +259,7 @@ namespace Shared.BL.SOLLETOR
             // GetActiveUsers. The row is only marked; nothing is saved until SetActiveUsers.
             foreach (DataRow dr in dsActiveUsers.Tables[TableNames.AktiveBenutzer.ToString()].Rows)
             {
-                if ((Guid)dr["AutoRel"] == AutoRel)
+                if (dr.RowState != DataRowState.Deleted && (Guid)dr["AutoRel"] == AutoRel)
                     dr.Delete();
             }
             return true;
