@@ -151,9 +151,8 @@ namespace Shared.BL.SOLLETOR
             {
                 DASystem.SelectSystem(SqlEnum.Update, dsSystemSettings, null);
             }
-            // Without Refresh this does not reload, so the list can differ from the DataSet after
-            // an edit. For example, a newly added item will not appear in SystemSettings.
-            return LoadSystemSettings();
+            // Reloads with Refresh so the list matches the DataSet after an edit.
+            return LoadSystemSettings(true);
         }
 
         public class PlugInFolderCheck
