@@ -36,7 +36,7 @@ namespace Shared.BL.SOLLETOR {
     }
 
     public class GlobalWork {
-        [System.Runtime.InteropServices.DllImport("shell32.dll", EntryPoint = "ShellExecuteEx")]
+        [System.Runtime.InteropServices.DllImport("shell32.dll", EntryPoint = "ShellExecute")]
         public static extern long ShellExecute(Int32 hwnd, string cmd, string file, string param1, string param2, Int32 swmode);
 
         private static BLSolletorIni racsysIni = null;
@@ -227,7 +227,7 @@ namespace Shared.BL.SOLLETOR {
         /// <param name="DefaultColor">unveränderter Systemstandard</param>
         /// <returns>ausgewählte Farbe oder bei mangelndem Kontrast den Systemstandard</returns>
         public static Color CompareUsedColors(Color Background, Color Foreground, Color DefaultColor) {
-            if (Foreground.ToArgb()*-1-Background.ToArgb()*-1 <= 2000000) {
+            if (Math.Abs((long)Foreground.ToArgb() - Background.ToArgb()) <= 2000000) {
                 System.Windows.Forms.MessageBox.Show("Die gewählte Farbe hat zu wenig Kontrast zur Schrift!",
                     "Farbfehler", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return DefaultColor;
