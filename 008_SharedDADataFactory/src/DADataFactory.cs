@@ -130,6 +130,9 @@ namespace Shared.DA.DataFactory
                 case DatabaseType.ODBC:
                     Cnn = new System.Data.Odbc.OdbcConnection(connectionString);
                     break;
+                case DatabaseType.Csv:
+                    Cnn = new System.Data.OleDb.OleDbConnection(connectionString);
+                    break;
                 default:
                     // default is SQL Server
                     Cnn = new System.Data.SqlClient.SqlConnection(connectionString);
@@ -189,6 +192,7 @@ namespace Shared.DA.DataFactory
                     Cnn = new System.Data.Odbc.OdbcConnection(connectionString);
                     break;
                 case DatabaseType.Csv:
+                    Cnn = new System.Data.OleDb.OleDbConnection(connectionString);
                     break;
                 default:
                     // default is SQL Server
@@ -432,9 +436,13 @@ namespace Shared.DA.DataFactory
                     Cmd = new System.Data.Odbc.OdbcCommand(commandText, (System.Data.Odbc.OdbcConnection) cnn,
                                                            (System.Data.Odbc.OdbcTransaction) trans);
                     break;
+                case DatabaseType.Csv:
+                    Cmd = new System.Data.OleDb.OleDbCommand(commandText, (System.Data.OleDb.OleDbConnection) cnn,
+                                                             (System.Data.OleDb.OleDbTransaction) trans);
+                    break;
                 default:
                     // Unlike the overload without a transaction, which falls back to SqlClient,
-                    // any type not listed above is rejected here. That includes CSV.
+                    // any type not listed above is rejected here.
                     throw new Exception("DatenbankProvider wird nicht unterstützt");
             }
             return Cmd;
@@ -571,6 +579,9 @@ namespace Shared.DA.DataFactory
                     break;
                 case DatabaseType.ODBC:
                     Prm = new System.Data.Odbc.OdbcParameter();
+                    break;
+                case DatabaseType.Csv:
+                    Prm = new System.Data.OleDb.OleDbParameter();
                     break;
                 default:
                     // default is SQL Server
@@ -903,6 +914,9 @@ namespace Shared.DA.DataFactory
                 case DatabaseType.ODBC:
                     ((System.Data.Odbc.OdbcDataAdapter) dataAdapter).FillSchema(dataSet, SchemaType.Mapped, tableName);
                     break;
+                case DatabaseType.Csv:
+                    ((System.Data.OleDb.OleDbDataAdapter) dataAdapter).FillSchema(dataSet, SchemaType.Mapped, tableName);
+                    break;
                 default:
                     // default is SQL Server
                     ((System.Data.SqlClient.SqlDataAdapter) dataAdapter).FillSchema(dataSet, SchemaType.Mapped, tableName);
@@ -968,6 +982,9 @@ namespace Shared.DA.DataFactory
                     break;
                 case DatabaseType.ODBC:
                     ((System.Data.Odbc.OdbcDataAdapter) dataAdapter).Update(dataSet, tableName);
+                    break;
+                case DatabaseType.Csv:
+                    ((System.Data.OleDb.OleDbDataAdapter) dataAdapter).Update(dataSet, tableName);
                     break;
                 default:
                     // default is SQL Server
