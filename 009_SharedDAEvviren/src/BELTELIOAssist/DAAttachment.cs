@@ -169,10 +169,11 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 					{
 						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(str2, t.Connection, t.Transaction));
 						DADataFactory.SetTransactionCommands(adapter, t.Transaction);
-						// The cache field is set before FillSchema runs. If FillSchema throws, a
-						// later call finds a non-null but incomplete DataSet and skips the reload.
-						dsAttachmentSchema = new DataSet();
-						DADataFactory.FillSchema(adapter, dsAttachmentSchema, str.ToString());
+						// The cache field is set only after FillSchema completes. If FillSchema
+						// throws, the cache stays null and a later call reloads the schema.
+						var schema = new DataSet();
+						DADataFactory.FillSchema(adapter, schema, str.ToString());
+						dsAttachmentSchema = schema;
 						if ((t.InstantCommit))
 						{
 							t.Commit();
@@ -312,11 +313,12 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 					{
 						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(str2, t.Connection, t.Transaction));
 						DADataFactory.SetTransactionCommands(adapter, t.Transaction);
-						dsFilesSchema = new DataSet();
-						DADataFactory.FillSchema(adapter, dsFilesSchema, str.ToString());
+						var schema = new DataSet();
+						DADataFactory.FillSchema(adapter, schema, str.ToString());
 						// The primary key is set to FileId explicitly, so lookups and merges match
 						// rows by FileId whatever key the provider reports.
-						dsFilesSchema.Tables[str].PrimaryKey = new DataColumn[] { dsFilesSchema.Tables[str].Columns["FileId"] };
+						schema.Tables[str].PrimaryKey = new DataColumn[] { schema.Tables[str].Columns["FileId"] };
+						dsFilesSchema = schema;
 						if ((t.InstantCommit))
 						{
 							t.Commit();
