@@ -176,8 +176,8 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 						command.Parameters.Add(parameter);
 					}
 					var adapter = DADataFactory.CreateAdapter(command);
-					// A command builder only works with a single-table select, so saving through
-					// this join command fails.
+					// A command builder only works with a single-table select, so saving goes
+					// through the single-table forms-in-folder method.
 					DADataFactory.CreateCommandBuilder(adapter);
 					DADataFactory.SetTransactionCommands(adapter, t.Transaction);
 					switch (statement)
@@ -188,7 +188,7 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 							break;
 						case SqlEnum.Update:
 							dataSet = new DataSet();
-							DADataFactory.Update(adapter, ds, tableName1.ToString());
+							SelectFormsInFolder(SqlEnum.Update, ds, null, null);
 							break;
 					}
 
