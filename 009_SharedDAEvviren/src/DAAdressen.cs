@@ -112,9 +112,10 @@ namespace Shared.DA.Evviren
 		{
 			string myTable = DASolletorSharedTables.Adressen.ToString();
 			string mySql = "Select * from " + myTable;
-			// When AutoRel is Guid.Empty no parameter is added below, yet the statement still
-			// references @AutoRel.
-			mySql += " where AutoRel = @AutoRel";
+			// When AutoRel is Guid.Empty neither the filter nor its parameter is added, so all
+			// rows are read.
+			if(AutoRel != Guid.Empty)
+				mySql += " where AutoRel = @AutoRel";
 			DataSet dsTemp = null;
 			// Every call opens its own transaction; commit and rollback happen here only when
 			// InstantCommit is set.
