@@ -64,7 +64,7 @@ public class DAAnsprechpartner
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "@p";
                     // UserOID has to parse as a Guid. If it does not, the call rolls back and
                     // throws SolletorException.
                     param1.Value = new Guid(UserOID);
