@@ -64,7 +64,7 @@ public class DADemalTel
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "p";
                     // A non-Guid UserOID fails here with a FormatException. The catch below turns
                     // it into SolletorException.
                     param1.Value = new Guid(UserOID);
