@@ -64,7 +64,7 @@ public class DAExterneDokumente
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "@p";
                     // UserOID must be valid Guid text. Invalid text raises an exception that ends
                     // in the catch below.
                     param1.Value = new Guid(UserOID);
