@@ -64,7 +64,7 @@ public class DAFixTermine
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "p";
                     // The owner id must parse as a Guid. A parse failure rolls back the
                     // transaction and surfaces as SolletorException.
                     param1.Value = new Guid(UserOID);
