@@ -24,7 +24,7 @@ namespace Shared.DA.Evviren.DAFixdata
         public static System.Data.DataSet SelectFinanzaemter(Shared.DA.Common.SqlEnum statement,
             System.Data.DataSet ds, string UserOID)
         {
-            String strDBTable =  DAFixdataTables.BLZ.ToString();
+            String strDBTable =  DAFixdataTables.Finanzaemter.ToString();
             // The schema prefix is used only in the SQL. The DataTable is named without it.
             string strSelectCommand = "Select * from Fixdata." + strDBTable;
             // A null or empty UserOID means no filter and every row.
