@@ -99,8 +99,8 @@ namespace Shared.DA.Evviren
             string tablename = DASolletorSharedTables.Fristen.ToString();
 
             string sSql = "Select * from " + tablename;
-            // A null Person gives the unfiltered query, but an empty Person still adds the filter
-            // while no parameter is added below.
+            // A null Person gives the unfiltered query; any other Person adds the filter and its
+            // parameter below.
             if (Person != null)
             {
                 sSql = sSql + " where FuerPerson = @FuerPerson";
@@ -117,9 +117,9 @@ namespace Shared.DA.Evviren
                     IDbCommand aCommand = DADataFactory.CreateIndividualCommand(serverInfo, sSql, solletorTransaction.Connection,
                                                                    solletorTransaction.Transaction);
 
-                    // The parameter is added only for a non-empty Person; it must match the
+                    // The parameter is added only for a non-null Person; it must match the
                     // @FuerPerson placeholder set in the SQL above.
-                    if (!String.IsNullOrEmpty(Person))
+                    if (Person != null)
                     {
                         IDbDataParameter aSqlParameter = DADataFactory.CreateIndividualParameter(serverInfo);
                         aSqlParameter.ParameterName = "FuerPerson";
