@@ -84,9 +84,9 @@ namespace Shared.DA.Evviren
             string tablename = DASolletorSharedTables.Geschaeftsstellen.ToString();
 
             string sSql = "Select * from " + tablename;
-            // The SQL holds placeholder @p while the parameter added below is named param1; an
-            // empty UserOID adds the filter without any parameter.
-            if (UserOID != null)
+            // The SQL holds placeholder @p, matching the parameter added below; an empty
+            // UserOID adds no filter.
+            if (!String.IsNullOrEmpty(UserOID))
             {
                 sSql = sSql + " where FK_Id IN ( @p )";
             }
@@ -107,7 +107,7 @@ namespace Shared.DA.Evviren
                     if (!String.IsNullOrEmpty(UserOID))
                     {
                         IDbDataParameter aSqlParameter = DADataFactory.CreateIndividualParameter(serverInfo);
-                        aSqlParameter.ParameterName = "param1";
+                        aSqlParameter.ParameterName = "@p";
                         aSqlParameter.Value = new Guid(UserOID);
                         aSqlParameter.DbType = DbType.Guid;
                         aCommand.Parameters.Add(aSqlParameter);
