@@ -26,7 +26,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
         private static ServerInfo serverInfo = DAServerInfo.InsoEvvirenServerInfo;
 
         /// <summary>
-        /// Reads or writes the whole AbstimmAdressen table. A null UserOID reads every row;
+        /// Reads or writes the whole AbstimmAdressen table. A null or empty UserOID reads every row;
         /// otherwise it must parse as a GUID, and a malformed value ends in SolletorException.
         /// </summary>
         public static DataSet SelectUserByUserOID(SqlEnum statement, DataSet ds, string UserOID)
@@ -36,9 +36,9 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             string tablename = DAInsoEvvirenTables.AbstimmAdressen.ToString();
             string sqlstring = "Select * from " + tablename;
 
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
-                sqlstring = sqlstring + " where FK_Id IN ( @p )";
+                sqlstring = sqlstring + " where FK_Id IN ( @param1 )";
             }
 
             DataSet dsReturn = null;
