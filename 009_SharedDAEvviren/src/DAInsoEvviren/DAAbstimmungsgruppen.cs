@@ -60,7 +60,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
                     if (!string.IsNullOrEmpty(UserOID))
                     {
                         IDbDataParameter dbParameter = DADataFactory.CreateIndividualParameter(serverInfo);
-                        dbParameter.ParameterName = "param1";
+                        dbParameter.ParameterName = "@p";
                         dbParameter.Value = new Guid(UserOID);
                         dbParameter.DbType = DbType.Guid;
 
