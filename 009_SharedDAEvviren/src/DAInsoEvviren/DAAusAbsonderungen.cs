@@ -46,7 +46,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 
             if (UserOID != null)
             {
-                sqlstring = sqlstring + " where FK_Id IN ( @p )";
+                sqlstring = sqlstring + " where FK_Id IN ( @param1 )";
             }
 
             DataSet dsReturn = null;
