@@ -179,6 +179,11 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             sqlStatement += " join " + TableNameLabelHead + " b on a.InsoAkteLink=b.AutoRel";
             sqlStatement += " where b.GIS=true ";
             sqlStatement += " and a.LastChangeDate > @LastChangeDate";
+            if (statement == Shared.DA.Common.SqlEnum.Update)
+            {
+                sqlStatement = "Select * from " + TableNameLabelDocs + " a where a.LastChangeDate > @LastChangeDate";
+                sqlStatement += " and a.InsoAkteLink IN (Select b.AutoRel from " + TableNameLabelHead + " b where b.GIS=true)";
+            }
             System.Data.DataSet result = null;
 
             using (Shared.DA.Common.SolletorTransaction transaction = new Shared.DA.Common.SolletorTransaction(serverInfo,
@@ -196,8 +201,8 @@ namespace Shared.DA.Evviren.DAInsoEvviren
                         cmd.Parameters.Add(param1);
                     
                     IDbDataAdapter adapter = DataFactory.DADataFactory.CreateIndividualAdapter(ServerInfo, cmd);
-                    // The select is a join, so the command builder has to derive the write
-                    // commands from a multi-table query.
+                    // For updates the select reads only GISDokumente, so the command builder can
+                    // derive the write commands from a single-table query.
                     if (statement == Shared.DA.Common.SqlEnum.Update)
                     {
                         DataFactory.DADataFactory.CreateIndividualCommandBuilder(ServerInfo, adapter);
