@@ -27,9 +27,9 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 		{
 			string tableName = DAInsoEvvirenTables.HistorieStruktur.ToString();
 			string stmt = "Select * from " + tableName;
-			// Filter added for any non-null UserOID, parameter only for a non-empty one.
-			if(UserOID != null)
-				stmt += " where FK_Id IN ( @p )";
+			// Filter and parameter added only for a non-empty UserOID.
+			if(!string.IsNullOrEmpty(UserOID))
+				stmt += " where FK_Id IN ( @param1 )";
 
 
 			System.Data.DataSet returnDs=null;
