@@ -48,7 +48,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             string stmt = DAInsoEvvirenTables.ibuParameter.ToString();
             if (UserOID != null)
             {
-                stmt = "Select * from " + stmt + " where FK_Id IN ( @p )";
+                stmt = "Select * from " + stmt + " where FK_Id IN ( @param1 )";
             }
             else
             {
@@ -65,7 +65,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
                 {
                     IDbCommand dbCommand = DADataFactory.CreateIndividualCommand(serverInfo, stmt, rt.Connection, rt.Transaction);
 
-                    if (!string.IsNullOrEmpty(UserOID))
+                    if (UserOID != null)
                     {
                         IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
                         param1.ParameterName = "param1";
