@@ -50,11 +50,10 @@ namespace Shared.DA.Evviren
             string tablename = DASolletorSharedTables.JobDokumente.ToString();
 
             string sSql = "Select * from " + tablename;
-            // As in DAGeschaeftsstellen, the placeholder is @p but the parameter is named param1,
-            // and an empty UserOID filters without a parameter.
-            if (UserOID != null)
+            // The placeholder matches the parameter param1; an empty UserOID reads without a filter.
+            if (!String.IsNullOrEmpty(UserOID))
             {
-                sSql = sSql + " where FK_Id IN ( @p )";
+                sSql = sSql + " where FK_Id IN ( @param1 )";
             }
 
 
