@@ -75,7 +75,7 @@ namespace Shared.DA.Evviren.DARacsys
 				try
 				{
 					IDbCommand command = DADataFactory.CreateIndividualCommand(serverInfo, strSql, rta.Connection, rta.Transaction);
-					if (!string.IsNullOrEmpty(LoginKuerzel))
+					if (LoginKuerzel != null)
 					{
 						IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
 						param1.ParameterName = "LoginKurzel";
