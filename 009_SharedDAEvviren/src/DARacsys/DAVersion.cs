@@ -55,7 +55,7 @@ namespace Shared.DA.Evviren.DARacsys
 
 			//if there is a UserOID we limit the query to that UserOID and not take the entire database
 			if(UserOID != null)
-				_query = _query + " where FK_Id IN ( @p )";
+				_query = _query + " where FK_Id IN ( @param1 )";
 
 			DataSet _ds = null;
 			using(SolletorTransaction _trans = new SolletorTransaction(serverInfo,true))
