@@ -59,7 +59,7 @@ namespace Shared.DA.Evviren
 			// Without an owner id the whole table is read.
 			if (UserOID != null)
 			{
-				query += " where FK_Id IN ( @p )";
+				query += " where FK_Id IN ( @param1 )";
 			}
 
 			DataSet resultSet = null;
