@@ -165,7 +165,7 @@ namespace Shared.DA.Evviren
 					if (statement == SqlEnum.Select)
 					{
                         IDbDataParameter appointmentLinkParam = DADataFactory.CreateIndividualParameter(serverInfo);
-                        appointmentLinkParam.ParameterName = "param1";
+                        appointmentLinkParam.ParameterName = TableHeaders.AppointmentLink;
                         appointmentLinkParam.Value = appointmentLink;
                         appointmentLinkParam.DbType = DbType.Guid;
 
