@@ -90,7 +90,7 @@ namespace Shared.DA.Evviren
                     if (!string.IsNullOrEmpty(UserOID))
                     {
                         IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                        param1.ParameterName = "param1";
+                        param1.ParameterName = "p";
                         param1.Value = new Guid(UserOID);
                         param1.DbType = System.Data.DbType.Guid;
                         Cmd.Parameters.Add(param1);
