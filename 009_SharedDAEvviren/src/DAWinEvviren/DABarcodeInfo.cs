@@ -37,7 +37,7 @@ namespace Shared.DA.Evviren.DAWinEvviren {
                     IDbCommand command = DADataFactory.CreateIndividualCommand(serverInfo, SqlSelect, rt.Connection, rt.Transaction);
                     if (!string.IsNullOrEmpty(UserOID)) {
                         IDbDataParameter p1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                        p1.ParameterName = "param1";
+                        p1.ParameterName = "@p";
                         // Input that is not a GUID throws a FormatException and takes the error
                         // path below.
                         p1.Value = new Guid(UserOID);
