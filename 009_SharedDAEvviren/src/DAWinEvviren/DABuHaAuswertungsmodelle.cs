@@ -47,7 +47,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                     if (!string.IsNullOrEmpty(UserOID))
                     {
                         IDbDataParameter p1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                        p1.ParameterName = "param1";
+                        p1.ParameterName = "@p";
                         // Throws for a string that is not a GUID; the catch below rolls back and
                         // wraps the error in a SolletorException.
                         p1.Value = new Guid(UserOID);
