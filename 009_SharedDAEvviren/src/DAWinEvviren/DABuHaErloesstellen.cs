@@ -47,7 +47,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                     if (!string.IsNullOrEmpty(UserOID))
                     {
                         IDbDataParameter p1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                        p1.ParameterName = "param1";
+                        p1.ParameterName = "@p";
                         // A malformed id throws here, inside the try, so it is handled like any
                         // other database failure: rollback, then a SolletorException.
                         p1.Value = new Guid(UserOID);
