@@ -36,7 +36,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
         {
             string tablename = DAWinEvvirenTables.BuHaJournal.ToString();
             string SqlSelect = "Select * from " + tablename;
-            if (year != null) SqlSelect += " where Buchungsjahr = @p1 ";
+            if (!string.IsNullOrEmpty(year)) SqlSelect += " where Buchungsjahr = @p1 ";
 
             DataSet dsret = null;
             // The transaction is opened with this class's serverInfo, so it targets the same
