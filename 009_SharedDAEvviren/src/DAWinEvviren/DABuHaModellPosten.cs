@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string WinEvvirenBuHaModellPosten = DAWinEvvirenTables.BuHaModellPosten.ToString();
       string selectCommandText = "Select * from " + WinEvvirenBuHaModellPosten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
       }
@@ -54,7 +54,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
           if (!string.IsNullOrEmpty(UserOID)) 
           {
             IDbDataParameter parameter = DADataFactory.CreateIndividualParameter(serverInfo); 
-            parameter.ParameterName ="param1";
+            parameter.ParameterName ="@p";
             // A string that is not a Guid throws FormatException here, which the catch below
             // rethrows as SolletorException.
             parameter.Value = new Guid(UserOID);
