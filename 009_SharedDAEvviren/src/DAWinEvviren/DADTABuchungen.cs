@@ -54,7 +54,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
           if (!string.IsNullOrEmpty(UserOID)) 
           {
             IDbDataParameter parameter = DADataFactory.CreateIndividualParameter(serverInfo); 
-            parameter.ParameterName ="param1";
+            parameter.ParameterName ="@p";
             // A string that is not a Guid throws FormatException here, which the catch below
             // rethrows as SolletorException.
             parameter.Value = new Guid(UserOID);
