@@ -46,7 +46,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
       string selectCommandText = "Select * from " + DAEigeneKonten; 
       if (UserOID != null) 
       {
-        selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
+        selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }
 
       DataSet dataset = null;
