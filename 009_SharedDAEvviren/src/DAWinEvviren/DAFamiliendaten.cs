@@ -42,7 +42,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
       string selectCommandText = "Select * from " + WinEvvirenFamiliendaten; 
       if (UserOID != null) 
       {
-        selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
+        selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }
 
       DataSet dataset = null;
