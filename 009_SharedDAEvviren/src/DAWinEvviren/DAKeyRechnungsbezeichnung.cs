@@ -68,7 +68,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 					if (!String.IsNullOrEmpty(UserOID))
 					{
 						IDbDataParameter parameter = DADataFactory.CreateIndividualParameter ( DAKeyRechnungsbezeichnung.serverInfo);                     
-						parameter.ParameterName = "param1";
+						parameter.ParameterName = "@p";
 						parameter.Value = new Guid(UserOID);
 						parameter.DbType = DbType.Guid;
 						myCommand.Parameters.Add(parameter);
