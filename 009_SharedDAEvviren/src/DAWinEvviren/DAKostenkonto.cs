@@ -60,7 +60,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                if(!string.IsNullOrEmpty(UserOID))
                {
                   IDbDataParameter pOid = DADataFactory.CreateIndividualParameter(ServerInfo);
-                  pOid.ParameterName = "param1";
+                  pOid.ParameterName = "@p";
                   // new Guid throws FormatException for a string that is not in Guid format.
                   pOid.Value = new Guid(UserOID);
                   pOid.DbType = DbType.Guid;
