@@ -58,7 +58,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 			if (!string.IsNullOrEmpty(UserOID))
 			{
 				// Added only for a non-empty UserOID. Null or empty reads the whole table.
-				strStmt += " where FK_Id IN ( @p )";
+				strStmt += " where FK_Id IN ( @param1 )";
 			}
 
 		    DataSet ret = null;
