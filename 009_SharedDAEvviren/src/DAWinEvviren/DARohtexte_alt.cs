@@ -74,7 +74,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                   {
                       // 211105
                       IDbDataParameter parameter = DADataFactory.CreateIndividualParameter(serverInfo);
-                      parameter.ParameterName = "param1";
+                      parameter.ParameterName = "@p";
                       // A UserOID that is not a Guid string throws here and surfaces as a
                       // SolletorException.
                       parameter.Value = new Guid(UserOID);
