@@ -62,7 +62,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                     {
                         System.Data.IDbDataParameter idParam = Shared.DA.DataFactory.DADataFactory.CreateIndividualParameter(serverInfo);
                         
-                        idParam.ParameterName = "param1";
+                        idParam.ParameterName = "@p";
                         // Text that is not a GUID throws FormatException here, which the catch
                         // wraps in a SolletorException.
                         idParam.Value = new System.Guid(UserOID);
