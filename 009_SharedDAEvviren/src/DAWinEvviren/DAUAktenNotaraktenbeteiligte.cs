@@ -44,7 +44,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string statementString = "Select * from " + TableName;
             // A null or empty UserOID leaves the query unfiltered, returning every row of the
             // table.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))
