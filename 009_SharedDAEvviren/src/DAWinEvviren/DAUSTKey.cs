@@ -45,7 +45,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string TableName = DAWinEvvirenTables.USTKey.ToString(); ;
             string statementString = "Select * from " + TableName;
             // A null or empty UserOID leaves the query unfiltered, so the whole table is read.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))
