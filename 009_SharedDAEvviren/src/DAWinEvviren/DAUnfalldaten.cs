@@ -43,7 +43,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string TableName = DAWinEvvirenTables.Unfalldaten.ToString(); ;
             string statementString = "Select * from " + TableName;
             // No filter is added for a null or empty UserOID, so all rows are read.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))
