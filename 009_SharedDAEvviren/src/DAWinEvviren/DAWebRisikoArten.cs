@@ -41,7 +41,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             // A null id reads the whole table.
             if (UserOID!=null)
             {
-                sql += " where FK_Id IN ( @p )";
+                sql += " where FK_Id IN ( @param1 )";
             }
 
             System.Data.DataSet result =null;
