@@ -42,8 +42,8 @@ namespace Shared.DA.Evviren.DAWinEvviren
 
             string sql = "Select * from "+ Table;
 
-            // A null id reads the whole table.
-            if (UserOID!=null)
+            // A null or empty id reads the whole table.
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 sql += " where FK_Id IN ( @p )";
             }
@@ -60,7 +60,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                     {
                         IDbDataParameter parameterOIDUser = DADataFactory.CreateIndividualParameter(serverInfo);
 
-                        parameterOIDUser.ParameterName = "param1";
+                        parameterOIDUser.ParameterName = "@p";
                         // A string that is not a Guid throws here and leaves as the SolletorException
                         // below.
                         parameterOIDUser.Value = new Guid(UserOID);
