@@ -56,7 +56,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
                     {
                         IDbDataParameter parameterOIDUser = DADataFactory.CreateIndividualParameter(serverInfo);
 
-                        parameterOIDUser.ParameterName = "param1";
+                        parameterOIDUser.ParameterName = "@p";
                         // A string that is not a Guid throws here and leaves as the SolletorException
                         // below.
                         parameterOIDUser.Value = new Guid(UserOID);
