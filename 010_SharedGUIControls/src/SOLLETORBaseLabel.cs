@@ -481,6 +481,8 @@ namespace Shared.GUI.Controls
       {
         // The label is Controls[0], so the first control added after it becomes the input. Once
         // inputName is set, later additions are ignored.
+        if (string.IsNullOrEmpty(Controls[1].Name))
+          Controls[1].Name              = "input";
         inputName                       = Controls[1].Name;
         InputType                       = Controls[inputName].GetType();
         // These forwarders raise this control's events with the input as sender, not this control.
