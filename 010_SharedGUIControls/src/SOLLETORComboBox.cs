@@ -154,7 +154,7 @@ namespace Shared.GUI.Controls
         /// </summary>
         [Description("Sortierung der ComboBox")]
         [Category("Eingabeelement")]
-        [DefaultValue(typeof(bool), "true")]
+        [DefaultValue(typeof(bool), "false")]
         [Browsable(true)]
         public Boolean Sorted
         {
