@@ -185,8 +185,17 @@ public class SOLLETORDateTimePicker : SOLLETORBaseLabel
                 // The number sits between the optional sign and the optional unit letter. For
                 // "+3W", length is 1 and length2 is 2, so "3" is read and becomes 21 days.
                 int length = (directionPosition > -1 ? 1 : 0);
-                int length2 = textBox1.TextLength - (indicatorPosition > -1 ? 1 : 2);
-                double Days = Convert.ToDouble(textBox1.Text.Substring(length, (length2 - length > 0 ? length2 - length : 1)));
+                int length2 = textBox1.TextLength - (indicatorPosition > -1 ? 1 : 0);
+                double Days;
+                try
+                {
+                    Days = Convert.ToDouble(textBox1.Text.Substring(length, (length2 - length > 0 ? length2 - length : 1)));
+                }
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentOutOfRangeException)
+                {
+                    HasError = true;
+                    return;
+                }
                 Days = Direction.IndexOf(textBox1.Text.Substring(0, 1)) == Direction.IndexOf("-") ? Days * -1 : Days;
                 switch (indicatorPosition)
                 {
