@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using Shared.Interop.Delphi;
@@ -13,6 +14,9 @@ namespace Shared.GUI.Controls
         public Size ClientSize;
         public Int32 ExStyle;
         public Int32 Style;
+
+        [DllImport("user32.dll")]
+        private static extern bool GetClientRect(IntPtr hWnd, out NativeWin32.RECT lpRect);
 
         /// <summary>
         /// The handle must be attached before SetStyles, which does nothing for a zero handle.
@@ -37,6 +41,7 @@ namespace Shared.GUI.Controls
 				NativeWin32.RECT clientRect = new NativeWin32.RECT();
 
 				NativeWin32.GetWindowRect(Handle, out windowRect);
+				GetClientRect(Handle, out clientRect);
 
                 Size = windowRect.Size;
                 ClientSize = clientRect.Size;
