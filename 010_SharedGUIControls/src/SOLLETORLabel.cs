@@ -61,8 +61,8 @@ public class SOLLETORLabel : Label
     {
         SOLLETORLabel currentLabel = this;
 
-        // Despite its name, this pen is red only while the label has focus; otherwise it is black.
-        Pen RedPen = new Pen(currentLabel.Focused ? Color.Red : Color.Black);
+        // Despite its name, this pen is red only while IsFocused is set; otherwise it is black.
+        Pen RedPen = new Pen(currentLabel.IsFocused ? Color.Red : Color.Black);
         Pen BlackPen = new Pen(Color.Black);
         Brush MarkerBrush = currentLabel.HasError ? (Brush) new SolidBrush(currentLabel.MarkerBlinkColor) : Brushes.Gray;
 
@@ -96,7 +96,7 @@ public class SOLLETORLabel : Label
 
         // Ansi style or focus draws a full frame. Smooth style without focus draws only a white
         // line over a gray line at the bottom.
-        if (currentLabel.ControlStyle == ControlStyle.Ansi || currentLabel.Focused)
+        if (currentLabel.ControlStyle == ControlStyle.Ansi || currentLabel.IsFocused)
         {
             e.Graphics.DrawRectangle(RedPen, borderRect);
         }
