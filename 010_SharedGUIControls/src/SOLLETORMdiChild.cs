@@ -110,9 +110,15 @@ namespace Shared.GUI.Controls
 			{
 			closeHelper=false;
 			if (CloseChildForms())
+			{
+				closeHelper=true;
 				return;
+			}
 			if (CloseQuestion())
+			{
+				closeHelper=true;
 				return;
+			}
 
 			this.Close();
 			}
