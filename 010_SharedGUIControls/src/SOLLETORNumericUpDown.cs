@@ -22,6 +22,7 @@ namespace Shared.GUI.Controls
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
+			this.numericUpDown1.Maximum = 995;
 		}
 
 		/// <summary>
