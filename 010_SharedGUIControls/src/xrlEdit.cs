@@ -654,9 +654,9 @@ namespace Shared.GUI.Controls
             imglActionButton.TransparentColor = Color.Transparent;
             imglActionButton.Images.SetKeyName(0, "SearchDialog");
             imglActionButton.Images.SetKeyName(1, "KeyCache");
-            imglActionButton.Images.SetKeyName(2, "SendMail");
-            imglActionButton.Images.SetKeyName(3, "HomePage");
-            imglActionButton.Images.SetKeyName(4, "PhoneCall");
+            imglActionButton.Images.SetKeyName(2, "Mail");
+            imglActionButton.Images.SetKeyName(3, "WebPage");
+            imglActionButton.Images.SetKeyName(4, "Phone");
             edit.AcceptsReturn = true;
             edit.AcceptsTab = true;
             edit.Font = new Font("Arial", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
