@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren
             String sql = "Select * from " + TableName;
             if (UserOID != null)
             {
-                sql = sql + " where " + "FK_Id" + " IN ( @p )";
+                sql = sql + " where " + "FK_Id" + " IN ( @param1 )";
             }
             DataSet returnDS = null;
             using (var ts = new SolletorTransaction(serverInfo, true))

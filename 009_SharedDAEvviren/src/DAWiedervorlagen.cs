@@ -64,7 +64,7 @@ public class DAWiedervorlagen
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "p";
                     // UserOID must be a Guid string. A FormatException here is caught below and
                     // rethrown as SolletorException.
                     param1.Value = new Guid(UserOID);

@@ -64,7 +64,7 @@ public class DAWiedervorlagengrund
                 if (!string.IsNullOrEmpty(UserOID))
                 {
                     IDbDataParameter param1 = DADataFactory.CreateIndividualParameter(serverInfo);
-                    param1.ParameterName = "param1";
+                    param1.ParameterName = "p";
                     // The Guid constructor throws on text that is not a Guid. That exception goes
                     // to the catch below, after a rollback.
                     param1.Value = new Guid(UserOID);

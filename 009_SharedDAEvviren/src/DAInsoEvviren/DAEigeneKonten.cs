@@ -30,7 +30,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 			string sql = "Select * from " + tablename;
 			if (UserOID != null)
 			{
-				sql += " where FK_Id IN ( @p )";
+				sql += " where FK_Id IN ( @param1 )";
 			}
 			DataSet retds = null;
 

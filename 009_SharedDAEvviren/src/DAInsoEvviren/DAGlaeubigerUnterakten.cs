@@ -33,7 +33,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 			// The filter is added for any non-null UserOID, but the parameter only for a non-empty
 			// one, so an empty string yields a filter with no parameter.
 			if(UserOID != null)
-				stmt += " where FK_Id IN ( @p )";
+				stmt += " where FK_Id IN ( @param1 )";
 
 
 			System.Data.DataSet returnDs=null;

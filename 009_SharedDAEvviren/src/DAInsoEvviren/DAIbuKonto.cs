@@ -29,7 +29,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 			string stmt = "Select * from " + tableName;
 			// Filter added for any non-null UserOID, parameter only for a non-empty one.
 			if(UserOID != null)
-				stmt += " where FK_Id IN ( @p )";
+				stmt += " where FK_Id IN ( @param1 )";
 
 
 			System.Data.DataSet returnDs=null;

@@ -48,7 +48,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             string stmt = DAInsoEvvirenTables.IbuSKR04InsO.ToString();
             if (UserOID != null)
             {
-                stmt = "Select * from " + stmt + " where FK_Id IN ( @p )";
+                stmt = "Select * from " + stmt + " where FK_Id IN ( @param1 )";
             }
             else
             {

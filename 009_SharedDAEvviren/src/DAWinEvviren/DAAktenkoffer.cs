@@ -42,7 +42,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string theSql = "Select * from " + tableName;
             if (UserOID != null)
             {
-                theSql += " where FK_Id IN ( @p )";
+                theSql += " where FK_Id IN ( @param1 )";
             }
             DataSet dsResult = null;
 

@@ -49,7 +49,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 			string dsName = DAWinEvvirenTables.KeyArtGrundbuchEinsicht.ToString();
 			string sSql = "Select * from " + dsName;
 			if (UserOID != null)
-				sSql += " where FK_Id IN ( @p )";
+				sSql += " where FK_Id IN ( @param1 )";
 
 			DataSet ds1 = null;
 			// Each call runs inside its own SolletorTransaction, which is disposed when the block ends.

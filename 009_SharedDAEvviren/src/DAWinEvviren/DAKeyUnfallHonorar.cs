@@ -55,7 +55,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 			string sSQL    = "Select * from " + table;
 			if (UserOID != null)
 			{
-				sSQL+= " where FK_Id IN ( @p )";
+				sSQL+= " where FK_Id IN ( @param1 )";
 			}
 			
 			DataSet retVal = null;

@@ -45,7 +45,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
          if(!string.IsNullOrEmpty(UserOID))
          {
             // A null or empty UserOID adds no filter, so every row of the table is read.
-            selectCommand = selectCommand + " where FK_Id IN ( @p )";
+            selectCommand = selectCommand + " where FK_Id IN ( @param1 )";
          }
          DataSet dsResult = null;
 

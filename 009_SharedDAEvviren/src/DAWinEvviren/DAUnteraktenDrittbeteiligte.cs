@@ -44,7 +44,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string statementString = "Select * from " + TableName;
             // When UserOID is null or empty the query stays unfiltered and returns the whole
             // table.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))

@@ -43,7 +43,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string TableName = DAWinEvvirenTables.UnteraktenGegner.ToString(); ;
             string statementString = "Select * from " + TableName;
             // A null or empty UserOID adds no filter; every row of the table is read.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))

@@ -43,7 +43,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string TableName = DAWinEvvirenTables.UnteraktenMandanten.ToString(); ;
             string statementString = "Select * from " + TableName;
             // No WHERE clause is added for a null or empty UserOID, so every row is returned.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))

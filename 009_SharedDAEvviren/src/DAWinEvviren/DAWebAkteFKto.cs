@@ -43,7 +43,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string TableName = DAWinEvvirenTables.WebAkteFKto.ToString(); ;
             string statementString = "Select * from " + TableName;
             // When UserOID is null or empty no filter is added and every row is read.
-            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) statementString += " where FK_Id IN ( @param1 )";
             System.Data.DataSet result = null;
 
             using (SolletorTransaction myTransaction = new SolletorTransaction(true))
