@@ -43,7 +43,7 @@ namespace Shared.DA.Evviren
         {
             string tableName = DASolletorSharedTables.AdressCrossPtr.ToString();
             string theSql = "Select * from " + tableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 theSql += " where FK_Id IN ( @param1 )";
             }

@@ -46,9 +46,8 @@ namespace Shared.DA.Evviren
 		{
 			string myTable = DASolletorSharedTables.Aktenzeichen.ToString();
 			string mySql = "Select * from " + myTable;
-			// An empty string passes this check and adds the filter, but the parameter below is
-			// then skipped.
-			if (UserOID != null)
+			// A null or empty UserOID reads every row.
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				mySql += " where FK_Id IN ( @p )";
 			}

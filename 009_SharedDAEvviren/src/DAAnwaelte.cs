@@ -46,9 +46,8 @@ namespace Shared.DA.Evviren
 		{
 			string myTable = DASolletorSharedTables.Anwaelte.ToString();
 			string mySql = "Select * from " + myTable;
-			// A null UserOID reads every row; an empty string adds the filter without adding its
-			// parameter.
-			if (UserOID != null)
+			// A null or empty UserOID reads every row.
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				mySql += " where FK_Id IN ( @p )";
 			}

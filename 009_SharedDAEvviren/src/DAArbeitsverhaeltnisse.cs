@@ -46,9 +46,8 @@ namespace Shared.DA.Evviren
 		{
 			string myTable = DASolletorSharedTables.Arbeitsverhaeltnisse.ToString();
 			string mySql = "Select * from " + myTable;
-			// A null UserOID reads every row; an empty string adds the filter without adding its
-			// parameter.
-			if (UserOID != null)
+			// A null or empty UserOID reads every row.
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				mySql += " where FK_Id IN ( @p )";
 			}
@@ -111,8 +110,8 @@ namespace Shared.DA.Evviren
 		{
 			string myTable = DASolletorSharedTables.Arbeitsverhaeltnisse.ToString();
 			string mySql = "Select * from " + myTable;
-			// A null AdressLink reads every row; an empty string adds the filter but no parameter.
-			if (AdressLink != null)
+			// A null or empty AdressLink reads every row.
+			if (!string.IsNullOrEmpty(AdressLink))
 			{
 				mySql += " where AdressLink IN ( @p )";
 			}

@@ -47,7 +47,7 @@ public class DAExterneDokumente
         string tableName = DASolletorSharedTables.ExterneDokumente.ToString();
         string SQLCommand = "Select * from " + tableName;
 
-        if (UserOID != null)
+        if (!string.IsNullOrEmpty(UserOID))
         {
             SQLCommand = SQLCommand + " where FK_Id IN ( @p )"; // m203: geändert auf p anstatt param1
         }

@@ -38,7 +38,7 @@ namespace Shared.DA.Evviren
         {
             String TableName = DASolletorSharedTables.Termine.ToString();
             String sql = "Select * from " + TableName;
-            if (UserOID != null)
+            if (!String.IsNullOrEmpty(UserOID))
             {
                 sql = sql + " where " + "FK_Id" + " IN ( @param1 )";
             }

@@ -57,7 +57,7 @@ namespace Shared.DA.Evviren
 			string query = "Select * from " + table;
 
 			// Without an owner id the whole table is read.
-			if (UserOID != null)
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				query += " where FK_Id IN ( @param1 )";
 			}

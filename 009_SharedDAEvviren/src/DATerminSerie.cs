@@ -74,7 +74,7 @@ namespace Shared.DA.Evviren
         {
             string tableName = DASolletorSharedTables.TerminSerie.ToString();
             string theSql = "Select * from " + tableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 theSql += " where FK_Id IN ( @p )";
             }

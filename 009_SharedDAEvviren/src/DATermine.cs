@@ -390,7 +390,7 @@ namespace Shared.DA.Evviren {
         try
         {
           IDbCommand dcmd = DADataFactory.CreateIndividualCommand(serverInfo, SQL, transaction.Connection, transaction.Transaction);
-          if (!String.IsNullOrEmpty(Person))
+          if (Person != null)
           {
             IDbDataParameter custParam0 = DADataFactory.CreateIndividualParameter(serverInfo);
             custParam0.ParameterName = "Person";

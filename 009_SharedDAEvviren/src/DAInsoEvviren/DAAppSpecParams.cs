@@ -44,7 +44,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             string tablename = DAInsoEvvirenTables.AppSpecParams.ToString();
             string sqlstring = "Select * from " + tablename;
 
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 sqlstring = sqlstring + " where FK_Id IN ( @param1 )";
             }

@@ -28,7 +28,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 		{
 			string tablename = DAInsoEvvirenTables.ForderGR.ToString();
 			string sql = "Select * from " + tablename;
-			if (UserOID != null)
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				sql += " where FK_Id IN ( @param1 )";
 			}

@@ -25,7 +25,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 		{
 			string tablename = DAInsoEvvirenTables.GlbForderungshistorie.ToString();
 			string sql = "Select * from " + tablename;
-			if (UserOID != null)
+			if (!string.IsNullOrEmpty(UserOID))
 			{
 				sql += " where FK_Id IN ( @param1 )";
 			}

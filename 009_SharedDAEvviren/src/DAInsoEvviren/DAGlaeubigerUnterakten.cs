@@ -30,9 +30,8 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 		{
 			string tableName = DAInsoEvvirenTables.GlaeubigerUnterakten.ToString();
 			string stmt = "Select * from " + tableName;
-			// The filter is added for any non-null UserOID, but the parameter only for a non-empty
-			// one, so an empty string yields a filter with no parameter.
-			if(UserOID != null)
+			// Filter and parameter added only for a non-empty UserOID.
+			if(!string.IsNullOrEmpty(UserOID))
 				stmt += " where FK_Id IN ( @param1 )";
 
 

@@ -28,8 +28,8 @@ namespace Shared.DA.Evviren.DAInsoEvviren
 		{
 			string tableName = DAInsoEvvirenTables.HistorieStrukturVorlagen.ToString();
 			string stmt = "Select * from " + tableName;
-			// Filter added for any non-null UserOID, parameter only for a non-empty one.
-			if(UserOID != null)
+			// Filter and parameter added only for a non-empty UserOID.
+			if(!string.IsNullOrEmpty(UserOID))
 				stmt += " where FK_Id IN ( @param1 )";
 
 

@@ -46,7 +46,7 @@ namespace Shared.DA.Evviren.DAInsoEvviren
             // A null UserOID reads the whole table. Any other value restricts the rows to that
             // owner's FK_Id.
             string stmt = DAInsoEvvirenTables.InsoEStatistik.ToString();
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 stmt = "Select * from " + stmt + " where FK_Id IN ( @param1 )";
             }

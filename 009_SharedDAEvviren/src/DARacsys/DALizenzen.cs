@@ -31,7 +31,7 @@ namespace Shared.DA.Evviren.DARacsys
         {
             string DBTableName = DARacsysTables.Lizenzen.ToString();
             string strSql = "Select * from " + DBTableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 strSql += " where FK_Id IN ( @param1 )";
             }

@@ -69,7 +69,7 @@ namespace Shared.DA.Evviren.DARacsys
 				try
 				{
 					IDbCommand _dbCommand = DADataFactory.CreateIndividualCommand(serverInfo,_query, _trans.Connection, _trans.Transaction);
-					if(!string.IsNullOrEmpty(product))
+					if(product != null)
 					{
 						IDbDataParameter _dbDataParam1 = DADataFactory.CreateIndividualParameter(serverInfo);
 						_dbDataParam1.ParameterName = "p1";
@@ -79,7 +79,7 @@ namespace Shared.DA.Evviren.DARacsys
 
 						// p2 is nested inside the product branch, matching the query, where
 						// Bezeichnung is only filtered alongside Produkt.
-						if(!string.IsNullOrEmpty(description))
+						if(description != null)
 						{
 							IDbDataParameter _dbDataParam2 = DADataFactory.CreateIndividualParameter(serverInfo);
 							_dbDataParam2.ParameterName = "p2";

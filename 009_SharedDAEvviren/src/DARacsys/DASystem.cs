@@ -53,7 +53,7 @@ namespace Shared.DA.Evviren.DARacsys
 			string _query = "Select * from " + system;
 
 			//if there is a UserOID we limit the query to that UserOID and not take the entire database
-			if(UserOID != null)
+			if(!string.IsNullOrEmpty(UserOID))
 				_query = _query + " where FK_Id IN ( @param1 )";
 
 

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
         {
             string tableName = DAWinEvvirenTables.Aktenkoffer.ToString();
             string theSql = "Select * from " + tableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 theSql += " where FK_Id IN ( @param1 )";
             }

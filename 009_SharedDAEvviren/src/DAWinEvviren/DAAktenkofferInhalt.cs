@@ -41,7 +41,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
         {
             string tableName = DAWinEvvirenTables.AktenkofferInhalt.ToString();
             string theSql = "Select * from " + tableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 theSql += " where FK_Id IN ( @param1 )";
             }

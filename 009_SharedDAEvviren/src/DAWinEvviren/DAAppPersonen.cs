@@ -28,7 +28,7 @@ namespace Shared.DA.Evviren.DAWinEvviren {
         static public DataSet Select(SqlEnum statement, DataSet ds, string UserOID) {
             string tablename = DAWinEvvirenTables.AppPersonen.ToString();
             string SqlSelect = "Select * from " + tablename;
-            if (UserOID != null) SqlSelect += " where FK_Id IN ( @param1 )";
+            if (!string.IsNullOrEmpty(UserOID)) SqlSelect += " where FK_Id IN ( @param1 )";
 
             DataSet dsret = null;
             using (SolletorTransaction rt = new SolletorTransaction(true)) {

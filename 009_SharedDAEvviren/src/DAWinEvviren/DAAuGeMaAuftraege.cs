@@ -42,7 +42,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
         {
             string tableName = DAWinEvvirenTables.AuGeMaAuftraege.ToString();
             string theSql = "Select * from " + tableName;
-            if (UserOID != null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 theSql += " where FK_Id IN ( @param1 )";
             }

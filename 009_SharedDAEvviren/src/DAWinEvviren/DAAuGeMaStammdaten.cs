@@ -29,7 +29,7 @@ namespace Shared.DA.Evviren.DAWinEvviren {
         static public DataSet Select(SqlEnum statement, DataSet ds, string UserOID) {
             string tablename = DAWinEvvirenTables.AuGeMaStammdaten.ToString();
             string SqlSelect = "Select * from " + tablename;
-            if (UserOID != null) SqlSelect += " where FK_Id IN ( @param1 )";
+            if (!string.IsNullOrEmpty(UserOID)) SqlSelect += " where FK_Id IN ( @param1 )";
 
             DataSet dsret = null;
             using (SolletorTransaction rt = new SolletorTransaction(true)) {

@@ -30,7 +30,7 @@ namespace Shared.DA.Evviren.DAWinEvviren {
             string tablename = DAWinEvvirenTables.AdressCrossPtr.ToString();
             string SqlSelect = "Select * from " + tablename;
             // if UserOID ist not null then adapt sql-statement          
-            if (UserOID != null) SqlSelect += " where FK_Id IN ( @param1 )";
+            if (!string.IsNullOrEmpty(UserOID)) SqlSelect += " where FK_Id IN ( @param1 )";
 
             DataSet dsret = null;
             using (SolletorTransaction rt = new SolletorTransaction(true)) {

@@ -36,7 +36,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
         {
             string tablename = DAWinEvvirenTables.BuHaAuswertungsmodelle.ToString();
             string SqlSelect = "Select * from " + tablename;
-            if (UserOID != null) SqlSelect += " where FK_Id IN ( @p )";
+            if (!string.IsNullOrEmpty(UserOID)) SqlSelect += " where FK_Id IN ( @p )";
 
             DataSet dsret = null;
             using (SolletorTransaction rt = new SolletorTransaction(true))

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string WinEvvirenBuHaStammdaten = DAWinEvvirenTables.BuHaStammdaten.ToString();
       string selectCommandText = "Select * from " + WinEvvirenBuHaStammdaten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string WinEvvirenBuHaStruktur = DAWinEvvirenTables.BuHaStruktur.ToString();
       string selectCommandText = "Select * from " + WinEvvirenBuHaStruktur; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
       }

@@ -41,7 +41,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string DABuHaStrukturKnoten = DAWinEvvirenTables.BuHaStrukturKnoten.ToString();
       string selectCommandText = "Select * from " + DABuHaStrukturKnoten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
       }

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string DACrossPtr = DAWinEvvirenTables.CrossPtr.ToString();
       string selectCommandText = "Select * from " + DACrossPtr; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string WinEvvirenDTABuchungen = DAWinEvvirenTables.DTABuchungen.ToString();
       string selectCommandText = "Select * from " + WinEvvirenDTABuchungen; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @p )";
       }

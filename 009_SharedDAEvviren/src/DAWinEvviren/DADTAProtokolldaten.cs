@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string DADTAProtokolldaten = DAWinEvvirenTables.DTAProtokolldaten.ToString();
       string selectCommandText = "Select * from " + DADTAProtokolldaten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }

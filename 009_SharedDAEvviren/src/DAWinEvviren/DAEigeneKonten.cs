@@ -44,7 +44,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string DAEigeneKonten = DAWinEvvirenTables.EigeneKonten.ToString();
       string selectCommandText = "Select * from " + DAEigeneKonten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }

@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
     {
       string WinEvvirenFamiliendaten = DAWinEvvirenTables.Familiendaten.ToString();
       string selectCommandText = "Select * from " + WinEvvirenFamiliendaten; 
-      if (UserOID != null) 
+      if (!string.IsNullOrEmpty(UserOID)) 
       {
         selectCommandText = selectCommandText + " where FK_Id IN ( @param1 )";
       }

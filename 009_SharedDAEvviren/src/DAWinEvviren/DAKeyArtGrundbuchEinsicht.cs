@@ -48,7 +48,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		{
 			string dsName = DAWinEvvirenTables.KeyArtGrundbuchEinsicht.ToString();
 			string sSql = "Select * from " + dsName;
-			if (UserOID != null)
+			if (!String.IsNullOrEmpty(UserOID))
 				sSql += " where FK_Id IN ( @param1 )";
 
 			DataSet ds1 = null;

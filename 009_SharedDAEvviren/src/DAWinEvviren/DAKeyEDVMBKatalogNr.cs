@@ -45,7 +45,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		{
 			string dsName = DAWinEvvirenTables.KeyEDVMBKatalogNr.ToString();
 			string sSql = "Select * from " + dsName;
-			if (UserOID != null)
+			if (!String.IsNullOrEmpty(UserOID))
 				sSql += " where FK_Id IN ( @param1 )";
 
 			DataSet ds1 = null;

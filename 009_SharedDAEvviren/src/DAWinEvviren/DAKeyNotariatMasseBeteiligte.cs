@@ -54,7 +54,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		{
 			string table = DAWinEvvirenTables.KeyNotariatMasseBeteiligte.ToString();
 			string sSQL    = "Select * from " + table;
-			if (UserOID != null)
+			if (!String.IsNullOrEmpty(UserOID))
 			{
 				sSQL+= " where FK_Id IN ( @param1 )";
 			}

@@ -55,7 +55,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		{
 			string table = DAWinEvvirenTables.KeyNotariatMassebuchung.ToString();
 			string sSQL    = "Select * from " + table;
-			if (UserOID != null)
+			if (!String.IsNullOrEmpty(UserOID))
 			{
 				sSQL+= " where FK_Id IN ( @param1 )";
 			}

@@ -39,7 +39,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
             string sql = "Select * from "+ Table;
 
             // A null id reads the whole table.
-            if (UserOID!=null)
+            if (!string.IsNullOrEmpty(UserOID))
             {
                 sql += " where FK_Id IN ( @param1 )";
             }
