@@ -283,7 +283,7 @@ public class SOLLETORDateTimePicker : SOLLETORBaseLabel
         set { dateTimePicker1.Format = value;}
     }
 
-    [Description("Gibt das Custom Format an, in welchen wie das Datum angezeigt werden soll."), Category("Eingabeelement"), DefaultValue(typeof(string), "dd.MM.yyyy"), Browsable(true)]
+    [Description("Gibt das Custom Format an, in welchen wie das Datum angezeigt werden soll."), Category("Eingabeelement"), DefaultValue(typeof(string), "dd.MM.yyyy HH:mm:ss"), Browsable(true)]
     public string CustomFormat
     {
         get {  return dateTimePicker1.CustomFormat;}

@@ -58,7 +58,7 @@ namespace Shared.GUI.Controls
 		/// <summary>
 		/// A negative step throws ArgumentOutOfRangeException from NumericUpDown.
 		/// </summary>
-		[Description("Gibt die Schrittweite, um die verringert bzw. vergrößert wird, an."), Category("Eingabeelement"), DefaultValue(typeof(decimal), "0"), Browsable(true)]
+		[Description("Gibt die Schrittweite, um die verringert bzw. vergrößert wird, an."), Category("Eingabeelement"), DefaultValue(typeof(decimal), "1"), Browsable(true)]
 		public decimal Step
 		{
 			get
