@@ -66,8 +66,7 @@ namespace ExchangeSync.BL
             try
             {
                 // The body is dropped from the shared view before the search, and it stays out
-                // until the line after FindItems adds it back. If FindItems throws, the catch
-                // below does not restore it, so later loads in this run go without the body.
+                // until the line after FindItems adds it back, or the finally below.
                 contactView.PropertySet.Remove(ItemSchema.Body);
                 Microsoft.Exchange.WebServices.Data.SearchFilter.SearchFilterCollection sfCollection = new Microsoft.Exchange.WebServices.Data.SearchFilter.SearchFilterCollection(LogicalOperator.Or);
                 sfCollection.Add(new Microsoft.Exchange.WebServices.Data.SearchFilter.IsEqualTo(BLRAGSync.SOLLETORDataSetID, ((Guid)solletorAdresse["AutoRel"]).ToString("B")));
@@ -180,6 +179,10 @@ namespace ExchangeSync.BL
                     ;
                 syncLogger.Log(currentUser, "[GetContactInfo]", exc, reportInfo, EventLogEntryType.FailureAudit);
                 syncAdresseSuccess = false;
+            }
+            finally
+            {
+                contactView.PropertySet.Add(ItemSchema.Body);
             }
         }
 

@@ -627,6 +627,10 @@ namespace ExchangeSync.BL
                 syncLogger.Log(currentUser, logMessage, System.Diagnostics.EventLogEntryType.FailureAudit);
                 syncFristenSuccess = false;
             }
+            finally
+            {
+                fristenView.PropertySet.Add(ItemSchema.Body);
+            }
             return syncInfo;
         }
         public void SetSOLLETORDataSetID(DataRow solletorFrist, Task exFrist)
