@@ -133,6 +133,9 @@ namespace Backend.Tests
             using (FormAccounts list = new FormAccounts())
             {
                 Guid id = s.Account(true);
+                Task task = new Task(s.Mailbox) { Subject = "Frist" };
+                task.SetExtendedProperty(BLRAGSync.SOLLETORDataSetID, Guid.NewGuid().ToString("B"));
+                task.Save(new FolderId(WellKnownFolderName.Tasks, new Mailbox(s.Mail)));
                 list.Show();
                 AdminSetup.Call(list, "btnSyncUserRefresh_Click", null, EventArgs.Empty);
                 Select(list, s.Person);
@@ -142,6 +145,12 @@ namespace Backend.Tests
                 typeof(Control).GetMethod("WmSetFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { Message.Create(list.Handle, 0x0007, IntPtr.Zero, IntPtr.Zero) });
                 Assert.True(list.Focused);
                 AdminSetup.Call(reo, "timerRead_Tick", null, EventArgs.Empty);
+                // the mailbox can't be read: the account stays, and the dialog with it
+                string file = Path.Combine(s.Dir, s.Mail + ".xml"), mailbox = File.ReadAllText(file);
+                File.WriteAllText(file, "kaputt");
+                AdminSetup.Answer("OK", () => AdminSetup.Call(reo, "btnOutlookReoOK_ButtonClicked", null, EventArgs.Empty));
+                Assert.Equal((false, true), (reo.IsDisposed, Convert.ToBoolean(AdminSetup.Row(id)["SyncExchange"])));
+                File.WriteAllText(file, mailbox);
                 AdminSetup.Answer("OK", () => AdminSetup.Call(reo, "btnOutlookReoOK_ButtonClicked", null, EventArgs.Empty));
                 Assert.True(reo.IsDisposed);
                 DataRow row = AdminSetup.Row(id);

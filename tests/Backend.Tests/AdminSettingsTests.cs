@@ -53,7 +53,15 @@ namespace Backend.Tests
                 connections.SelectedItem = name;
                 Assert.Equal(new[] { "EWS Verbindung entfernen" }, AdminSetup.Answer("Yes", () => click("btnEWSConnectionDelete")));
                 Assert.Equal((-1, null), (BLRAGSync.GetCurrentEWSConnectionID(name), GlobalWork.Options.GetOption("EWSConnectionURL" + index)));
-                form.CloseExternal = true;
+
+                // a new one saved when the window closes gets the next index as well
+                click("btnEWSConnectionNew");
+                c("_EWSConnectionName").Text = name;
+                c("_EWSConnectionURL").Text = url;
+                Assert.Equal("Verbindungsparameter speichern?", AdminSetup.Answer("Yes", form.Close)[0]);
+                Assert.Equal((index, url), (BLRAGSync.GetCurrentEWSConnectionID(name), GlobalWork.Options.GetOption("EWSConnectionURL" + index)));
+                foreach (string ident in new[] { "EWSConnectionName", "EWSConnectionURL", "EWSUserLoginname", "EWSUserPassword", "EWSIgnoreDomain" })
+                    GlobalWork.Options.DeleteOption(ident + index);
             }
         }
 
@@ -78,6 +86,12 @@ namespace Backend.Tests
                         Assert.Contains("Tabelle OutlookSyncro: vorhanden", c("mmoResponse").Text);
                         AdminSetup.Call(form, "SolletorSharedCurrentSettingsSave", c("btnSolletorSharedCurrentSettingsSave"), E);
                         Assert.Equal(("SolletorShared", BLRAGSync.SOLLETORShared.Server), (GlobalWork.Options.GetOption("SolletorSharedAlias"), GlobalWork.Options.GetOption("SolletorSharedServer")));
+                        // another port checked and then cancelled: the program keeps the saved one
+                        string port = GlobalWork.Options.GetOption("SolletorSharedPort");
+                        c("PortSolletorShared").Text = "1";
+                        AdminSetup.Call(form, "btnCurrentSolletorSharedSettingsCheck_ButtonClicked", c("btnSolletorSharedCurrentSettingsCheck"), E);
+                        AdminSetup.Call(form, "btnSolletorSharedCurrentSettingsCancel_ButtonClicked", c("btnSolletorSharedCurrentSettingsCancel"), E);
+                        Assert.Equal((port, port), (BLRAGSync.SOLLETORShared.Port, c("PortSolletorShared").Text));
 
                         ((SOLLETORComboBox)c("cbxUsedSolletorApp")).ComboBox.SelectedItem = "WinEVVIREN";
                         if (!((CheckBox)c("chkUseSolletorAppData")).Checked) AdminSetup.Call(c("chkUseSolletorAppData"), "OnClick", E);

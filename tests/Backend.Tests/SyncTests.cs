@@ -98,6 +98,46 @@ namespace Backend.Tests
                 DataTable exceptions = SyncSetup.Query("select a.Deleted, a.OriginalDate, t.Beginn from TerminAusnahmen a left join Termine t on t.AutoRel = a.TerminLink where a.TerminSerieLink = @p0 order by a.OriginalDate", serieRow["AutoRel"]);
                 Assert.Equal(new[] { "False " + start.Date.AddDays(7) + " 11:00", "True " + start.Date.AddDays(14) + " " },
                     exceptions.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2]));
+
+                // the moved one deleted in Exchange as well: its exception row is marked deleted
+                System.Threading.Thread.Sleep(1100);
+                ex = Appointment.Bind(s.Mailbox, ex.Id, all);
+                Appointment.Bind(s.Mailbox, ex.ModifiedOccurrences.Single().ItemId).Delete(DeleteMode.HardDelete, SendCancellationsMode.SendToNone);
+                s.SyncNow();
+                s.Run();
+                Assert.Equal("True", s.Row("select Deleted from TerminAusnahmen where TerminSerieLink = @p0 and OriginalDate = @p1", serieRow["AutoRel"], start.Date.AddDays(7))[0].ToString());
+            }
+        }
+
+        [Fact]
+        public void AMonthlySeriesKeepsItsExceptionsOnTheNextSync()
+        {
+            using (SyncSetup s = new SyncSetup())
+            {
+                s.Run();
+                DateTime start = DateTime.Today.AddDays(3).AddHours(8);
+                Appointment ex = new Appointment(s.Mailbox) { Subject = "Monatsabschluss", Start = start, End = start.AddHours(1) };
+                ex.Recurrence = new Recurrence.MonthlyPattern { StartDate = start.Date, Interval = 1, DayOfMonth = start.Day, NumberOfOccurrences = 3 };
+                ex.Save(s.Folder("IPF.Appointment"), SendInvitationsMode.SendToNone);
+                PropertySet all = new PropertySet(BasePropertySet.FirstClassProperties);
+                Appointment moved = Appointment.BindToOccurrence(s.Mailbox, ex.Id, 2, all);
+                moved.Start = moved.Start.AddHours(3);
+                moved.End = moved.End.AddHours(3);
+                moved.Update(ConflictResolutionMode.AlwaysOverwrite, SendInvitationsOrCancellationsMode.SendToNone);
+                s.SyncNow();
+                s.Run();
+                DataRow serieRow = s.Row("select * from TerminSerie where Person = @p0", s.Person);
+                Assert.Equal(2, (int)serieRow["RecurrenceType"]);
+
+                // the series changed in Exchange: the stored exception stays as it is
+                System.Threading.Thread.Sleep(1100); // changes are compared to the second
+                ex = Appointment.Bind(s.Mailbox, ex.Id, all);
+                ex.Subject = "Monatsabschluss Kanzlei";
+                ex.Update(ConflictResolutionMode.AlwaysOverwrite, SendInvitationsOrCancellationsMode.SendToNone);
+                s.SyncNow();
+                s.Run();
+                DataTable exceptions = SyncSetup.Query("select a.Deleted, t.Geloescht from TerminAusnahmen a join Termine t on t.AutoRel = a.TerminLink where a.TerminSerieLink = @p0", serieRow["AutoRel"]);
+                Assert.Equal("False False", exceptions.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]).Single());
             }
         }
 
@@ -212,6 +252,13 @@ namespace Backend.Tests
                 s.Option("SleepStop", DateTime.Now.AddHours(1).ToString("HH:mm"));
                 s.Run();
                 Assert.True((bool)s.Row("select SyncNow from OutlookSyncro where AutoRel = @p0", s.Account)[0]);
+
+                // one minute up to the full hour, already over: the run goes ahead
+                s.Option("SleepStart", DateTime.Now.AddHours(-1).ToString("HH") + ":59");
+                s.Option("SleepStop", DateTime.Now.ToString("HH") + ":00");
+                BLRAGSync.InitFinished = false; // the quiet time is read at the start
+                s.Run();
+                Assert.False((bool)s.Row("select SyncNow from OutlookSyncro where AutoRel = @p0", s.Account)[0]);
             }
         }
     }
