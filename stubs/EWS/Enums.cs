@@ -45,7 +45,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public enum TaskStatus { NotStarted = 0, InProgress = 1, Completed = 2, WaitingOnOthers = 3, Deferred = 4 }
 
-    /// <summary>Weekend is the name TSyncTermin.7 reads, WeekendDay the one TSyncTermin.5 writes: one value.</summary>
+    /// <summary>Weekend is the name TSyncTermin.ExchangeSeries reads, WeekendDay the one TSyncTermin.RefreshApp writes: one value.</summary>
     public enum DayOfTheWeek { Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Day, Weekday, WeekendDay, Weekend = WeekendDay }
 
     public enum DayOfTheWeekIndex { First = 0, Second = 1, Third = 2, Fourth = 3, Last = 4 }
@@ -69,7 +69,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
     /// <summary>
     /// Error codes of ServiceResponseException. The callers fix these numbers: they compare named
-    /// values and also cast raw numbers (22, 47, 48, 249 in TSyncTermin.6). The three values past
+    /// values and also cast raw numbers (22, 47, 48, 249 in TSyncTermin.AppExceptions). The three values past
     /// 1000 are this stand-in's own, for errors the callers never test.
     /// </summary>
     public enum ServiceError

@@ -219,7 +219,7 @@ namespace Microsoft.Exchange.WebServices.Data
         public FolderTraversal Traversal { get; set; }
     }
 
-    /// <summary>Only carries a property set here (TSyncTermin.6); FindItems treats it as an unpaged view.</summary>
+    /// <summary>Only carries a property set here (TSyncTermin.AppExceptions); FindItems treats it as an unpaged view.</summary>
     public sealed class CalendarView : ViewBase
     {
         public CalendarView(DateTime startDate, DateTime endDate) { StartDate = startDate; EndDate = endDate; }
