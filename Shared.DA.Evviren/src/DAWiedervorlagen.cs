@@ -49,7 +49,7 @@ public class DAWiedervorlagen
 
         if (!string.IsNullOrEmpty(UserOID))
         {
-            SQLCommand = SQLCommand + " where FK_Id IN ( @p )"; // m203: geändert auf p anstatt param1
+            SQLCommand = SQLCommand + " where FK_Id IN ( @p )";
         }
 
         DataSet resultDS = null;
