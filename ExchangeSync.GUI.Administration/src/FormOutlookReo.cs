@@ -28,9 +28,9 @@ namespace ExchangeSync.GUI.Administration
     private bool AbortDelete = false;
     private bool IsRunning = false;
     public bool IsDeleteMode = false;
-    private DataRow actUserAccount = (DataRow) null;
-    private DataSet dsUserAccountList = (DataSet) null;
-    private ExchangeService eWSRR = (ExchangeService) null;
+    private DataRow actUserAccount = null;
+    private DataSet dsUserAccountList = null;
+    private ExchangeService eWSRR = null;
     private FolderView view = new FolderView(1000000);
     private List<FormOutlookReo.resetFolder> ResetFolderList = new List<FormOutlookReo.resetFolder>();
     private bool NoMailBox = false;
@@ -55,12 +55,12 @@ namespace ExchangeSync.GUI.Administration
     private CheckBox chkDeleteData;
     private Label lblOutlookReoInfo;
     private string formActionDesc = "";
-    private string logFileIdentifier = (string) null;
+    private string logFileIdentifier = null;
     private string AbortReason = "";
-    private StreamWriter userLogbuch = (StreamWriter) null;
+    private StreamWriter userLogbuch = null;
     private SearchFilter.SearchFilterCollection filter = new SearchFilter.SearchFilterCollection(LogicalOperator.Or);
     private SyncAccount currentUser = new SyncAccount();
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
 
     /// <summary>
     /// The form auto-sizes with GrowAndShrink, so the start height of 100 holds only until the scan
@@ -81,31 +81,31 @@ namespace ExchangeSync.GUI.Administration
     {
       if (!this.dsUserAccountList.HasChanges())
         return;
-      Guid empty = Guid.Empty;
-      string str1 = this.chkDeleteData.Checked ? "gelöscht" : "entfernt";
+      Guid accountAutoRel = Guid.Empty;
+      string actionDone = this.chkDeleteData.Checked ? "gelöscht" : "entfernt";
       // A deleted row's fields can no longer be read, so AutoRel is taken only while the row still
       // exists. A deleted account is passed as Guid.Empty.
       if (this.actUserAccount.RowState != DataRowState.Deleted)
       {
-        empty = new Guid(this.actUserAccount["AutoRel"].ToString());
-        str1 = "ausgeführt";
+        accountAutoRel = new Guid(this.actUserAccount["AutoRel"].ToString());
+        actionDone = "ausgeführt";
       }
       try
       {
-        DAOutlookSyncro.SelectSyncUserByAutoRel(SqlEnum.Conn2Exchange, this.dsUserAccountList, empty);
-        string str3 = this.formActionDesc + "\nwurde erfolgreich " + str1 + "!";
-        this.logWorker.Log((SyncAccount) null, str3.Replace("\n", " - "), EventLogEntryType.SuccessAudit);
+        DAOutlookSyncro.SelectSyncUserByAutoRel(SqlEnum.Conn2Exchange, this.dsUserAccountList, accountAutoRel);
+        string message = this.formActionDesc + "\nwurde erfolgreich " + actionDone + "!";
+        this.logWorker.Log(null, message.Replace("\n", " - "), EventLogEntryType.SuccessAudit);
         // currentUser.person is set in the OK handler, so this log entry relies on that handler
         // having run first.
-        this.logWorker.Log(this.currentUser, str3.Replace("\n", " - "));
-        int num = (int) MessageBox.Show(str3, this.formActionDesc, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        this.logWorker.Log(this.currentUser, message.Replace("\n", " - "));
+        MessageBox.Show(message, this.formActionDesc, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
       }
       catch (Exception ex)
       {
-        string str3 = this.formActionDesc + "\nkonnte nicht " + str1 + " werden!";
-        this.logWorker.Log((SyncAccount) null, "[SetUserChanges-FormOutlookReo]", ex, str3, EventLogEntryType.FailureAudit);
-        this.logWorker.Log(this.currentUser, str3.Replace("\n", " - "));
-        int num = (int) MessageBox.Show(str3 + ex.Message, this.formActionDesc + " - Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        string message = this.formActionDesc + "\nkonnte nicht " + actionDone + " werden!";
+        this.logWorker.Log(null, "[SetUserChanges-FormOutlookReo]", ex, message, EventLogEntryType.FailureAudit);
+        this.logWorker.Log(this.currentUser, message.Replace("\n", " - "));
+        MessageBox.Show(message + ex.Message, this.formActionDesc + " - Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
@@ -114,11 +114,11 @@ namespace ExchangeSync.GUI.Administration
       this.dsUserAccountList = dsUserAccounts;
       // The account with RefAutoRel must exist in the sync table; if Select returns no row, [0]
       // throws.
-      this.actUserAccount = this.dsUserAccountList.Tables[TableNames.OutlookSyncro.ToString()].Select(string.Format("{0}='{1}'", (object) "AutoRel", (object) RefAutoRel.ToString()))[0];
+      this.actUserAccount = this.dsUserAccountList.Tables[TableNames.OutlookSyncro.ToString()].Select(string.Format("{0}='{1}'", "AutoRel", RefAutoRel.ToString()))[0];
       // IsDeleteMode must be set before Init, because the title read here depends on it.
-      this.formActionDesc = string.Format("{1} - Synchronisationskonto \"{0}\"", (object) this.actUserAccount["Person"].ToString(), this.IsDeleteMode ? (object) "Konto entfernen" : (object) "Reorganisation");
+      this.formActionDesc = string.Format("{1} - Synchronisationskonto \"{0}\"", this.actUserAccount["Person"].ToString(), this.IsDeleteMode ? "Konto entfernen" : "Reorganisation");
       this.Text = this.formActionDesc;
-      this.logFileIdentifier = new BLSyncExchangeWork().GetLogFileIdentifier(this.actUserAccount["Person"].ToString() + "-OutlookReo", (string) null);
+      this.logFileIdentifier = new BLSyncExchangeWork().GetLogFileIdentifier(this.actUserAccount["Person"].ToString() + "-OutlookReo", null);
       if (!Directory.Exists(Path.GetDirectoryName(this.logFileIdentifier)))
         Directory.CreateDirectory(Path.GetDirectoryName(this.logFileIdentifier));
       // The log is opened for append, stays open while the form lives and is closed in
@@ -126,19 +126,19 @@ namespace ExchangeSync.GUI.Administration
       this.userLogbuch = new StreamWriter(this.logFileIdentifier, true);
       // Process-wide setting: from here on every HTTPS connection in this process accepts a server
       // certificate only when it has no policy errors at all.
-      ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback) ((obj, certificate, chain, errors) => errors == SslPolicyErrors.None);
+      ServicePointManager.ServerCertificateValidationCallback = ((obj, certificate, chain, errors) => errors == SslPolicyErrors.None);
       // An empty connection index falls back to connection 0.
       int syncIndex = !string.IsNullOrEmpty(this.actUserAccount["EWSConnectionIndex"].ToString()) ? (int) this.actUserAccount["EWSConnectionIndex"] : 0;
       this.CurrentEWSConnection.GetValues(syncIndex, false, true);
-      EwsProxyFactory.RequestedExchangeVersion = new ExchangeVersion?(ExchangeVersion.Exchange2007_SP1);
-      EwsProxyFactory.AllowAutodiscoverRedirect = new bool?(false);
-      EwsProxyFactory.UseDefaultCredentials = new bool?(false);
+      EwsProxyFactory.RequestedExchangeVersion = ExchangeVersion.Exchange2007_SP1;
+      EwsProxyFactory.AllowAutodiscoverRedirect = false;
+      EwsProxyFactory.UseDefaultCredentials = false;
       // With impersonation the technical account connects and acts for the user's SMTP address.
       // Without it, the user's own stored login is used after passing through Krypt.
       if (this.CurrentEWSConnection.UseImpersonate)
-        EwsProxyFactory.ServiceCredential = (ICredentials) new NetworkCredential(this.CurrentEWSConnection.TuName, this.CurrentEWSConnection.TuPassword, this.CurrentEWSConnection.TuDomain);
+        EwsProxyFactory.ServiceCredential = new NetworkCredential(this.CurrentEWSConnection.TuName, this.CurrentEWSConnection.TuPassword, this.CurrentEWSConnection.TuDomain);
       else
-        EwsProxyFactory.ServiceCredential = (ICredentials) new NetworkCredential(this.actUserAccount["altEXSUser"].ToString(), this.cryptWorker.Krypt(this.actUserAccount["altEXSLogin"].ToString()), this.CurrentEWSConnection.TuDomain);
+        EwsProxyFactory.ServiceCredential = new NetworkCredential(this.actUserAccount["altEXSUser"].ToString(), this.cryptWorker.Krypt(this.actUserAccount["altEXSLogin"].ToString()), this.CurrentEWSConnection.TuDomain);
       EwsProxyFactory.EwsUrl = new Uri(this.CurrentEWSConnection.URL);
       EwsProxyFactory.ImpersonateUsed = this.CurrentEWSConnection.UseImpersonate;
       this.eWSRR = EwsProxyFactory.CreateExchangeService();
@@ -146,7 +146,7 @@ namespace ExchangeSync.GUI.Administration
         this.eWSRR.ImpersonatedUserId = new ImpersonatedUserId(ConnectingIdType.SmtpAddress, this.actUserAccount["eMail"].ToString());
       // Every item search in this form uses this filter, which matches only items carrying the
       // SOLLETORDataSetID property.
-      this.filter.Add((SearchFilter) new SearchFilter.Exists(BLRAGSync.SOLLETORDataSetID));
+      this.filter.Add(new SearchFilter.Exists(BLRAGSync.SOLLETORDataSetID));
       this.view.PropertySet = new PropertySet(BasePropertySet.FirstClassProperties);
       this.view.PropertySet.Add(FolderSchema.DisplayName);
       // Deep traversal from the mailbox root finds calendar, task and contact folders at any
@@ -165,16 +165,16 @@ namespace ExchangeSync.GUI.Administration
     {
       this.SetInProgress(false, true);
       this.timerRead.Enabled = false;
-      this.AbortReason = (string) null;
+      this.AbortReason = null;
       try
       {
         Mailbox mailbox = new Mailbox(this.actUserAccount["eMail"].ToString());
         FolderId parentFolderId = new FolderId(WellKnownFolderName.Root, mailbox);
         SearchFilter.SearchFilterCollection searchFilterCollection = new SearchFilter.SearchFilterCollection(LogicalOperator.Or);
-        searchFilterCollection.Add((SearchFilter) new SearchFilter.IsEqualTo(FolderSchema.FolderClass, (object) "IPF.Appointment"));
-        searchFilterCollection.Add((SearchFilter) new SearchFilter.IsEqualTo(FolderSchema.FolderClass, (object) "IPF.Task"));
-        searchFilterCollection.Add((SearchFilter) new SearchFilter.IsEqualTo(FolderSchema.FolderClass, (object) "IPF.Contact"));
-        FindFoldersResults findFoldersResults = this.eWSRR.FindFolders(parentFolderId, (SearchFilter) searchFilterCollection, this.view);
+        searchFilterCollection.Add(new SearchFilter.IsEqualTo(FolderSchema.FolderClass, "IPF.Appointment"));
+        searchFilterCollection.Add(new SearchFilter.IsEqualTo(FolderSchema.FolderClass, "IPF.Task"));
+        searchFilterCollection.Add(new SearchFilter.IsEqualTo(FolderSchema.FolderClass, "IPF.Contact"));
+        FindFoldersResults findFoldersResults = this.eWSRR.FindFolders(parentFolderId, searchFilterCollection, this.view);
         // A running sync for this person, or an interval above 0, sets AbortDelete. The loop below
         // then stops on its first pass and the list is cleared afterwards, so only an idle account
         // with interval 0 can be processed.
@@ -202,58 +202,58 @@ namespace ExchangeSync.GUI.Administration
         // fills during the scan.
         this.prbOutlookReo.Maximum = findFoldersResults.Folders.Count;
         this.grpActionState.Visible = true;
-        for (int index1 = 0; index1 < findFoldersResults.Folders.Count; ++index1)
+        for (int folderIndex = 0; folderIndex < findFoldersResults.Folders.Count; ++folderIndex)
         {
-          this.grpActionState.Text = string.Format("Ordner {0} von {1} wird überprüft", (object) (index1 + 1), (object) findFoldersResults.Folders.Count);
-          this.prbOutlookReo.Value = index1;
+          this.grpActionState.Text = string.Format("Ordner {0} von {1} wird überprüft", (folderIndex + 1), findFoldersResults.Folders.Count);
+          this.prbOutlookReo.Value = folderIndex;
           // DoEvents lets the Cancel button set AbortDelete while the scan runs; the check right
           // after it ends the loop.
           Application.DoEvents();
           if (this.AbortDelete)
             break;
-          FindItemsResults<Item> findItemsResults = (FindItemsResults<Item>) null;
+          FindItemsResults<Item> findItemsResults = null;
           List<ItemId> itemIdList = new List<ItemId>();
           // resetFolder is a struct, so each Add stores a copy. Index is the row in the checked
           // list box for that folder type; the OK handler reads the check state through it.
           FormOutlookReo.resetFolder resetFolder;
-          resetFolder.folder = findFoldersResults.Folders[index1];
+          resetFolder.folder = findFoldersResults.Folders[folderIndex];
           // The page size of 1000000000 asks for all matching items in one call; only TotalCount
           // is used here.
           ItemView view = new ItemView(1000000000);
-          if (findFoldersResults.Folders[index1] is TasksFolder)
+          if (findFoldersResults.Folders[folderIndex] is TasksFolder)
           {
-            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[index1].Id, (SearchFilter) this.filter, (ViewBase) view);
+            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[folderIndex].Id, this.filter, view);
             if (findItemsResults != null && findItemsResults.TotalCount > 0)
             {
               resetFolder.Index = this.chklResetTasks.Items.Count;
               this.ResetFolderList.Add(resetFolder);
-              this.chklResetTasks.Items.Add((object) (findFoldersResults.Folders[index1].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")"));
+              this.chklResetTasks.Items.Add(findFoldersResults.Folders[folderIndex].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")");
               // Each listed folder adds 20 px to its group box, starting from 20. Growth stops
               // once the height reaches 100, after four folders.
               if (this.grpTasks.Height < 100)
                 this.grpTasks.Height += 20;
             }
           }
-          if (findFoldersResults.Folders[index1] is ContactsFolder)
+          if (findFoldersResults.Folders[folderIndex] is ContactsFolder)
           {
-            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[index1].Id, (SearchFilter) this.filter, (ViewBase) view);
+            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[folderIndex].Id, this.filter, view);
             if (findItemsResults != null && findItemsResults.TotalCount > 0)
             {
               resetFolder.Index = this.chklResetContacts.Items.Count;
               this.ResetFolderList.Add(resetFolder);
-              this.chklResetContacts.Items.Add((object) (findFoldersResults.Folders[index1].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")"));
+              this.chklResetContacts.Items.Add(findFoldersResults.Folders[folderIndex].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")");
               if (this.grpContacts.Height < 100)
                 this.grpContacts.Height += 20;
             }
           }
-          if (findFoldersResults.Folders[index1] is CalendarFolder)
+          if (findFoldersResults.Folders[folderIndex] is CalendarFolder)
           {
-            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[index1].Id, (SearchFilter) this.filter, (ViewBase) view);
+            findItemsResults = this.eWSRR.FindItems(findFoldersResults.Folders[folderIndex].Id, this.filter, view);
             if (findItemsResults != null && findItemsResults.TotalCount > 0)
             {
               resetFolder.Index = this.chklResetAppointments.Items.Count;
               this.ResetFolderList.Add(resetFolder);
-              this.chklResetAppointments.Items.Add((object) (findFoldersResults.Folders[index1].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")"));
+              this.chklResetAppointments.Items.Add(findFoldersResults.Folders[folderIndex].DisplayName + " (" + findItemsResults.TotalCount.ToString() + ")");
               if (this.grpAppointments.Height < 100)
                 this.grpAppointments.Height += 20;
             }
@@ -304,7 +304,7 @@ namespace ExchangeSync.GUI.Administration
 
     private void SettingsChanged(object sender, EventArgs e)
     {
-      this.formActionDesc = string.Format("{1} - Synchronisationskonto \"{0}\"", (object) this.actUserAccount["Person"].ToString(), this.IsDeleteMode ? (object) ("Konto " + (this.chkDeleteData.Checked ? "löschen" : "zurücksetzen")) : (object) "Reorganisation");
+      this.formActionDesc = string.Format("{1} - Synchronisationskonto \"{0}\"", this.actUserAccount["Person"].ToString(), this.IsDeleteMode ? ("Konto " + (this.chkDeleteData.Checked ? "löschen" : "zurücksetzen")) : "Reorganisation");
       this.Text = this.formActionDesc;
       this.SetInProgress();
     }
@@ -313,12 +313,12 @@ namespace ExchangeSync.GUI.Administration
     {
       // OK needs an idle form plus one of two things: a checked folder, or delete mode with either
       // nothing to reorganise or "ohne Reorganisation" chosen.
-      bool flag1 = this.ResetFolderList.Count > 0 && (this.chklResetAppointments.CheckedItems.Count > 0 || this.chklResetTasks.CheckedItems.Count > 0 || this.chklResetContacts.CheckedItems.Count > 0);
-      bool flag2 = (this.ResetFolderList.Count <= 0 || this.rdDoWithOutReo.Checked) && this.IsDeleteMode;
+      bool foldersChecked = this.ResetFolderList.Count > 0 && (this.chklResetAppointments.CheckedItems.Count > 0 || this.chklResetTasks.CheckedItems.Count > 0 || this.chklResetContacts.CheckedItems.Count > 0);
+      bool deleteWithoutReo = (this.ResetFolderList.Count <= 0 || this.rdDoWithOutReo.Checked) && this.IsDeleteMode;
       this.Cursor = Cursors.WaitCursor;
-      this.grpAccountInfo.Text = string.Format("Synchronisationskonto {0} entfernen", this.chkDeleteData.Checked ? (object) "komplett" : (object) "aus dem Synchronisationdienst");
+      this.grpAccountInfo.Text = string.Format("Synchronisationskonto {0} entfernen", this.chkDeleteData.Checked ? "komplett" : "aus dem Synchronisationdienst");
       this.IsRunning = OLReoIsRunning || OnlyReading;
-      this.btnOutlookReoOK.Enabled = !this.IsRunning && (flag1 || flag2);
+      this.btnOutlookReoOK.Enabled = !this.IsRunning && (foldersChecked || deleteWithoutReo);
       this.btnOutlookReoCancel.Enabled = this.IsRunning;
       this.btnRefresh.Enabled = !this.IsRunning;
       this.chklResetAppointments.Enabled = !this.IsRunning;
@@ -346,7 +346,7 @@ namespace ExchangeSync.GUI.Administration
       else if (OnlyReading)
         this.lblOutlookReoInfo.Text = "Ordner mit SOLLETORDataSetID werden ermittelt";
       else if (this.NoMailBox)
-        this.lblOutlookReoInfo.Text = string.Format("Das Postfach ({0}) konnte nicht ermittelt werden!", (object) this.actUserAccount["eMail"].ToString());
+        this.lblOutlookReoInfo.Text = string.Format("Das Postfach ({0}) konnte nicht ermittelt werden!", this.actUserAccount["eMail"].ToString());
       else
         this.lblOutlookReoInfo.Text = "Es wurden keine Ordner gefunden welche Elemente mit einer SOLLETORDataSetID enthalten.";
       // The abort flag is consumed here, so the abort message appears once and the next run starts
@@ -365,18 +365,18 @@ namespace ExchangeSync.GUI.Administration
       this.currentUser.person = this.actUserAccount["Person"].ToString();
       // In delete mode the message gains ", mit Reorganisationslauf," or ", ohne
       // Reorganisationslauf,". In reorganisation mode nothing is inserted.
-      string str1 = this.IsDeleteMode ? string.Format(", {0}Reorganisationslauf,", this.rdDoAfterReo.Checked ? (object) "mit " : (object) "ohne ") : "";
-      string message = string.Format("{0} wurde{1} von {2} gestartet", (object) this.formActionDesc, (object) str1, (object) GlobalVar.LoggedUserInfo.Kuerzel);
+      string reoInfo = this.IsDeleteMode ? string.Format(", {0}Reorganisationslauf,", this.rdDoAfterReo.Checked ? "mit " : "ohne ") : "";
+      string message = string.Format("{0} wurde{1} von {2} gestartet", this.formActionDesc, reoInfo, GlobalVar.LoggedUserInfo.Kuerzel);
       // Header layout: 100 asterisks, a timestamp in dd.MM.yy HH:mm:ss followed by "Uhr - " and
       // the message, then 100 asterisks.
-      this.userLogbuch.WriteLine(string.Format("{2}\n{0} Uhr - {1}\n{2}", (object) DateTime.Now.ToString("dd.MM.yy HH:mm:ss"), (object) message, (object) new string('*', 100)));
-      this.logWorker.Log((SyncAccount) null, message, EventLogEntryType.Information);
-      int num1 = 0;
+      this.userLogbuch.WriteLine(string.Format("{2}\n{0} Uhr - {1}\n{2}", DateTime.Now.ToString("dd.MM.yy HH:mm:ss"), message, new string('*', 100)));
+      this.logWorker.Log(null, message, EventLogEntryType.Information);
+      int foundTotal = 0;
       try
       {
-        string str2 = "Termin/e";
-        int num2 = 0;
-        FindItemsResults<Item> findItemsResults = (FindItemsResults<Item>) null;
+        string itemKind = "Termin/e";
+        int foundInFolder = 0;
+        FindItemsResults<Item> findItemsResults = null;
         List<ItemId> itemIdList = new List<ItemId>();
         ItemView view = new ItemView(1000000000);
         // Deletion runs in reorganisation mode, or in delete mode only with "nach der
@@ -385,7 +385,7 @@ namespace ExchangeSync.GUI.Administration
         {
           for (int index = 0; index < this.ResetFolderList.Count; ++index)
           {
-            bool flag = false;
+            bool resetChecked = false;
             this.prbOutlookReo.Value = index + 1;
             this.grpActionState.Text = this.ResetFolderList[index].folder.DisplayName + " wird abgefragt";
             Application.DoEvents();
@@ -393,53 +393,53 @@ namespace ExchangeSync.GUI.Administration
             {
               // The reason names the folder before the current one, which is the last one
               // processed; at index 0 it names the first folder.
-              this.AbortReason = string.Format("Abbruch durch Benutzer \"{0}\" bei Ordner \"{1}\"!", (object) GlobalVar.LoggedUserInfo.Kuerzel, (object) this.ResetFolderList[index > 0 ? index - 1 : index].folder.DisplayName);
+              this.AbortReason = string.Format("Abbruch durch Benutzer \"{0}\" bei Ordner \"{1}\"!", GlobalVar.LoggedUserInfo.Kuerzel, this.ResetFolderList[index > 0 ? index - 1 : index].folder.DisplayName);
               this.userLogbuch.WriteLine(this.AbortReason);
-              this.logWorker.Log((SyncAccount) null, this.AbortReason, EventLogEntryType.Information);
+              this.logWorker.Log(null, this.AbortReason, EventLogEntryType.Information);
               break;
             }
             if (this.ResetFolderList[index].folder is TasksFolder)
             {
-              str2 = "Aufgabe/n";
-              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, (SearchFilter) this.filter, (ViewBase) view);
-              flag = this.chklResetTasks.GetItemChecked(this.ResetFolderList[index].Index);
+              itemKind = "Aufgabe/n";
+              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, this.filter, view);
+              resetChecked = this.chklResetTasks.GetItemChecked(this.ResetFolderList[index].Index);
               // Checking a task folder clears the account's task sync markers before its items are
               // deleted. Contacts and calendar clear their own three columns below. The edits stay
               // in the DataRow until SetUserChanges.
-              if (flag)
+              if (resetChecked)
               {
                 this.actUserAccount.BeginEdit();
-                this.actUserAccount["LastJobEntryID"] = (object) string.Empty;
-                this.actUserAccount["LastJobFolder"] = (object) string.Empty;
-                this.actUserAccount["LastJobStoreID"] = (object) string.Empty;
+                this.actUserAccount["LastJobEntryID"] = string.Empty;
+                this.actUserAccount["LastJobFolder"] = string.Empty;
+                this.actUserAccount["LastJobStoreID"] = string.Empty;
                 this.actUserAccount.EndEdit();
               }
             }
             if (this.ResetFolderList[index].folder is ContactsFolder)
             {
-              str2 = "Kontakt/e";
-              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, (SearchFilter) this.filter, (ViewBase) view);
-              flag = this.chklResetContacts.GetItemChecked(this.ResetFolderList[index].Index);
-              if (flag)
+              itemKind = "Kontakt/e";
+              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, this.filter, view);
+              resetChecked = this.chklResetContacts.GetItemChecked(this.ResetFolderList[index].Index);
+              if (resetChecked)
               {
                 this.actUserAccount.BeginEdit();
-                this.actUserAccount["LastKontaktEntryID"] = (object) string.Empty;
-                this.actUserAccount["LastKontaktFolder"] = (object) string.Empty;
-                this.actUserAccount["LastKontaktStoreID"] = (object) string.Empty;
+                this.actUserAccount["LastKontaktEntryID"] = string.Empty;
+                this.actUserAccount["LastKontaktFolder"] = string.Empty;
+                this.actUserAccount["LastKontaktStoreID"] = string.Empty;
                 this.actUserAccount.EndEdit();
               }
             }
             if (this.ResetFolderList[index].folder is CalendarFolder)
             {
-              str2 = "Termin/e";
-              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, (SearchFilter) this.filter, (ViewBase) view);
-              flag = this.chklResetAppointments.GetItemChecked(this.ResetFolderList[index].Index);
-              if (flag)
+              itemKind = "Termin/e";
+              findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, this.filter, view);
+              resetChecked = this.chklResetAppointments.GetItemChecked(this.ResetFolderList[index].Index);
+              if (resetChecked)
               {
                 this.actUserAccount.BeginEdit();
-                this.actUserAccount["LastKalenderEntryID"] = (object) string.Empty;
-                this.actUserAccount["LastKalenderFolder"] = (object) string.Empty;
-                this.actUserAccount["LastKalenderStoreID"] = (object) string.Empty;
+                this.actUserAccount["LastKalenderEntryID"] = string.Empty;
+                this.actUserAccount["LastKalenderFolder"] = string.Empty;
+                this.actUserAccount["LastKalenderStoreID"] = string.Empty;
                 this.actUserAccount.EndEdit();
               }
             }
@@ -449,54 +449,54 @@ namespace ExchangeSync.GUI.Administration
             {
               this.prbDeleted.Maximum = findItemsResults.TotalCount;
               this.prbDeleted.Value = 0;
-              this.prbDeleted.Visible = flag;
-              this.lblActionInfo.Visible = flag;
-              // num1 sums the items found across all folders and is only written to the console.
-              num1 += findItemsResults.TotalCount;
-              num2 = findItemsResults.TotalCount;
-              this.userLogbuch.WriteLine(num2.ToString() + " " + str2 + " in Ordner \"" + this.ResetFolderList[index].folder.DisplayName + "\" gefunden.");
-              Console.WriteLine(this.ResetFolderList[index].folder.DisplayName + ": " + num1.ToString());
-              if (flag)
+              this.prbDeleted.Visible = resetChecked;
+              this.lblActionInfo.Visible = resetChecked;
+              // foundTotal sums the items found across all folders and is only written to the console.
+              foundTotal += findItemsResults.TotalCount;
+              foundInFolder = findItemsResults.TotalCount;
+              this.userLogbuch.WriteLine(foundInFolder.ToString() + " " + itemKind + " in Ordner \"" + this.ResetFolderList[index].folder.DisplayName + "\" gefunden.");
+              Console.WriteLine(this.ResetFolderList[index].folder.DisplayName + ": " + foundTotal.ToString());
+              if (resetChecked)
               {
                 this.grpActionState.Text = this.ResetFolderList[index].folder.DisplayName + " wird zurückgesetzt";
-                // Before the first delete num2 equals TotalCount, so the bar and label start at 0.
+                // Before the first delete foundInFolder equals TotalCount, so the bar and label start at 0.
                 // For example, with 250 found and 40 left after a pass, the label shows "210 von
                 // 250".
-                this.prbDeleted.Value = num2 - findItemsResults.TotalCount;
-                this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (object) (num2 - findItemsResults.TotalCount), (object) num2, (object) str2);
+                this.prbDeleted.Value = foundInFolder - findItemsResults.TotalCount;
+                this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (foundInFolder - findItemsResults.TotalCount), foundInFolder, itemKind);
                 Application.DoEvents();
                 // Each pass hard-deletes what the last search returned and then searches again.
                 // The loop ends when the folder holds no item with SOLLETORDataSetID, when a pass
                 // removes nothing, or on cancel; items missing from one result page are caught on
                 // a later pass.
-                int num3 = 0;
+                int countBeforePass = 0;
                 do
                 {
-                  num3 = findItemsResults.TotalCount;
+                  countBeforePass = findItemsResults.TotalCount;
                   if (findItemsResults != null && findItemsResults.TotalCount > 0)
                   {
                     itemIdList.Clear();
-                    foreach (Item source in (IEnumerable<Item>) findItemsResults.Items)
+                    foreach (Item source in findItemsResults.Items)
                       itemIdList.Add(new ItemId(source.Id.UniqueId));
                     // Tasks pass AllOccurrences so recurring tasks are removed as a whole;
                     // appointments and contacts pass no value. SendToNone stops the server from
                     // sending cancellations for deleted appointments.
-                    if (!str2.Equals("Aufgabe/n"))
-                      this.eWSRR.DeleteItems((IEnumerable<ItemId>) itemIdList, DeleteMode.HardDelete, new SendCancellationsMode?(SendCancellationsMode.SendToNone), new AffectedTaskOccurrence?());
+                    if (!itemKind.Equals("Aufgabe/n"))
+                      this.eWSRR.DeleteItems(itemIdList, DeleteMode.HardDelete, SendCancellationsMode.SendToNone, null);
                     else
-                      this.eWSRR.DeleteItems((IEnumerable<ItemId>) itemIdList, DeleteMode.HardDelete, new SendCancellationsMode?(SendCancellationsMode.SendToNone), new AffectedTaskOccurrence?(AffectedTaskOccurrence.AllOccurrences));
+                      this.eWSRR.DeleteItems(itemIdList, DeleteMode.HardDelete, SendCancellationsMode.SendToNone, AffectedTaskOccurrence.AllOccurrences);
                   }
-                  findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, (SearchFilter) this.filter, (ViewBase) view);
-                  this.prbDeleted.Value = num2 - findItemsResults.TotalCount;
+                  findItemsResults = this.eWSRR.FindItems(this.ResetFolderList[index].folder.Id, this.filter, view);
+                  this.prbDeleted.Value = foundInFolder - findItemsResults.TotalCount;
                   Application.DoEvents();
-                  this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (object) (num2 - findItemsResults.TotalCount), (object) num2, (object) str2);
+                  this.lblActionInfo.Text = string.Format("{0} von {1} {2} zurückgesetzt", (foundInFolder - findItemsResults.TotalCount), foundInFolder, itemKind);
                   Application.DoEvents();
                 }
-                while (findItemsResults.TotalCount > 0 && findItemsResults.TotalCount < num3 && !this.AbortDelete);
-                this.userLogbuch.WriteLine(string.Format("In Ordner \"{0}\" wurde/n {1} {2} gelöscht!", (object) this.ResetFolderList[index].folder.DisplayName, (object) num2, (object) str2));
+                while (findItemsResults.TotalCount > 0 && findItemsResults.TotalCount < countBeforePass && !this.AbortDelete);
+                this.userLogbuch.WriteLine(string.Format("In Ordner \"{0}\" wurde/n {1} {2} gelöscht!", this.ResetFolderList[index].folder.DisplayName, foundInFolder, itemKind));
               }
               else
-                this.userLogbuch.WriteLine(string.Format("In Ordner \"{0}\" wurden keine {1} gelöscht!", (object) this.ResetFolderList[index].folder.DisplayName, (object) str2));
+                this.userLogbuch.WriteLine(string.Format("In Ordner \"{0}\" wurden keine {1} gelöscht!", this.ResetFolderList[index].folder.DisplayName, itemKind));
             }
             Application.DoEvents();
           }
@@ -512,7 +512,7 @@ namespace ExchangeSync.GUI.Administration
           this.AbortReason = ex.Message;
           Console.WriteLine(ex.Message);
           this.userLogbuch.WriteLine(ex.Message);
-          this.logWorker.Log((SyncAccount) null, ex.Message, EventLogEntryType.FailureAudit);
+          this.logWorker.Log(null, ex.Message, EventLogEntryType.FailureAudit);
         }
       }
       catch (Exception ex)
@@ -521,7 +521,7 @@ namespace ExchangeSync.GUI.Administration
         this.AbortReason = ex.Message;
         Console.WriteLine(ex.Message);
         this.userLogbuch.WriteLine(ex.Message);
-        this.logWorker.Log((SyncAccount) null, ex.Message, EventLogEntryType.FailureAudit);
+        this.logWorker.Log(null, ex.Message, EventLogEntryType.FailureAudit);
       }
       // The account is changed only when no cancel or error was seen. A cancel click or error
       // during the loop leaves AbortDelete set here, because SetInProgress, which clears it, has
@@ -534,17 +534,17 @@ namespace ExchangeSync.GUI.Administration
           // Delete mode takes the account out of sync by turning the flag off, setting the
           // interval to 0 and clearing every marker. With "Datensatz entfernen" the row is also
           // marked deleted.
-          this.actUserAccount["SyncExchange"] = (object) false;
-          this.actUserAccount["SyncInterval"] = (object) 0;
-          this.actUserAccount["LastKalenderEntryID"] = (object) string.Empty;
-          this.actUserAccount["LastKalenderFolder"] = (object) string.Empty;
-          this.actUserAccount["LastKalenderStoreID"] = (object) string.Empty;
-          this.actUserAccount["LastKontaktEntryID"] = (object) string.Empty;
-          this.actUserAccount["LastKontaktFolder"] = (object) string.Empty;
-          this.actUserAccount["LastKontaktStoreID"] = (object) string.Empty;
-          this.actUserAccount["LastJobEntryID"] = (object) string.Empty;
-          this.actUserAccount["LastJobFolder"] = (object) string.Empty;
-          this.actUserAccount["LastJobStoreID"] = (object) string.Empty;
+          this.actUserAccount["SyncExchange"] = false;
+          this.actUserAccount["SyncInterval"] = 0;
+          this.actUserAccount["LastKalenderEntryID"] = string.Empty;
+          this.actUserAccount["LastKalenderFolder"] = string.Empty;
+          this.actUserAccount["LastKalenderStoreID"] = string.Empty;
+          this.actUserAccount["LastKontaktEntryID"] = string.Empty;
+          this.actUserAccount["LastKontaktFolder"] = string.Empty;
+          this.actUserAccount["LastKontaktStoreID"] = string.Empty;
+          this.actUserAccount["LastJobEntryID"] = string.Empty;
+          this.actUserAccount["LastJobFolder"] = string.Empty;
+          this.actUserAccount["LastJobStoreID"] = string.Empty;
           this.actUserAccount.EndEdit();
           if (this.chkDeleteData.Checked)
             this.actUserAccount.Delete();
@@ -578,7 +578,7 @@ namespace ExchangeSync.GUI.Administration
       if (this.IsRunning)
       {
         this.AbortDelete = true;
-        this.AbortReason = string.Format("Abbruch durch Benutzer \"{0}\"!", (object) GlobalVar.LoggedUserInfo.Kuerzel);
+        this.AbortReason = string.Format("Abbruch durch Benutzer \"{0}\"!", GlobalVar.LoggedUserInfo.Kuerzel);
       }
       else
         this.Close();
@@ -612,7 +612,7 @@ namespace ExchangeSync.GUI.Administration
 
     private void InitializeComponent()
     {
-      this.components = (IContainer) new Container();
+      this.components = new Container();
       this.chklResetAppointments = new CheckedListBox();
       this.pnlButtons = new Panel();
       this.btnRefresh = new Shared.GUI.Controls.btnSingle();
@@ -650,10 +650,10 @@ namespace ExchangeSync.GUI.Administration
       this.chklResetAppointments.Size = new Size(378, 20);
       this.chklResetAppointments.TabIndex = 0;
       this.chklResetAppointments.SelectedIndexChanged += new EventHandler(this.SettingsChanged);
-      this.pnlButtons.Controls.Add((Control) this.btnRefresh);
-      this.pnlButtons.Controls.Add((Control) this.btnOutlookReoCancel);
-      this.pnlButtons.Controls.Add((Control) this.btnOutlookReoOK);
-      this.pnlButtons.Controls.Add((Control) this.btnExit);
+      this.pnlButtons.Controls.Add(this.btnRefresh);
+      this.pnlButtons.Controls.Add(this.btnOutlookReoCancel);
+      this.pnlButtons.Controls.Add(this.btnOutlookReoOK);
+      this.pnlButtons.Controls.Add(this.btnExit);
       this.pnlButtons.Dock = DockStyle.Top;
       this.pnlButtons.Location = new System.Drawing.Point(0, 0);
       this.pnlButtons.Name = "pnlButtons";
@@ -711,7 +711,7 @@ namespace ExchangeSync.GUI.Administration
       this.btnExit.Name = "btnExit";
       this.btnExit.Size = new Size(60, 50);
       this.btnExit.TabIndex = 1;
-      this.grpAppointments.Controls.Add((Control) this.chklResetAppointments);
+      this.grpAppointments.Controls.Add(this.chklResetAppointments);
       this.grpAppointments.Dock = DockStyle.Bottom;
       this.grpAppointments.Location = new System.Drawing.Point(0, 95);
       this.grpAppointments.Name = "grpAppointments";
@@ -720,7 +720,7 @@ namespace ExchangeSync.GUI.Administration
       this.grpAppointments.TabStop = false;
       this.grpAppointments.Text = "Termine";
       this.grpAppointments.Visible = false;
-      this.grpTasks.Controls.Add((Control) this.chklResetTasks);
+      this.grpTasks.Controls.Add(this.chklResetTasks);
       this.grpTasks.Dock = DockStyle.Bottom;
       this.grpTasks.Location = new System.Drawing.Point(0, 135);
       this.grpTasks.Name = "grpTasks";
@@ -738,7 +738,7 @@ namespace ExchangeSync.GUI.Administration
       this.chklResetTasks.Size = new Size(378, 20);
       this.chklResetTasks.TabIndex = 1;
       this.chklResetTasks.SelectedIndexChanged += new EventHandler(this.SettingsChanged);
-      this.grpContacts.Controls.Add((Control) this.chklResetContacts);
+      this.grpContacts.Controls.Add(this.chklResetContacts);
       this.grpContacts.Dock = DockStyle.Bottom;
       this.grpContacts.Location = new System.Drawing.Point(0, 175);
       this.grpContacts.Name = "grpContacts";
@@ -772,9 +772,9 @@ namespace ExchangeSync.GUI.Administration
       this.prbDeleted.Size = new Size(364, 12);
       this.prbDeleted.TabIndex = 2;
       this.prbDeleted.Visible = false;
-      this.grpActionState.Controls.Add((Control) this.lblActionInfo);
-      this.grpActionState.Controls.Add((Control) this.prbDeleted);
-      this.grpActionState.Controls.Add((Control) this.prbOutlookReo);
+      this.grpActionState.Controls.Add(this.lblActionInfo);
+      this.grpActionState.Controls.Add(this.prbDeleted);
+      this.grpActionState.Controls.Add(this.prbOutlookReo);
       this.grpActionState.Dock = DockStyle.Bottom;
       this.grpActionState.Location = new System.Drawing.Point(0, 215);
       this.grpActionState.Name = "grpActionState";
@@ -786,9 +786,9 @@ namespace ExchangeSync.GUI.Administration
       this.timerRead.Enabled = true;
       this.timerRead.Interval = 1000;
       this.timerRead.Tick += new EventHandler(this.timerRead_Tick);
-      this.grpAccountInfo.Controls.Add((Control) this.chkDeleteData);
-      this.grpAccountInfo.Controls.Add((Control) this.rdDoWithOutReo);
-      this.grpAccountInfo.Controls.Add((Control) this.rdDoAfterReo);
+      this.grpAccountInfo.Controls.Add(this.chkDeleteData);
+      this.grpAccountInfo.Controls.Add(this.rdDoWithOutReo);
+      this.grpAccountInfo.Controls.Add(this.rdDoAfterReo);
       this.grpAccountInfo.Dock = DockStyle.Bottom;
       this.grpAccountInfo.Location = new System.Drawing.Point(0, 290);
       this.grpAccountInfo.Name = "grpAccountInfo";
@@ -838,13 +838,13 @@ namespace ExchangeSync.GUI.Administration
       this.AutoSize = true;
       this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
       this.ClientSize = new Size(384, 357);
-      this.Controls.Add((Control) this.lblOutlookReoInfo);
-      this.Controls.Add((Control) this.grpAppointments);
-      this.Controls.Add((Control) this.grpTasks);
-      this.Controls.Add((Control) this.grpContacts);
-      this.Controls.Add((Control) this.grpActionState);
-      this.Controls.Add((Control) this.grpAccountInfo);
-      this.Controls.Add((Control) this.pnlButtons);
+      this.Controls.Add(this.lblOutlookReoInfo);
+      this.Controls.Add(this.grpAppointments);
+      this.Controls.Add(this.grpTasks);
+      this.Controls.Add(this.grpContacts);
+      this.Controls.Add(this.grpActionState);
+      this.Controls.Add(this.grpAccountInfo);
+      this.Controls.Add(this.pnlButtons);
       this.Font = new System.Drawing.Font("Arial", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0);
       this.MaximizeBox = false;
       this.MinimizeBox = false;
