@@ -160,19 +160,19 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 			// and the later assignment wins.
 			if (((dsAttachmentSchema == null)))
 			{
-				var str = DATablesEnum.beltelioAssist_editAttachment.ToString();
-				var str2 = "Select * from " + str;
+				var tableName = DATablesEnum.beltelioAssist_editAttachment.ToString();
+				var sql = "Select * from " + tableName;
 
 				using (var t = new SolletorTransaction(true))
 				{
 					try
 					{
-						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(str2, t.Connection, t.Transaction));
+						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(sql, t.Connection, t.Transaction));
 						DADataFactory.SetTransactionCommands(adapter, t.Transaction);
 						// The cache field is set only after FillSchema completes. If FillSchema
 						// throws, the cache stays null and a later call reloads the schema.
 						var schema = new DataSet();
-						DADataFactory.FillSchema(adapter, schema, str.ToString());
+						DADataFactory.FillSchema(adapter, schema, tableName);
 						dsAttachmentSchema = schema;
 						if ((t.InstantCommit))
 						{
@@ -304,20 +304,20 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 		{
 			if (((dsFilesSchema == null)))
 			{
-				var str = DATablesEnum.beltelioAssist_files.ToString();
-				var str2 = "Select * from " + str;
+				var tableName = DATablesEnum.beltelioAssist_files.ToString();
+				var sql = "Select * from " + tableName;
 
 				using (var t = new SolletorTransaction(true))
 				{
 					try
 					{
-						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(str2, t.Connection, t.Transaction));
+						var adapter = DADataFactory.CreateAdapter(DADataFactory.CreateCommand(sql, t.Connection, t.Transaction));
 						DADataFactory.SetTransactionCommands(adapter, t.Transaction);
 						var schema = new DataSet();
-						DADataFactory.FillSchema(adapter, schema, str.ToString());
+						DADataFactory.FillSchema(adapter, schema, tableName);
 						// The primary key is set to FileId explicitly, so lookups and merges match
 						// rows by FileId whatever key the provider reports.
-						schema.Tables[str].PrimaryKey = new DataColumn[] { schema.Tables[str].Columns["FileId"] };
+						schema.Tables[tableName].PrimaryKey = new DataColumn[] { schema.Tables[tableName].Columns["FileId"] };
 						dsFilesSchema = schema;
 						if ((t.InstantCommit))
 						{
