@@ -64,7 +64,7 @@ namespace ExchangeSync.GUI.Administration
 		private btnSingle btnAccountSettingsSave;
 		private SOLLETORTextBox _UserAccountName;
 		private SOLLETORComboBox _cbxCurrentEWSConnection;
-		private SOLLETORTextBox _UserAccountLogin;
+		private SOLLETORTextBox _UserAccountPassword;
 		private btnSingle btnOpenLog;
 		private Button btnCheckPOBox;
 		private SOLLETORTextBox _UserAccountPOBox;
@@ -283,7 +283,7 @@ namespace ExchangeSync.GUI.Administration
 					// passes the entered text through Krypt before writing.
 					// _UserAccountBaseSettingsCheck compares the same way, so all three places
 					// must change together.
-					_UserAccountLogin.Text = cryptWorker.Krypt(CurrentUser["altEXSLogin"].ToString());
+					_UserAccountPassword.Text = cryptWorker.Krypt(CurrentUser["altEXSLogin"].ToString());
 					// The option key is "EWSConnectionName" plus the stored index, with "0" when
 					// empty; index 2 reads "EWSConnectionName2".
 					string entrySolletor = "EWSConnectionName" + (string.IsNullOrEmpty(CurrentUser["EWSConnectionIndex"].ToString()) ? "0" : CurrentUser["EWSConnectionIndex"]);
@@ -393,7 +393,7 @@ namespace ExchangeSync.GUI.Administration
 				CurrentSyncAccount.person = CurrentUser["Person"].ToString();
 				CurrentSyncAccount.emailAddress = _UserAccountPOBox.Text;
 				CurrentSyncAccount.ewsUsername = _UserAccountName.Text;
-				CurrentSyncAccount.ewsUserlogin = _UserAccountLogin.Text;
+				CurrentSyncAccount.ewsUserPassword = _UserAccountPassword.Text;
 				CurrentSyncAccount.ewsConnectionID = BLRAGSync.GetCurrentEWSConnectionID(_cbxCurrentEWSConnection.Text);
 				CurrentSyncAccount.syncExchange = GlobalWork.GetBoolean(CurrentUser["SyncExchange"]);
 				// Connection details are only loaded when the connection name resolves to an ID.
@@ -402,7 +402,7 @@ namespace ExchangeSync.GUI.Administration
 				{
 					CurrentEWSConnection.TuMail = _UserAccountPOBox.Value;
 					CurrentEWSConnection.EWSUserName = _UserAccountName.Value;
-					CurrentEWSConnection.EWSUserLogin = _UserAccountLogin.Value;
+					CurrentEWSConnection.EWSUserPassword = _UserAccountPassword.Value;
 					CurrentEWSConnection.GetValues(CurrentSyncAccount.ewsConnectionID, false, true);
 					btnCheckPoBox_Click(null, null);
 				}
@@ -880,7 +880,7 @@ namespace ExchangeSync.GUI.Administration
 				IsSyncUser = _chkUserAccountSyncExchange.Checked;
 
 				CurrentSyncAccount.emailAddress = _UserAccountPOBox.Text;
-				CurrentSyncAccount.ewsUserlogin = _UserAccountLogin.Text;
+				CurrentSyncAccount.ewsUserPassword = _UserAccountPassword.Text;
 				CurrentSyncAccount.ewsUsername = _UserAccountName.Text;
 				// Uses the connection object's name rather than the combo text.
 				CurrentSyncAccount.ewsConnectionID = BLRAGSync.GetCurrentEWSConnectionID(CurrentEWSConnection.ConnectionName);
@@ -890,7 +890,7 @@ namespace ExchangeSync.GUI.Administration
 				// With impersonation, account name and password are hidden, and the mailbox
 				// address is passed to the connection instead.
 				_UserAccountName.Visible = !CurrentEWSConnection.UseImpersonate;
-				_UserAccountLogin.Visible = !CurrentEWSConnection.UseImpersonate;
+				_UserAccountPassword.Visible = !CurrentEWSConnection.UseImpersonate;
 				lblvMailBox.Text = string.Empty;
 				// Aktiviere den Benutzer wenn das Postfach gültig ist.
 				_cbxSOLLETORUsers.Enabled = IsValidPostbox;
@@ -898,7 +898,7 @@ namespace ExchangeSync.GUI.Administration
 				if (!CurrentEWSConnection.UseImpersonate)
 				{
 					CurrentEWSConnection.EWSUserName = _UserAccountName.Value;
-					CurrentEWSConnection.EWSUserLogin = _UserAccountLogin.Value;
+					CurrentEWSConnection.EWSUserPassword = _UserAccountPassword.Value;
 				}
 				else
 				{
@@ -1248,7 +1248,7 @@ namespace ExchangeSync.GUI.Administration
 					CurrentUser["EWSConnectionIndex"] = BLRAGSync.GetCurrentEWSConnectionID(_cbxCurrentEWSConnection.Text);
 					// With impersonation no account name or password is stored.
 					CurrentUser["altEXSUser"] = CurrentEWSConnection.UseImpersonate ? string.Empty : _UserAccountName.Text;
-					CurrentUser["altEXSLogin"] = CurrentEWSConnection.UseImpersonate ? string.Empty : cryptWorker.Krypt(_UserAccountLogin.Text);
+					CurrentUser["altEXSLogin"] = CurrentEWSConnection.UseImpersonate ? string.Empty : cryptWorker.Krypt(_UserAccountPassword.Text);
 					CurrentUser["NoCertCheck"] = CurrentEWSConnection.IgnoreCertificate;
 					CurrentUser["SyncErrCounter"] = 0;
 				}
@@ -1593,7 +1593,7 @@ namespace ExchangeSync.GUI.Administration
 				CurrentSyncAccount.ewsConnectionID = BLRAGSync.GetCurrentEWSConnectionID(_cbxCurrentEWSConnection.Text);
 				CurrentEWSConnection.TuMail = _UserAccountPOBox.Value;
 				CurrentEWSConnection.EWSUserName = _UserAccountName.Value;
-				CurrentEWSConnection.EWSUserLogin = _UserAccountLogin.Value;
+				CurrentEWSConnection.EWSUserPassword = _UserAccountPassword.Value;
 				CurrentEWSConnection.GetValues(CurrentSyncAccount.ewsConnectionID, false, true);
 				IsValidPostbox = false;
 				// Impersonation needs no own credentials; a successful connection triggers the
@@ -1601,7 +1601,7 @@ namespace ExchangeSync.GUI.Administration
 				if (CurrentEWSConnection.UseImpersonate)
 				{
 					_UserAccountName.Value = string.Empty;
-					_UserAccountLogin.Value = string.Empty;
+					_UserAccountPassword.Value = string.Empty;
 					RunPOBOXCheck = CurrentEWSConnection.ConnectionSuccessed;
 				}
 				SettingChanged(sender, e);
@@ -1635,10 +1635,10 @@ namespace ExchangeSync.GUI.Administration
 			{
 				// The mailbox is marked unchecked, and a refresh is forced, when the entered
 				// values differ from the last checked ones or from the stored row.
-				if (!(CurrentSyncAccount.emailAddress.Equals(_UserAccountPOBox.Text) && CurrentSyncAccount.ewsUserlogin.Equals(_UserAccountLogin.Text) &&
+				if (!(CurrentSyncAccount.emailAddress.Equals(_UserAccountPOBox.Text) && CurrentSyncAccount.ewsUserPassword.Equals(_UserAccountPassword.Text) &&
 				      CurrentSyncAccount.ewsUsername.Equals(_UserAccountName.Text) &&
 				      _UserAccountPOBox.Text.Equals(CurrentUser["eMail"].ToString()) &&
-				      _UserAccountLogin.Text.Equals(cryptWorker.Krypt(CurrentUser["altEXSLogin"].ToString()))) ||
+				      _UserAccountPassword.Text.Equals(cryptWorker.Krypt(CurrentUser["altEXSLogin"].ToString()))) ||
 				    !_UserAccountName.Text.Equals(CurrentUser["altEXSUser"].ToString()))
 				{
 					RefreshUserAccountSettings = true;
@@ -1750,7 +1750,7 @@ namespace ExchangeSync.GUI.Administration
 			this._cbxCurrentEWSConnection = new Shared.GUI.Controls.SOLLETORComboBox();
 			this._UserAccountPOBox = new Shared.GUI.Controls.SOLLETORTextBox();
 			this._UserAccountName = new Shared.GUI.Controls.SOLLETORTextBox();
-			this._UserAccountLogin = new Shared.GUI.Controls.SOLLETORTextBox();
+			this._UserAccountPassword = new Shared.GUI.Controls.SOLLETORTextBox();
 			this.btnCheckPOBox = new System.Windows.Forms.Button();
 			this.btnStandardFolders = new System.Windows.Forms.Button();
 			this._cbxSOLLETORUsers = new Shared.GUI.Controls.SOLLETORComboBox();
@@ -2230,7 +2230,7 @@ namespace ExchangeSync.GUI.Administration
 			this.grpAdmin.Controls.Add(this._cbxCurrentEWSConnection);
 			this.grpAdmin.Controls.Add(this._UserAccountPOBox);
 			this.grpAdmin.Controls.Add(this._UserAccountName);
-			this.grpAdmin.Controls.Add(this._UserAccountLogin);
+			this.grpAdmin.Controls.Add(this._UserAccountPassword);
 			this.grpAdmin.Controls.Add(this.btnCheckPOBox);
 			this.grpAdmin.Controls.Add(this.btnStandardFolders);
 			this.grpAdmin.Controls.Add(this._cbxSOLLETORUsers);
@@ -2310,22 +2310,22 @@ namespace ExchangeSync.GUI.Administration
 			this._UserAccountName.ToolTipText = "Geben Sie hier den Konto- bzw. Benutzernamen für das Postfach an.";
 			this._UserAccountName.Leave += new System.EventHandler(this._UserAccountBaseSettingsCheck);
 			// 
-			// _UserAccountLogin
+			// _UserAccountPassword
 			// 
-			this._UserAccountLogin.Caption = "Passwort";
-			this._UserAccountLogin.ControlStyle = Shared.BL.SOLLETOR.GlobalTypes.ControlStyle.Admin;
-			this._UserAccountLogin.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this._UserAccountLogin.InputColor = System.Drawing.SystemColors.Window;
-			this._UserAccountLogin.IsMandatory = true;
-			this._UserAccountLogin.Location = new System.Drawing.Point(5, 88);
-			this._UserAccountLogin.Margin = new System.Windows.Forms.Padding(0);
-			this._UserAccountLogin.MaxLength = 32767;
-			this._UserAccountLogin.Name = "_UserAccountLogin";
-			this._UserAccountLogin.PasswordChar = '*';
-			this._UserAccountLogin.Size = new System.Drawing.Size(283, 21);
-			this._UserAccountLogin.TabIndex = 3;
-			this._UserAccountLogin.ToolTipText = "Geben Sie hier das Passwort für das Postfach an.";
-			this._UserAccountLogin.Leave += new System.EventHandler(this._UserAccountBaseSettingsCheck);
+			this._UserAccountPassword.Caption = "Passwort";
+			this._UserAccountPassword.ControlStyle = Shared.BL.SOLLETOR.GlobalTypes.ControlStyle.Admin;
+			this._UserAccountPassword.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this._UserAccountPassword.InputColor = System.Drawing.SystemColors.Window;
+			this._UserAccountPassword.IsMandatory = true;
+			this._UserAccountPassword.Location = new System.Drawing.Point(5, 88);
+			this._UserAccountPassword.Margin = new System.Windows.Forms.Padding(0);
+			this._UserAccountPassword.MaxLength = 32767;
+			this._UserAccountPassword.Name = "_UserAccountPassword";
+			this._UserAccountPassword.PasswordChar = '*';
+			this._UserAccountPassword.Size = new System.Drawing.Size(283, 21);
+			this._UserAccountPassword.TabIndex = 3;
+			this._UserAccountPassword.ToolTipText = "Geben Sie hier das Passwort für das Postfach an.";
+			this._UserAccountPassword.Leave += new System.EventHandler(this._UserAccountBaseSettingsCheck);
 			// 
 			// btnCheckPOBox
 			// 

@@ -386,7 +386,7 @@ namespace ExchangeSync.GUI.Administration
                 this._EWSConnectionName.Value == this.CurrentEWSConnection.ConnectionName
                 && this._EWSConnectionURL.Value == this.CurrentEWSConnection.URL
                 && this._EWSUserName.Value == this.CurrentEWSConnection.TuName
-                && this._EWSUserLogin.Value == this.CurrentEWSConnection.TuPassword
+                && this._EWSUserPassword.Value == this.CurrentEWSConnection.TuPassword
                 && this._EWSDomain.Value == this.CurrentEWSConnection.TuDomain
                 && this._EWSClientAppId.Value == this.CurrentEWSConnection.ClientAppId
                 && this._EWSTenantId.Value == this.CurrentEWSConnection.TenantId
@@ -422,7 +422,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSConnectionURL.Enabled = enableInsert;
             this._EWSDomain.Enabled = enableInsert;
             this._EWSUserName.Enabled = enableInsert;
-            this._EWSUserLogin.Enabled = enableInsert;
+            this._EWSUserPassword.Enabled = enableInsert;
 
             this._EWSClientAppId.Enabled = enableInsert;
             this._EWSTenantId.Enabled = enableInsert;
@@ -435,7 +435,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSConnectionURL.TabStop = enableInsert;
             this._EWSDomain.TabStop = enableInsert;
             this._EWSUserName.TabStop = enableInsert;
-            this._EWSUserLogin.TabStop = enableInsert;
+            this._EWSUserPassword.TabStop = enableInsert;
 
             this._EWSClientAppId.TabStop = enableInsert;
             this._EWSTenantId.TabStop = enableInsert;
@@ -449,7 +449,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSClientSecret.Visible = in365;
             // Password and domain are hidden only for a cloud connection with impersonation, where
             // the app credentials take their place.
-            this._EWSUserLogin.Visible = !in365 || !this._chkUseImpersonate.Checked;
+            this._EWSUserPassword.Visible = !in365 || !this._chkUseImpersonate.Checked;
             this._EWSDomain.Visible = !in365 || !this._chkUseImpersonate.Checked;
 
             this.btnEWSConnectionEdit.Enabled =
@@ -478,13 +478,13 @@ namespace ExchangeSync.GUI.Administration
 
             // The password is mandatory only for non-cloud URLs. The domain is mandatory unless
             // "no domain" is checked.
-            this._EWSUserLogin.IsMandatory = !in365;
+            this._EWSUserPassword.IsMandatory = !in365;
             this._EWSDomain.IsMandatory = !this._chkIgnoreDomain.Checked;
 
             // The captions switch between technical account and test account. The check messages
             // use these captions.
             this._EWSUserName.Caption = this._chkUseImpersonate.Checked & !in365 ? "Kontoname" : "Testkonto";
-            this._EWSUserLogin.Caption = this._chkUseImpersonate.Checked ? "Passwort" : "Testpasswort";
+            this._EWSUserPassword.Caption = this._chkUseImpersonate.Checked ? "Passwort" : "Testpasswort";
         }
 
         private void EWSConnectionCurrentSettingsLoad(int EWSConnectionIndex = 0)
@@ -506,7 +506,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSConnectionName.Value = this.CurrentEWSConnection.ConnectionName;
             this._EWSConnectionURL.Value = this.CurrentEWSConnection.URL;
             this._EWSUserName.Value = this.CurrentEWSConnection.TuName;
-            this._EWSUserLogin.Value = this.CurrentEWSConnection.TuPassword;
+            this._EWSUserPassword.Value = this.CurrentEWSConnection.TuPassword;
             this._EWSDomain.Value = this.CurrentEWSConnection.TuDomain;
             this._EWSClientAppId.Value = this.CurrentEWSConnection.ClientAppId;
             this._EWSTenantId.Value = this.CurrentEWSConnection.TenantId;
@@ -528,7 +528,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSConnectionName.Value = this.CurrentEWSConnection.ConnectionName;
             this._EWSConnectionURL.Text = this.CurrentEWSConnection.URL;
             this._EWSUserName.Text = this.CurrentEWSConnection.TuName;
-            this._EWSUserLogin.Text = this.CurrentEWSConnection.TuPassword;
+            this._EWSUserPassword.Text = this.CurrentEWSConnection.TuPassword;
             this._EWSDomain.Text = this.CurrentEWSConnection.TuDomain;
 
             this._EWSClientAppId.Text = this.CurrentEWSConnection.ClientAppId;
@@ -541,7 +541,7 @@ namespace ExchangeSync.GUI.Administration
 
             this._EWSConnectionURL.HasError = false;
             this._EWSUserName.HasError = false;
-            this._EWSUserLogin.HasError = false;
+            this._EWSUserPassword.HasError = false;
             this._EWSDomain.HasError = false;
 
             // Clears the selection, which hides the fields again outside edit mode.
@@ -633,7 +633,7 @@ namespace ExchangeSync.GUI.Administration
             this.CurrentEWSConnection.IgnoreCertificate = this._chkIgnoreCertificate.Checked;
 
             this.CurrentEWSConnection.TuName = this._EWSUserName.Value;
-            this.CurrentEWSConnection.TuPassword = this._EWSUserLogin.Value;
+            this.CurrentEWSConnection.TuPassword = this._EWSUserPassword.Value;
 
             this.CurrentEWSConnection.UseImpersonate = this._chkUseImpersonate.Checked;
 
@@ -641,7 +641,7 @@ namespace ExchangeSync.GUI.Administration
             // confirms. Answering "No" stores them empty.
             if (!this._chkUseImpersonate.Checked)
             {
-                if (MessageBox.Show("Möchten Sie die Angaben zu " + this._EWSUserName.Caption + " und " + this._EWSUserLogin.Caption + "\nebenfalls mit speichern?\nAndernfalls werden diese Angaben verworfen!",
+                if (MessageBox.Show("Möchten Sie die Angaben zu " + this._EWSUserName.Caption + " und " + this._EWSUserPassword.Caption + "\nebenfalls mit speichern?\nAndernfalls werden diese Angaben verworfen!",
                         "EWS Verbindung - speichern",
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question) == DialogResult.No)
@@ -696,7 +696,7 @@ namespace ExchangeSync.GUI.Administration
             this.CurrentEWSConnection.ConnectionSuccessed = false;
             this._EWSConnectionURL.HasError = false;
             this._EWSUserName.HasError = false;
-            this._EWSUserLogin.HasError = false;
+            this._EWSUserPassword.HasError = false;
             this._EWSDomain.HasError = false;
 
             if (this._EWSConnectionURL.Value.Trim() == string.Empty)
@@ -714,9 +714,9 @@ namespace ExchangeSync.GUI.Administration
                 else errMsg += "- Testkonto eines zugehörigen Hosted Account\n";
             }
 
-            if (this._EWSUserLogin.IsMandatory && this._EWSUserLogin.Value.Trim() == string.Empty)
+            if (this._EWSUserPassword.IsMandatory && this._EWSUserPassword.Value.Trim() == string.Empty)
             {
-                this._EWSUserLogin.HasError = true;
+                this._EWSUserPassword.HasError = true;
                 hasMissingData = true;
                 if (this.CurrentEWSConnection.UseImpersonate) errMsg += "- Passwort des technischen Users\n";
                 else errMsg += "- Testpasswort eines zugehörigen Hosted Account\n";
@@ -743,7 +743,7 @@ namespace ExchangeSync.GUI.Administration
                     EwsProxyFactory.AllowAutodiscoverRedirect = false;
                     EwsProxyFactory.UseDefaultCredentials = false;
 
-                    EwsProxyFactory.ServiceCredential = new NetworkCredential(this._EWSUserName.Value, this._EWSUserLogin.Value, this._EWSDomain.Value);
+                    EwsProxyFactory.ServiceCredential = new NetworkCredential(this._EWSUserName.Value, this._EWSUserPassword.Value, this._EWSDomain.Value);
                     EwsProxyFactory.EwsUrl = new Uri(this._EWSConnectionURL.Value);
                     EwsProxyFactory.UserToImpersonate = null;
 
@@ -892,8 +892,8 @@ namespace ExchangeSync.GUI.Administration
                 this._EWSConnectionURL.Focus();
             else if (this._EWSUserName.HasError)
                 this._EWSUserName.Focus();
-            else if (this._EWSUserLogin.HasError)
-                this._EWSUserLogin.Focus();
+            else if (this._EWSUserPassword.HasError)
+                this._EWSUserPassword.Focus();
             else if (this._EWSDomain.HasError)
                 this._EWSDomain.Focus();
             else this.btnEWSConnectionCheck.Focus();
@@ -1507,7 +1507,7 @@ namespace ExchangeSync.GUI.Administration
         private Shared.GUI.Controls.SOLLETORComboBox cbxUsedSolletorApp;
         private Shared.GUI.Controls.SOLLETORTextBox _EWSUserName;
         private Shared.GUI.Controls.SOLLETORTextBox _EWSDomain;
-        private Shared.GUI.Controls.SOLLETORTextBox _EWSUserLogin;
+        private Shared.GUI.Controls.SOLLETORTextBox _EWSUserPassword;
         private Shared.GUI.Controls.SOLLETORTextBox _EWSClientAppId;
         private Shared.GUI.Controls.SOLLETORTextBox _EWSTenantId;
         private Shared.GUI.Controls.SOLLETORTextBox _EWSClientSecret;
@@ -1573,7 +1573,7 @@ namespace ExchangeSync.GUI.Administration
             this._EWSDomain = new Shared.GUI.Controls.SOLLETORTextBox();
             this._chkIgnoreCertificate = new System.Windows.Forms.CheckBox();
             this.btnEWSConnectionCheck = new Shared.GUI.Controls.btnSingle();
-            this._EWSUserLogin = new Shared.GUI.Controls.SOLLETORTextBox();
+            this._EWSUserPassword = new Shared.GUI.Controls.SOLLETORTextBox();
             this._EWSUserName = new Shared.GUI.Controls.SOLLETORTextBox();
             this._EWSConnectionURL = new Shared.GUI.Controls.SOLLETORTextBox();
             this._EWSConnectionName = new Shared.GUI.Controls.SOLLETORTextBox();
@@ -1685,7 +1685,7 @@ namespace ExchangeSync.GUI.Administration
             this.tabEWSConnections.Controls.Add(this._EWSDomain);
             this.tabEWSConnections.Controls.Add(this._chkIgnoreCertificate);
             this.tabEWSConnections.Controls.Add(this.btnEWSConnectionCheck);
-            this.tabEWSConnections.Controls.Add(this._EWSUserLogin);
+            this.tabEWSConnections.Controls.Add(this._EWSUserPassword);
             this.tabEWSConnections.Controls.Add(this._EWSUserName);
             this.tabEWSConnections.Controls.Add(this._EWSConnectionURL);
             this.tabEWSConnections.Controls.Add(this._EWSConnectionName);
@@ -1844,20 +1844,20 @@ namespace ExchangeSync.GUI.Administration
             this.btnEWSConnectionCheck.TabIndex = 18;
             this.btnEWSConnectionCheck.ButtonClicked += new System.EventHandler(this.btnEWSConnection_ButtonClicked);
             // 
-            // _EWSUserLogin
+            // _EWSUserPassword
             // 
-            this._EWSUserLogin.Caption = "Passwort";
-            this._EWSUserLogin.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this._EWSUserLogin.InputColor = System.Drawing.SystemColors.Window;
-            this._EWSUserLogin.IsMandatory = true;
-            this._EWSUserLogin.Location = new System.Drawing.Point(8, 96);
-            this._EWSUserLogin.Margin = new System.Windows.Forms.Padding(0);
-            this._EWSUserLogin.MaxLength = 32767;
-            this._EWSUserLogin.Name = "_EWSUserLogin";
-            this._EWSUserLogin.PasswordChar = '*';
-            this._EWSUserLogin.Size = new System.Drawing.Size(394, 21);
-            this._EWSUserLogin.TabIndex = 5;
-            this._EWSUserLogin.TextChanged += new Shared.GUI.Controls.SOLLETORBaseLabel.InputOnTextChange(this.EWSConnectionCurrentSettingsChanged);
+            this._EWSUserPassword.Caption = "Passwort";
+            this._EWSUserPassword.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this._EWSUserPassword.InputColor = System.Drawing.SystemColors.Window;
+            this._EWSUserPassword.IsMandatory = true;
+            this._EWSUserPassword.Location = new System.Drawing.Point(8, 96);
+            this._EWSUserPassword.Margin = new System.Windows.Forms.Padding(0);
+            this._EWSUserPassword.MaxLength = 32767;
+            this._EWSUserPassword.Name = "_EWSUserPassword";
+            this._EWSUserPassword.PasswordChar = '*';
+            this._EWSUserPassword.Size = new System.Drawing.Size(394, 21);
+            this._EWSUserPassword.TabIndex = 5;
+            this._EWSUserPassword.TextChanged += new Shared.GUI.Controls.SOLLETORBaseLabel.InputOnTextChange(this.EWSConnectionCurrentSettingsChanged);
             // 
             // _EWSUserName
             // 

@@ -85,7 +85,7 @@ namespace Shared.DA.Evviren
             /// "altEXSUser".
             /// </summary>
             public const string EWSUserName = "altEXSUser";
-            public const string EWSUserLogin = "altEXSLogin";
+            public const string EWSUserPassword = "altEXSLogin";
 
             public const string EWSConnectionIndex = "EWSConnectionIndex";
         }

@@ -32,7 +32,7 @@ namespace Backend.Tests
                 c("_EWSConnectionName").Text = name;
                 c("_EWSConnectionURL").Text = url;
                 c("_EWSUserName").Text = "dienst";
-                c("_EWSUserLogin").Text = "geheim";
+                c("_EWSUserPassword").Text = "geheim";
                 ((CheckBox)c("_chkIgnoreDomain")).Checked = true;
                 // saved without the question whether to save despite a failed test
                 Assert.Empty(AdminSetup.Answer("No", () => click("btnEWSConnectionSave")));

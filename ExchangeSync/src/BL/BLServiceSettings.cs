@@ -103,12 +103,12 @@ namespace ExchangeSync.BL
             set { ewsUserName = value; }
         }
         /// <summary>
-        /// LoginName für den Impersonationszugriff
+        /// Passwort für den Impersonationszugriff
         /// </summary>
-        public String EWSUserLogin
+        public String EWSUserPassword
         {
-            get { return ewsUserLogin; }
-            set { ewsUserLogin = value; }
+            get { return ewsUserPassword; }
+            set { ewsUserPassword = value; }
         }
         public String URL
         {
@@ -157,7 +157,7 @@ namespace ExchangeSync.BL
         private String tuName;
         private String tuPassword;
         private String ewsUserName;
-        private String ewsUserLogin;
+        private String ewsUserPassword;
         private String tuDomain;
         private String tuMail;
         private String url;
@@ -286,7 +286,7 @@ namespace ExchangeSync.BL
                     // so these values are not checked by it.
                     if (!useImpersonate)
                     {
-                        EWSRR.Credentials = new WebCredentials(ewsUserName, ewsUserLogin, tuDomain);
+                        EWSRR.Credentials = new WebCredentials(ewsUserName, ewsUserPassword, tuDomain);
                     }
                     else
                     {
@@ -386,7 +386,7 @@ namespace ExchangeSync.BL
                 if (!useImpersonate && !LoadTestData)
                 {
                     tuName = ewsUserName;
-                    tuPassword = ewsUserLogin;
+                    tuPassword = ewsUserPassword;
                 }
 
                 if (CheckService)

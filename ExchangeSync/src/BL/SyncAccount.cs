@@ -23,7 +23,7 @@ namespace ExchangeSync.BL
         public string emailAddress;
         public string logSyncMode;
         public bool syncExchange;
-        public string ewsUserlogin;
+        public string ewsUserPassword;
         public string ewsUsername;
         public int ewsConnectionID;
         public DateTime lastSync;
@@ -62,7 +62,7 @@ namespace ExchangeSync.BL
             emailAddress = string.Empty;
             logSyncMode = string.Empty;
             syncExchange = false;
-            ewsUserlogin = string.Empty;
+            ewsUserPassword = string.Empty;
             ewsUsername = string.Empty;
             ewsConnectionID = 0;
             // Starts at the current UTC time rather than a minimum date, so a new account has no

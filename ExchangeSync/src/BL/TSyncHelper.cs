@@ -423,7 +423,7 @@ namespace ExchangeSync.BL
                                 // switched off for that connection; the default is "true".
                                 if (!GlobalWork.GetBoolean(GlobalWork.Options.GetOption("EWSUseImpersonate" + syncAccount.ewsConnectionID.ToString(), "true")))
                                 {
-                                    syncAccount.ewsUserlogin = _cryptWorker.Krypt(drBenutzer["altEXSLogin"].ToString());
+                                    syncAccount.ewsUserPassword = _cryptWorker.Krypt(drBenutzer["altEXSLogin"].ToString());
                                     syncAccount.ewsUsername = drBenutzer["altEXSUser"].ToString();
                                 }
                             }
@@ -433,7 +433,7 @@ namespace ExchangeSync.BL
                         #endregion
 
                         BLRAGSync.WebService.EWSUserName = syncAccount.ewsUsername;
-                        BLRAGSync.WebService.EWSUserLogin = syncAccount.ewsUserlogin;
+                        BLRAGSync.WebService.EWSUserPassword = syncAccount.ewsUserPassword;
                         BLRAGSync.WebService.TuMail = syncAccount.emailAddress;
                         BLRAGSync.WebService.GetValues(syncAccount.ewsConnectionID, false, true);
                         if (!BLRAGSync.WebService.ConnectionSuccessed)
