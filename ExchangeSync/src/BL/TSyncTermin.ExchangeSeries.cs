@@ -86,7 +86,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+DailyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "0")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.Daily.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
@@ -113,7 +113,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+WeeklyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "1")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.Weekly.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
@@ -193,7 +193,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+MonthlyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "2")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.Monthly.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
@@ -220,7 +220,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+RelativeMonthlyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "3")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.MonthNt.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
@@ -284,7 +284,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+YearlyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "5")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.Yearly.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
@@ -312,7 +312,7 @@ namespace ExchangeSync.BL
                 if ((exTermin.Recurrence).GetType().ToString().Contains("+RelativeYearlyPattern"))
                 {
                     // Check whether all occurreces must be deleted!
-                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != "6")
+                    if (drSolletorTerminSerieData["RecurrenceType"].ToString() != SOLLETORRecurrenceTypes.YearNth.ToString("d"))
                     {
                         DeleteSOLLETORAusnahmen(solletorTermin);
                     }
