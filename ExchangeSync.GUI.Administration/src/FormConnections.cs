@@ -193,14 +193,7 @@ namespace ExchangeSync.GUI.Administration
                         // The EWS connection is saved only while in edit mode, under the ID of the
                         // selected entry, or one past the highest index for a new connection.
                         if (this.EWSInEditMode)
-                        {
-                            int closeEwsId = BLRAGSync.GetCurrentEWSConnectionID(this._cbxCurrentEWSConnection.Value);
-                            this.EWSConnectionCurrentSettingsSave(
-                                (this._cbxCurrentEWSConnection.IndexOf(this._cbxCurrentEWSConnection.Value) < 0 || closeEwsId < 0)
-                                    ? this.MaxEWSConnectionIndex + 1
-                                    : closeEwsId
-                            );
-                        }
+                            this.EWSConnectionCurrentSettingsSave(this.EWSConnectionSaveID());
                         if (this.SolletorSharedCurrentSettingsHasChanges)
                             this.SolletorSharedCurrentSettingsSave(sender, null);
                         if (this.SolletorAppCurrentSettingsHasChanges)
@@ -315,7 +308,6 @@ namespace ExchangeSync.GUI.Administration
                 else if (sender == this.btnEWSConnectionSave)
                 {
                     bool rstEWS = false;
-                    int iVal = this.MaxEWSConnectionIndex;
 
                     int foundIndex = this._cbxCurrentEWSConnection.IndexOf(this._EWSConnectionName.Value);
 
@@ -328,19 +320,7 @@ namespace ExchangeSync.GUI.Administration
                         return;
                     }
 
-                    int currentEwsId = BLRAGSync.GetCurrentEWSConnectionID(this._cbxCurrentEWSConnection.Value);
-                    // A connection counts as new when the typed name is not in the list or the
-                    // selected name has no stored ID. New connections are stored under one past
-                    // the highest existing index: with MaxEWSConnectionIndex 3, the new connection
-                    // is saved as 4. Otherwise the existing ID is overwritten in place.
-                    if ((this._cbxCurrentEWSConnection.IndexOf(this._cbxCurrentEWSConnection.Value) < 0) || currentEwsId < 0)
-                    {
-                        rstEWS = this.EWSConnectionCurrentSettingsSave(iVal + 1);
-                    }
-                    else
-                    {
-                        rstEWS = this.EWSConnectionCurrentSettingsSave(currentEwsId);
-                    }
+                    rstEWS = this.EWSConnectionCurrentSettingsSave(this.EWSConnectionSaveID());
 
                     if (rstEWS)
                     {
@@ -624,6 +604,20 @@ namespace ExchangeSync.GUI.Administration
                     && GlobalWork.Options.DeleteOption("EWSClientSecret" + iVal.ToString());
             }
             return rst;
+        }
+
+        /// <summary>
+        /// A connection counts as new when the typed name is not in the list or the selected name
+        /// has no stored ID. New connections are stored under one past the highest existing index:
+        /// with MaxEWSConnectionIndex 3, the new connection is saved as 4. Otherwise the existing
+        /// ID is overwritten in place.
+        /// </summary>
+        private int EWSConnectionSaveID()
+        {
+            int currentEwsId = BLRAGSync.GetCurrentEWSConnectionID(this._cbxCurrentEWSConnection.Value);
+            if ((this._cbxCurrentEWSConnection.IndexOf(this._cbxCurrentEWSConnection.Value) < 0) || currentEwsId < 0)
+                return this.MaxEWSConnectionIndex + 1;
+            return currentEwsId;
         }
 
         private bool EWSConnectionCurrentSettingsSave(int EWSConnectionIndex = 0)
