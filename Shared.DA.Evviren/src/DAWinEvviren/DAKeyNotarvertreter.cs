@@ -40,7 +40,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		{
             if (DAKeyNotarvertreter.serverInfo == null)
             {
-				DAKeyNotarvertreter.serverInfo = DAServerInfo.RacsysServerInfo ;
+				DAKeyNotarvertreter.serverInfo = DAServerInfo.WinEvvirenServerInfo;
             }
             
 		}

@@ -51,7 +51,7 @@ namespace Shared.DA.Evviren.DAWinEvviren
 		/// </summary>
 		public static DataSet Select(SqlEnum statement, DataSet ds, String UserOID)
 		{
-			string table = DAWinEvvirenTables.BarcodeInfo.ToString();
+			string table = DAWinEvvirenTables.KeyRechnungsbezeichnung.ToString();
 			string sSQL    = "Select * from " + table;
 			if (!String.IsNullOrEmpty(UserOID))
 			{

@@ -14,14 +14,14 @@ namespace Shared.DA.Evviren.DAWinEvviren
    public class DAMasseAdresseCrossPtr
    {
       /// <summary>
-      /// Unlike the neighbouring classes, the default here is RacsysServerInfo rather than
-      /// WinEvvirenServerInfo. A value assigned to ServerInfo later replaces it for all callers.
+      /// The default is WinEvvirenServerInfo. A value assigned to ServerInfo later replaces it for
+      /// all callers.
       /// </summary>
       static DAMasseAdresseCrossPtr()
       {
          if (serverInfo == null) 
          {
-            serverInfo = DAServerInfo.RacsysServerInfo;
+            serverInfo = DAServerInfo.WinEvvirenServerInfo;
          }
       }
 
