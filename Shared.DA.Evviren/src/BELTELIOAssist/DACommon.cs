@@ -450,11 +450,12 @@ namespace Shared.DA.Evviren.BELTELIOAssist
 		}
 
 		/// <summary>
-		/// Builds the forms table through ODBC with its own connection, outside SolletorTransaction.
+		/// Builds the forms table through ODBC with its own connection to the default server, outside
+		/// SolletorTransaction, so the default ServerInfo must be an ODBC one.
 		/// </summary>
 		public static void CreateFormTable()
 		{
-			var conn = new OdbcConnection("");
+			var conn = (OdbcConnection)DADataFactory.CreateConnection();
 			conn.Open();
 			var command = new OdbcCommand("CREATE TABLE beltelioAssist_forms "+
 					"(FormId GUID NOT NULL," +

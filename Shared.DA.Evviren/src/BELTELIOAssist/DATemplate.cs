@@ -1263,13 +1263,14 @@ namespace Shared.DA.Evviren.BELTELIOAssist
       }
 
       /// <summary>
-      /// Creates the controls table through a direct ODBC connection, outside SolletorTransaction.
+      /// Creates the controls table through a direct ODBC connection to the default server, outside
+      /// SolletorTransaction, so the default ServerInfo must be an ODBC one.
       /// ControlId is the primary key. The three GUID columns and ControlType are required. The
       /// texts are limited to 40 characters.
       /// </summary>
       public static void CreateControlsTable()
       {
-        OdbcConnection          conn    = new OdbcConnection("");
+        OdbcConnection          conn    = (OdbcConnection)DADataFactory.CreateConnection();
                                 conn.Open();
 
         // The table name must match the one SelectControlSchema reads.
