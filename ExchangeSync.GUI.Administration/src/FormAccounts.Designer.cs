@@ -368,6 +368,7 @@ namespace ExchangeSync.GUI.Administration
             this.RefUserShort = null;
             this.RefUserRow = -1;
             this.RefUserEditBy = null;
+            this.RefLogfile = null;
             if (dgvSyncUsers.Rows.Count > 0 & dgvSyncUsers.SelectedRows.Count == 1 & !Reset)
             {
                 this.Cursor = Cursors.WaitCursor;

@@ -13,6 +13,7 @@ using Microsoft.Exchange.WebServices.Data;
 using PrintDataGrid;
 using Shared.BL.SOLLETOR;
 using Shared.DA.Common;
+using Shared.DA.Evviren;
 using Xunit;
 using Task = Microsoft.Exchange.WebServices.Data.Task;
 
@@ -40,12 +41,20 @@ namespace Backend.Tests
                 {
                     s.Account(true);
                     Guid delete = s.Account(false, s.Person + "D");
-                    s.Account(false, s.Person + "O");
+                    Guid synced = s.Account(false, s.Person + "O");
+                    // the O account has a last sync and that month's log; the first one has neither
+                    DateTime lastSync = DateTime.Now;
+                    AdminSetup.Sql(DAServerInfo.SolletorSharedServerInfo, "update OutlookSyncro set LastSync = @p0 where AutoRel = @p1", lastSync, synced);
+                    File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(s.Dir, "LogFiles", lastSync.ToString("MMMyyyy"))).FullName, s.Person + "O.log"), "");
                     form.Show();
                     AdminSetup.Call(form, "btnSyncUserRefresh_Click", null, EventArgs.Empty);
                     DataGridView grid = AdminSetup.Field<DataGridView>(form, "dgvSyncUsers");
                     Func<string> persons = () => string.Join(" ", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Person"].Value.ToString()).Where(p => p.StartsWith(s.Person)).OrderBy(p => p));
                     Assert.Equal($"{s.Person} {s.Person}D {s.Person}O", persons());
+                    Select(form, s.Person + "O");
+                    Assert.True(AdminSetup.Field<Control>(form, "btnOpenLog").Enabled);
+                    Select(form, s.Person);
+                    Assert.False(AdminSetup.Field<Control>(form, "btnOpenLog").Enabled);
 
                     PrintDocument doc = PrintDGV.CreateDocument(grid, false, false);
                     using (Bitmap page = new Bitmap(850, 1100))
