@@ -1473,12 +1473,12 @@ namespace ExchangeSync.GUI.Administration
 
 			// hole von dort abhängig vom Standardname den Standardordner
 			var StandardFolder = new FolderId(StandardName, Root);
-			// Instanzierung eines Folders um diesen dann mit der .Bind - Methode auszulesen
-			var Insta_StandardFolder = Folder.Bind(CurrentEWSConnection.EWSRR, StandardFolder);
 
 			// wird für die Ablage von Aufgaben, Benachichtigungen, Dokumentation, Postfachmails bzw. Kontakten benutzt
 			try
 			{
+				// Instanzierung eines Folders um diesen dann mit der .Bind - Methode auszulesen
+				var Insta_StandardFolder = Folder.Bind(CurrentEWSConnection.EWSRR, StandardFolder);
 				// Prüfe dass ein OL Postfach oder OL Share vorliegt
 				if (!syncWorker.ValidMailBoxAccess(CurrentSyncAccount, folder, CurrentEWSConnection).access) return result;
 
