@@ -74,6 +74,8 @@ public class SOLLETORDateTimePicker : SOLLETORBaseLabel
     private void Input_Leave(object sender, EventArgs e)
     {
         // "0" and empty text are not errors. Anything else must parse with the current culture.
+        // The calculation below starts the flag afresh and sets it again for text that it can read
+        // neither as a date nor as an offset.
         HasError = textBox1.Text != "0" & !string.IsNullOrEmpty(textBox1.Text) ? !DateTime.TryParse(textBox1.Text, out var d) : false;
         Input_CalculateValue(sender, new KeyEventArgs(Keys.Return));
     }
@@ -175,7 +177,7 @@ public class SOLLETORDateTimePicker : SOLLETORBaseLabel
                         Day = Convert.ToInt32(fullDate[0]);
                     }
                 }
-                catch (FormatException) { dateTimePicker1.Value = new DateTime(Year, Month, Day, hour, minute, second); }
+                catch (FormatException) { dateTimePicker1.Value = new DateTime(Year, Month, Day, hour, minute, second); HasError = true; }
                 finally { try { dateTimePicker1.Value = new DateTime(Year, Month, Day, hour, minute, second); } catch { HasError = true; } }
 
                 textBox1.Text = dateTimePicker1.Text;

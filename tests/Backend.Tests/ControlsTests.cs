@@ -46,6 +46,18 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void DateBoxFlagsTextItCannotReadWhenLeft()
+        {
+            SOLLETORDateTimePicker box = new SOLLETORDateTimePicker();
+            box.Input.Text = "abc";
+            AdminSetup.Call(box, "Input_Leave", box.Input, EventArgs.Empty);
+            Assert.True(box.HasError);
+            box.Input.Text = "+3";
+            AdminSetup.Call(box, "Input_Leave", box.Input, EventArgs.Empty);
+            Assert.False(box.HasError);
+        }
+
+        [Fact]
         public void TextBoxesForwardToTheirInput()
         {
             SOLLETORTextBoxWithButton box = new SOLLETORTextBoxWithButton { MaxLength = 5, PasswordChar = '*', ReadOnly = true };
